@@ -1,0 +1,18 @@
+namespace Agilent.TMFramework.Connectivity
+{
+    public class TestVisaSummary : VisaSummary
+    {
+        public static TestVisaSummary CreateInstance(IocModel iocm)
+        {
+	        var retry = new TestVisaSummary();
+            var appServices = new ApplicationServices();
+            // The test discovery provider is installed before discovery runs, so the summary is
+            // built from TestVisaOpenDiscovery results.
+            retry.m_visaOpenDiscoveryProvider = new TestVisaOpenDiscovery(appServices);
+
+            retry.DiscoverAndSummarize(iocm);
+
+			return retry;
+        }
+    }
+}
