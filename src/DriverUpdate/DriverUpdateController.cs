@@ -276,10 +276,10 @@ namespace Agilent.TMFramework.Connectivity.DriverUpdate
 
 		// invoke loading of information about the latest instrument drivers, available over the web
 		private DriverDownloadModel LoadDriverDownloadData( int timeout, string webUrl ) {
-			DriverDownloadModel dModel = null;
+			DriverDownloadModel dModel = new DriverDownloadModel();
 
-			// No web request is made for an empty URL, and the model stays null.
-			if ( webUrl.Length > 0 ) {
+			// No web request is made for an empty URL, and the model stays empty.
+			if ( !string.IsNullOrEmpty( webUrl ) ) {
 				var w = new WebDriverInfo();
 				dModel = w.GetDownloadableDriverModel( webUrl, timeout );
 			}

@@ -169,9 +169,9 @@ namespace Agilent.TMFramework.Connectivity.DriverUpdate
 
                 foreach (string instr in instruments)
                 {
-                    // Entries are upper-cased but not trimmed, so "a, b" yields "A" and " B" with
-                    // its space; every record shares the same driver object.
-                    model.AddInstrument(new DownloadInstrumentRecord(instr.ToUpperInvariant(), rec));
+                    // Entries are trimmed and upper-cased, so "a, b" yields "A" and "B"; every
+                    // record shares the same driver object.
+                    model.AddInstrument(new DownloadInstrumentRecord(instr.Trim().ToUpperInvariant(), rec));
                 }
             }
         }

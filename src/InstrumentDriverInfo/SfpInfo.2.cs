@@ -5,7 +5,7 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
     /// <summary>
     /// Smart Front Panel (SFP) info.
     /// </summary>
-    public class SfpInfo
+    public partial class SfpInfo
     {
         /// <summary>
         /// Constructs an SFP

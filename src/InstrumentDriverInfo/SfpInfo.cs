@@ -6,7 +6,7 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
     /// <summary>
     /// An object containing all pertinent information for an SFP.
     /// </summary>
-    public class SfpInfo
+    public partial class SfpInfo
     {
         /// <summary>
         /// The name of the SFP.
@@ -14,24 +14,9 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
         public string SfpName { get; set; }
 
         /// <summary>
-        /// The description of the SFP.
-        /// </summary>
-        public string Description { get; set; }
-
-        /// <summary>
-        /// The version of the SFP.
-        /// </summary>
-        public string Version { get; set; }
-
-        /// <summary>
         /// The 64-bit module path of the SFP.
         /// </summary>
         public string ModulePath { get; set; }
-
-        /// <summary>
-        /// The ProgID of the SFP.
-        /// </summary>
-        public string ProgId { get; set; }
 
         /// <summary>
         /// The list of instruments supported by the SFP.
