@@ -2705,7 +2705,7 @@ namespace Agilent.TMFramework.Connectivity
 
             try
             {
-                result = this.RemoteLibraryObject.VISACM_FindChosenHandler(interfaceType, interfaceNumber, sessionType, guid_SRM, out conflictHandlerType);
+                result = this.RemoteLibraryObject.VISACM_FindChosenHandler(interfaceType, interfaceNumber, sessionType, ref guid_SRM, out conflictHandlerType);
             }
             catch (System.Exception e)
             {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Agilent.TMFramework.Connectivity
 {

@@ -13,12 +13,11 @@ using Agilent.TMFramework.Connectivity.Model;
 using Agilent.TMFramework.Connectivity.Model.DerivedElements;
 using Agilent.TMFramework.Connectivity.IOLibrary;
 using Agilent.TMFramework.ApplicationUtilities.ComponentModel;
-using Agilent.TMFramework.ConnectionExpert.RemoteCommandApi;
 using Agilent.TMFramework.Connectivity.Explorer;
 using Agilent.TMFramework.Connectivity.Explorer.Dialogs;
 using Agilent.TMFramework.Connectivity.ClassHandler.DataContracts;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Linq;
 
 namespace Agilent.TMFramework.Connectivity
@@ -2287,11 +2286,11 @@ namespace Agilent.TMFramework.Connectivity
         /// Handle requests to clear a resource.  This will happen from the context
         /// menu on a selected resource.
         /// </summary>
-        public void RequestClearElement()
+        public void RequestClearElement(IxTreeNode node)
         {
-            if (m_view.SelectedIxTreeNode != null)
+            if (node != null)
             {
-                OnIocExplorerEvent(this, new IocExplorerEventArgs(IocExplorerEventType.ClearResource, m_view.SelectedIxTreeNode));
+                OnIocExplorerEvent(this, new IocExplorerEventArgs(IocExplorerEventType.ClearResource, node));
             }
         }
         /// <summary>
@@ -2399,9 +2398,7 @@ namespace Agilent.TMFramework.Connectivity
             {
                 return;
             }
-            // The type test uses the current selection, not the node argument, while the event
-            // carries the node.
-            IocInstrumentTcpip instrument = m_view.SelectedIxTreeNode.IocElement as IocInstrumentTcpip;
+            IocInstrumentTcpip instrument = node.IocElement as IocInstrumentTcpip;
             if (instrument == null)
             {
                 return;
@@ -2678,9 +2675,8 @@ namespace Agilent.TMFramework.Connectivity
             String newName = e.Label;
             if (newName == null)
             {
-                // A null label means the edit was cancelled; it is treated as an empty explicit
-                // name.
-                newName = string.Empty; //we will get here if you cancel editing only
+                // A null label means the edit was cancelled or ended unchanged; the name stays.
+                return;
             }
 
             /// <remarks> key change - the core algorithm will now answer the question
@@ -3032,7 +3028,7 @@ namespace Agilent.TMFramework.Connectivity
                                               select new PropertyPair
                                               {
                                                   Key = prop.Name,
-                                                  Value = prop.GetValue(resource, null).ToString()
+                                                  Value = Convert.ToString(prop.GetValue(resource, null))
                                               };
             retData.AddRange(pairs);
             return retData;
@@ -3311,7 +3307,7 @@ namespace Agilent.TMFramework.Connectivity
                 else if ((record.Data.GetBoolean("AltIdnRequested")))
                 {
                     instrument.AutoIdentifyEnabled = true;
-                    if (record.Data.GetBoolean("IsLxiFromWeb"))
+                    if (record.Data.GetBoolean("IsLxiFromXml"))
                     {
                         instrument.IdentificationMethodIsLxiXml = true;
                     }

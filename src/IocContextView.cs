@@ -307,7 +307,7 @@ namespace Agilent.TMFramework.Connectivity
 
         public void ClearElement_Click(object sender, System.EventArgs e)
         {
-            m_contextController.RequestClearElement();
+            m_contextController.RequestClearElement(m_ixTreeView.ContextIxTreeNode);
         }
 
         public void RefreshSystem_Click(object sender, System.EventArgs e)

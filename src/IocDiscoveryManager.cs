@@ -8,7 +8,7 @@ using System.Text;
 using System.Runtime.CompilerServices;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Agilent.TMFramework.Connectivity
 {

@@ -315,9 +315,7 @@ namespace Agilent.TMFramework.Connectivity
 			// coordinates above, which are filled in only while still -1 (unset).
 			m_useLegacyAddress = pxi.m_useLegacyAddress;
 			m_havePxiInfo = false;
-			// Refreshes discovery data on the incoming element, not on this one; this element's
-			// m_havePxiInfo is only cleared here.
-			pxi.GetPxiInfo();
+			GetPxiInfo();
 		}
 	}
 	public override IocElementPropertiesView CreateDefaultPropertiesView(IocModel model, ApplicationServices services)

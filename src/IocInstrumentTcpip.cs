@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Agilent.TMFramework.Utilities;
 using Agilent.TMFramework.Connectivity.ApplicationUtilities;
 using Agilent.TMFramework.Connectivity.LanServerDiscovery;
 
@@ -686,9 +685,6 @@ namespace Agilent.TMFramework.Connectivity
                 {
                     m_forceRsrcClass = incoming.m_forceRsrcClass;
                 }
-                // This compares references with the static default. Instances are built as copies
-                // of that default, so unless IPAddressEX overloads ==, this test does not match a
-                // merely default-valued address.
                 if (mIpAddressEx == mIpAddressExDefault)
                 {
                     mIpAddressEx = incoming.mIpAddressEx;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Agilent.TMFramework.Connectivity.LanServerDiscovery;
 using Agilent.TMFramework.Connectivity.IoConfigurationModel;
 using Agilent.TMFramework.Connectivity.ApplicationUtilities;
-using Res = TMFramework.Resources.Strings;
 
 namespace Agilent.TMFramework.Connectivity
 {

@@ -288,9 +288,7 @@ namespace Agilent.TMFramework.Connectivity
                 return null;
             }
             string newKey = key.ToUpperInvariant();
-            // The comparison uses the key exactly as passed in, not the upper-cased copy, so an
-            // alternate key given in a different case finds nothing.
-            var Alternates = from e in m_mergedTable.Values where e.AlternateTreeViewKey == key select e;
+            var Alternates = from e in m_mergedTable.Values where e.AlternateTreeViewKey == newKey select e;
             return Alternates.FirstOrDefault();
         }
 

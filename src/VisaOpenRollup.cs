@@ -196,12 +196,12 @@ namespace Agilent.TMFramework.Connectivity
 
             foreach (var s in analysisData)
             {
-                if ((VisaResource.ResourceClassEnum.Unknown != s.ResourceClass)
+                if ((VisaResource.ResourceClassEnum.Instr != s.ResourceClass)
                     &&
                     (VisaResource.ResourceClassEnum.Socket != s.ResourceClass))
                 {
                     //
-                    // Only unknown and socket resource classes are represented in this table.
+                    // Only instrument and socket resource classes are represented in this table.
                     //
                     continue;
                 }

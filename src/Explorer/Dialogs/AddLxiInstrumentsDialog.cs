@@ -4460,7 +4460,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
             // rows here.
             list.Add(item);
             Thread.Sleep(10);
-            int index = list.Count - 1;
+            int index = list.IndexOf(item);
             return index;
         }
 
@@ -5138,6 +5138,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
             this.ipAddressEditorControlManual.Name = "ipAddressEditorControlManual";
             this.ipAddressEditorControlManual.ReadOnly = false;
             this.ipAddressEditorControlManual.ShowIpAddressOnly = false;
+            this.ipAddressEditorControlManual.IpAddressChanged += new System.EventHandler(this.ipAddressEditorControlManual_IpAddressChanged);
             // 
             // groupIdentificationManualTab
             // 

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using Ivi.ConfigServer.Interop;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Agilent.TMFramework.Connectivity.Model.DerivedElements.PxiChassisMVC
 {

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Agilent.TMFramework.AppUtil;
+using Agilent.TMFramework.ApplicationUtilities.ComponentModel;
+using Agilent.TMFramework.Connectivity;
+using Agilent.TMFramework.Connectivity.Explorer;
+using Xunit;
+
+public class ShellTests
+{
+    static ShellTests()
+    {
+        // Settings files go to a folder of this test run, not to the user's home.
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "ShellTests-" + Guid.NewGuid().ToString("N")));
+    }
+
+    [Fact]
+    public void Settings_AreKeptPerScopeAndPersisted()
+    {
+        string key = "Test." + Guid.NewGuid().ToString("N");
+        SettingsManager settings = new SettingsManager();
+        Assert.Null(settings.ConfigSettings.GetValue(key));
+        settings.UserSettings.AddSetting(key, "1", SettingsScope.Application);
+        settings.UserSettings.SetValue(key, "2");
+        settings.ConfigSettings.SetValue(key, "3");
+
+        SettingsManager reread = new SettingsManager();
+        Assert.False(reread.UserSettings.FindSetting(key, SettingsScope.User));
+        Assert.True(reread.UserSettings.FindSetting(key, SettingsScope.Application));
+        Assert.Equal("2", reread.UserSettings.GetValue(key));
+        Assert.Equal("3", new ConfigSettings().GetValue(key));
+    }
+
+    [Fact]
+    public void Undo_TakesBackTheLastOperationInReverseOrder()
+    {
+        List<object> done = new List<object>();
+        UndoStack undo = new UndoStack();
+        UndoActionHandler handler = payload => done.Add(payload);
+        undo.RecordUndoAction(new UndoAction(UndoActionType.View, "a", handler));
+        undo.RecordUndoBegin();
+        undo.RecordUndoAction(new UndoAction(UndoActionType.View, "b", handler));
+        undo.RecordUndoBegin();
+        undo.RecordUndoAction(new UndoAction(UndoActionType.View, "c", handler));
+        undo.RecordUndoEnd();
+        undo.RecordUndoEnd();
+
+        undo.Undo();
+        Assert.Equal(new object[] { "c", "b" }, done);
+        undo.Undo();
+        undo.Undo();
+        Assert.Equal(new object[] { "c", "b", "a" }, done);
+    }
+
+    [Fact]
+    public void Start_ShowsConfiguredTree_ServesRemoteInterface_AndCloses()
+    {
+        ApplicationServices services = Program.CreateServices();
+        string address = "http://127.0.0.1:" + FreePort() + "/IoConfig";
+        services.SettingsManager.ConfigSettings.SetValue(Program.RemoteInterfaceAddressSetting, address);
+        using (MainWindow window = new MainWindow(services))
+        {
+            window.Show();
+            Application.DoEvents();
+
+            IxTreeNode root = window.ContextView.PhysicalStructureRoot;
+            Assert.IsType<IocSystem>(root.IocElement);
+            IocElement[] interfaces = window.Controller.MasterModel.GetInterfaces();
+            Assert.NotEmpty(interfaces);
+            foreach (IocElement element in interfaces)
+            {
+                Assert.Same(element, window.ContextView.GetEquivalentValue(element).IocElement);
+            }
+
+            window.ContextView.SetSelectedElement(interfaces[0]);
+            Assert.NotNull(window.PropertiesView);
+
+            ChannelFactory<IRemoteInterface> factory = new ChannelFactory<IRemoteInterface>(new BasicHttpBinding(), address);
+            Task<StatusList> call = Task.Run(() => factory.CreateChannel().GetInterfacesRemote());
+            while (!call.Wait(20))
+            {
+                Application.DoEvents();
+            }
+            Assert.Equal(interfaces.Select(i => ((IocInterface)i).VisaInterfaceId).OrderBy(s => s),
+                         call.Result.Select(s => s.VisaId).OrderBy(s => s));
+            window.Close();
+        }
+    }
+
+    [Fact]
+    public void ModelChangesShowInTree_AndDeleteRequestIsCarriedOut()
+    {
+        using (MainWindow window = new MainWindow(Program.CreateServices()))
+        {
+            IocInstrument instrument = AddTcpipInstrument(window.Controller);
+            IxTreeNode node = window.ContextView.GetEquivalentValue(instrument);
+            Assert.Same(window.ContextView.GetEquivalentValue(window.Controller.MasterModel.FindElement(instrument.ParentHashKey)), node.Parent);
+
+            window.Controller.RequestDeleteElement(node);
+            Assert.False(window.Controller.MasterModel.ContainsEquivalent(instrument));
+            Assert.Null(window.ContextView.GetEquivalentValue(instrument));
+        }
+    }
+
+    // Issue 12.1: ending an in-place rename without a new label keeps the element's own label.
+    [Fact]
+    public void RenameEndedWithoutLabel_KeepsExplicitName()
+    {
+        IocContextView view;
+        IocContextController controller = NewExplorer(out view);
+        IocInstrument instrument = AddTcpipInstrument(controller);
+        instrument.ExplicitName = "Bench scope";
+        IxTreeNode node = view.GetEquivalentValue(instrument);
+
+        controller.RequestRenameNodeEvent(view.Controls[0], new NodeLabelEditEventArgs(node, null));
+        Assert.Equal("Bench scope", instrument.ExplicitName);
+    }
+
+    // Issue 12.2: the context menu's requests act on the right-clicked node, not on the selected one.
+    [Fact]
+    public void ContextMenuRequests_ActOnRightClickedNode()
+    {
+        IocContextView view;
+        IocContextController controller = NewExplorer(out view);
+        IocInstrument instrument = AddTcpipInstrument(controller);
+        IxTreeNode node = view.GetEquivalentValue(instrument);
+        view.SetSelectedIxTreeNode(view.PhysicalStructureRoot);
+        ((IxTreeView)view.Controls[0]).ContextIxTreeNode = node;
+        List<IocExplorerEventArgs> events = new List<IocExplorerEventArgs>();
+        controller.SendIocExplorerEvent += (s, e) => events.Add(e);
+
+        view.ClearElement_Click(null, EventArgs.Empty);
+        view.InstrumentWebInterface_Click(null, EventArgs.Empty);
+        Assert.Equal(new[] { IocExplorerEventType.ClearResource, IocExplorerEventType.InstrumentWebInterface }, events.Select(e => e.EventType));
+        Assert.All(events, e => Assert.Same(node, e.EventPayload));
+    }
+
+    // Issue 12.4: a property without a value does not fail the whole remote call.
+    [Fact]
+    public void GetPropertiesRemote_ListsPropertiesWithoutValue()
+    {
+        IocContextView view;
+        IocContextController controller = NewExplorer(out view);
+        IocInstrument instrument = AddTcpipInstrument(controller);
+        instrument.ExplicitName = null;
+
+        List<PropertyPair> properties = controller.GetPropertiesRemote(instrument.VisaAddress);
+        Assert.Contains(properties, p => p.Key == "VisaAddress" && p.Value == instrument.VisaAddress);
+    }
+
+    private static IocContextController NewExplorer(out IocContextView view)
+    {
+        ApplicationServices services = Program.CreateServices();
+        view = new IocContextView(services);
+        IocContextController controller = new IocContextController(view, services);
+        view.ContextController = controller;
+        return controller;
+    }
+
+    private static IocInstrument AddTcpipInstrument(IocContextController controller)
+    {
+        IocInterfaceTcpip tcpip = new IocInterfaceTcpip();
+        tcpip.VisaInterfaceId = "TCPIP7";
+        controller.MasterModel.AddElement(tcpip);
+        IocInstrument instrument = tcpip.NewInstrument();
+        instrument.VisaAddress = "TCPIP7::127.0.0.9::inst0::INSTR";
+        controller.MasterModel.AddElement(instrument);
+        return instrument;
+    }
+
+    private static int FreePort()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+}
