@@ -172,4 +172,12 @@ namespace Agilent.TMFramework.Connectivity
 		Warning,
 		Error
 	}
+
+	/// <summary>VISA logging destination, stored as OFF, ODS or SICL (VisaOption.Logging).</summary>
+	public enum LoggingValue
+	{
+		Off,
+		DebugWindow,
+		EventViewer
+	}
 }

@@ -83,6 +83,28 @@ public class PropertiesTests
     }
 
     [Fact]
+    public void InterfaceDialog_RefusesALogicalUnitThatIsNotANumberAndWritesTheIds()
+    {
+        IocInterfaceVxi vxi = new IocInterfaceVxi();
+        vxi.VisaInterfaceId = "VXI0";
+        vxi.LogicalUnit = "16";
+        IocElementPropertiesDialog dialog = vxi.CreateDefaultPropertiesDialog(new IocModel(), new ApplicationServices());
+        dialog.Show();
+        TextBox[] boxes = dialog.Controls.OfType<TextBox>().ToArray();
+        Button ok = Find<Button>(dialog, "buttonOK");
+
+        boxes[2].Text = "sixteen";
+        Assert.False(ok.Enabled);
+        boxes[2].Text = "17";
+        boxes[0].Text = "VXI1";
+        Assert.True(ok.Enabled);
+        ok.PerformClick();
+
+        Assert.Equal("VXI1", vxi.VisaInterfaceId);
+        Assert.Equal("17", vxi.LogicalUnit);
+    }
+
+    [Fact]
     public void Pane_ShowsTheElementsValuesAndFailedStateWithItsDetails()
     {
         IocInterfaceVxi vxi = new IocInterfaceVxi();

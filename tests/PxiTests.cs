@@ -53,26 +53,36 @@ namespace IoConfig.Tests
 			return (T)parent.Controls.Find(name, true)[0];
 		}
 
+		/// <summary>
+		/// Opens the chassis dialog and clicks segment 2 of trigger line 2.
+		/// </summary>
+		private static Form OpenDialogAndSelectSegment(IocChassisPxi chassis, IocModel model)
+		{
+			Form dialog = chassis.CreateDefaultPropertiesDialog(model, Program.CreateServices());
+			dialog.Show();
+			PictureBox segment = Find<PictureBox>(Find<Control>(dialog, "singleTriggerRouteControl3"), "_pbTrigSegment2");
+			typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(segment, new object[] { EventArgs.Empty });
+			return dialog;
+		}
+
 		[Fact]
 		public void ReservingASegmentInTheDialog_ReservesItInTheStandIn_AndTheReopenedDialogShowsIt()
 		{
 			IocModel model = new IocModel();
 			new DiscoverPxiResources().GetPersistedResources(model);
 			IocChassisPxi chassis = (IocChassisPxi)model.FindElement("PXI0::1::BACKPLANE");
-			ApplicationServices services = Program.CreateServices();
-			using (Form dialog = chassis.CreateDefaultPropertiesDialog(model, services))
+
+			using (Form dialog = OpenDialogAndSelectSegment(chassis, model))
 			{
-				dialog.Show();
-				Control row = Find<Control>(dialog, "singleTriggerRouteControl3");
-				// A click on segment 2 of trigger line 2, then Set with the preselected "reserve".
-				typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
-					.Invoke(Find<PictureBox>(row, "_pbTrigSegment2"), new object[] { EventArgs.Empty });
+				// Set with the preselected choice, reserve.
 				Find<Button>(dialog, "m_setButton").PerformClick();
 			}
 
-			Assert.Equal(TriggerBusStates.StaticReservation, new IocChassisModel().GetBusSegmentState(1, 2, 2));
-			Assert.False(m_chassis.BusSegmentStaticCouldSet(1, 2, 2, true));
-			Assert.True(m_chassis.BusSegmentStaticCouldSet(1, 2, 2, false));
+			Assert.Equal(TriggerBusStates.StaticReservation, m_chassis.GetBusSegmentState(1, 2, 2));
+			using (Form dialog = OpenDialogAndSelectSegment(chassis, model))
+			{
+				Assert.Equal("Can be unreserved", Find<ChassisDialogTriggerSetControl>(dialog, "chassisDialogTriggerSetControl1").Message);
+			}
 		}
 
 		[Fact]
