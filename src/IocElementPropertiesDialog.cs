@@ -163,12 +163,14 @@ namespace Agilent.TMFramework.Connectivity
         #region Methods
 
         /// <summary>
-        /// Fills the dialog from the element. The base sets the default title.
+        /// Fills the dialog from the element. The base sets the default title and action text.
         /// </summary>
         public virtual void UpdatePropertiesDialog()
         {
             if (m_IocElement != null && DialogTitle.Length == 0)
                 DialogTitle = String.Format(ResMgr.GetString("Element_ViewTitle"), m_IocElement.DisplayName);
+            if (DialogAction.Length == 0)
+                DialogAction = ResMgr.GetString("Element_ViewDescription");
         }
 
         /// <summary>

@@ -72,6 +72,8 @@ namespace Agilent.TMFramework.Connectivity
             m_portTextBox = AddRow("Socket port:", new TextBox());
             m_autoIdentifyCheckBox = AddRow("Identification:", new CheckBox());
             m_autoIdentifyCheckBox.Text = "Identify automatically";
+            m_socketCheckBox.Name = "m_socketCheckBox";
+            m_portTextBox.Name = "m_portTextBox";
             m_hostTextBox.TextChanged += new EventHandler(this.ValidateEntries);
             m_socketCheckBox.CheckedChanged += new EventHandler(this.ValidateEntries);
             m_deviceNameTextBox.TextChanged += new EventHandler(this.ValidateEntries);

@@ -105,6 +105,30 @@ public class PropertiesTests
     }
 
     [Fact]
+    public void LanInstrumentDialog_RefusesAPortOutOfRangeAndWritesASocketAddress()
+    {
+        IocInterfaceTcpip lan = new IocInterfaceTcpip();
+        lan.VisaInterfaceId = "TCPIP0";
+        IocInstrumentTcpip instrument = (IocInstrumentTcpip)lan.NewInstrument();
+        instrument.UpdateVisaSiclAddressForRemote("inst0", "127.0.0.5");
+        IocElementPropertiesDialog dialog = instrument.CreateDefaultPropertiesDialog(new IocModel(), new ApplicationServices());
+        dialog.Show();
+        TextBox port = Find<TextBox>(dialog, "m_portTextBox");
+        Button ok = Find<Button>(dialog, "buttonOK");
+
+        Find<CheckBox>(dialog, "m_socketCheckBox").Checked = true;
+        port.Text = "70000";
+        Assert.False(ok.Enabled);
+        port.Text = "5025";
+        Assert.True(ok.Enabled);
+        ok.PerformClick();
+
+        Assert.True(instrument.IsSocket);
+        Assert.Equal(5025, instrument.PortNumber);
+        Assert.EndsWith("::5025::SOCKET", instrument.VisaAddress);
+    }
+
+    [Fact]
     public void Pane_ShowsTheElementsValuesAndFailedStateWithItsDetails()
     {
         IocInterfaceVxi vxi = new IocInterfaceVxi();

@@ -54,34 +54,53 @@ namespace IoConfig.Tests
 		}
 
 		/// <summary>
-		/// Opens the chassis dialog and clicks segment 2 of trigger line 2.
+		/// Opens the chassis dialog and clicks a segment or bridge of a trigger line's row.
 		/// </summary>
-		private static Form OpenDialogAndSelectSegment(IocChassisPxi chassis, IocModel model)
+		private static Form OpenDialogAndClick(string row, string part)
 		{
+			IocModel model = new IocModel();
+			new DiscoverPxiResources().GetPersistedResources(model);
+			IocChassisPxi chassis = (IocChassisPxi)model.FindElement("PXI0::1::BACKPLANE");
 			Form dialog = chassis.CreateDefaultPropertiesDialog(model, Program.CreateServices());
 			dialog.Show();
-			PictureBox segment = Find<PictureBox>(Find<Control>(dialog, "singleTriggerRouteControl3"), "_pbTrigSegment2");
-			typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(segment, new object[] { EventArgs.Empty });
+			PictureBox picture = Find<PictureBox>(Find<Control>(dialog, row), part);
+			typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(picture, new object[] { EventArgs.Empty });
 			return dialog;
 		}
 
 		[Fact]
 		public void ReservingASegmentInTheDialog_ReservesItInTheStandIn_AndTheReopenedDialogShowsIt()
 		{
-			IocModel model = new IocModel();
-			new DiscoverPxiResources().GetPersistedResources(model);
-			IocChassisPxi chassis = (IocChassisPxi)model.FindElement("PXI0::1::BACKPLANE");
-
-			using (Form dialog = OpenDialogAndSelectSegment(chassis, model))
+			// Segment 2 of trigger line 2.
+			using (Form dialog = OpenDialogAndClick("singleTriggerRouteControl3", "_pbTrigSegment2"))
 			{
 				// Set with the preselected choice, reserve.
 				Find<Button>(dialog, "m_setButton").PerformClick();
 			}
 
 			Assert.Equal(TriggerBusStates.StaticReservation, m_chassis.GetBusSegmentState(1, 2, 2));
-			using (Form dialog = OpenDialogAndSelectSegment(chassis, model))
+			using (Form dialog = OpenDialogAndClick("singleTriggerRouteControl3", "_pbTrigSegment2"))
 			{
 				Assert.Equal("Can be unreserved", Find<ChassisDialogTriggerSetControl>(dialog, "chassisDialogTriggerSetControl1").Message);
+			}
+		}
+
+		[Fact]
+		public void RoutingABridgeInTheDialog_RoutesItInTheStandIn_AndTheReopenedDialogOffersOnlyItsRemoval()
+		{
+			// The bridge between segments 1 and 2 of trigger line 0: Set is enabled once "route right" is picked.
+			using (Form dialog = OpenDialogAndClick("singleTriggerRouteControl1", "_pbBridge1to2"))
+			{
+				Assert.False(Find<Button>(dialog, "m_setButton").Enabled);
+				Find<RadioButton>(dialog, "m_choice1").PerformClick();
+				Find<Button>(dialog, "m_setButton").PerformClick();
+			}
+
+			Assert.Equal(TriggerRouteStates.StaticRouteRight, m_chassis.GetTriggerRouteState(1, 0, 1, 2));
+			using (Form dialog = OpenDialogAndClick("singleTriggerRouteControl1", "_pbBridge1to2"))
+			{
+				Assert.Equal("The static route can only be removed", Find<ChassisDialogTriggerSetControl>(dialog, "chassisDialogTriggerSetControl1").Message);
+				Assert.True(Find<RadioButton>(dialog, "m_choice1").Checked);
 			}
 		}
 

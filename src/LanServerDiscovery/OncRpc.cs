@@ -50,7 +50,9 @@ namespace Agilent.TMFramework.Connectivity.LanServerDiscovery
 				uint xid;
 				byte[] call = Vxi11GetPortCall(out xid);
 				udp.Client.ReceiveTimeout = Math.Max(1, timeoutMs);
-				udp.Send(call, call.Length, new IPEndPoint(host, PortMapperPort));
+				// Connected, so a host without a port mapper is known at once from its ICMP reply.
+				udp.Connect(host, PortMapperPort);
+				udp.Send(call, call.Length);
 				try
 				{
 					IPEndPoint from = null;

@@ -2836,7 +2836,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
 
             if (index >= 0)
             {
-                targetHostname = hostname.Substring(index);
+                targetHostname = hostname.Substring(0, index);
             }
 
             string interfaceName = iochost.VisaInterfaceId;
