@@ -24,6 +24,12 @@ namespace IoConfig.Tests
 		private readonly string m_dir;
 		private readonly IocDiscoveryManager m_manager;
 
+		static DiscoveryTests()
+		{
+			// Settings files go to a folder of this test run, not to the user's home.
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "DiscoveryTests-" + Guid.NewGuid().ToString("N")));
+		}
+
 		public DiscoveryTests()
 		{
 			m_dir = Path.Combine(Path.GetTempPath(), "discovery-test-" + Guid.NewGuid().ToString("N"));
@@ -32,7 +38,6 @@ namespace IoConfig.Tests
 			File.WriteAllText(seed, File.ReadAllText(StubFile("IoConfigStore", "seed", "ioconfig.seed"))
 				+ "\n[INTF1\\VISADev\\TCPIP0::240.0.0.1::inst0\\" + Unreachable + "]\nDriver=sz:INSTR\nPrefix=sz:INSTR\n"
 				+ "SiclAddress=sz:lan[240.0.0.1]:inst0\nAutoIdentify=sz:1\nIPAddress=sz:240.0.0.1\nAddressType=sz:1\nIdnIdentificationType=sz:idn\n");
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(m_dir, "config"));
 			Environment.SetEnvironmentVariable("IOCONFIG_STORE", Path.Combine(m_dir, "store"));
 			Environment.SetEnvironmentVariable("IOCONFIG_STATE", Path.Combine(m_dir, "state"));
 			Environment.SetEnvironmentVariable("IOCONFIG_SEED", seed);
