@@ -13,7 +13,8 @@ namespace Agilent.TMFramework.Connectivity
 	/// An agent is called by reflection. Its members: properties DriverName, VisaInterfaceType,
 	/// SiclNamePrefix, FirstLogicalUnit, AutoConfigPriority, SelectionEntry, DescriptionText, and
 	/// GetInterfaces(), which returns the interfaces of its kind present in the computer as
-	/// Dictionary&lt;string, string&gt;[] (keys HardwareId, Description, Details, Number, BoardNumber).
+	/// Dictionary&lt;string, string&gt;[] (keys HardwareId, Description, Details, Number, BoardNumber,
+	/// AutoConfig).
 	/// An interface section stores the HardwareId of the interface it configures.
 	/// </remarks>
 	public static class IocAgent
@@ -251,13 +252,20 @@ namespace Agilent.TMFramework.Connectivity
 			return IocUtility.GenericDeleteInterfaceEntry(section) ? 1 : 0;
 		}
 
-		/// <summary>Stores every unconfigured interface the agent reports.</summary>
+		/// <summary>
+		/// Stores every unconfigured interface the agent reports, except those whose hardware entry
+		/// says AutoConfig=0 (they are added by hand).
+		/// </summary>
 		public static void AutoConfig(int agent)
 		{
-			int unconfigured = GetUnconfiguredInterfaceCount(agent);
-			for (int i = 0; i < unconfigured; i++)
+			for (int pass = GetUnconfiguredInterfaceCount(agent); pass > 0; pass--)
 			{
-				IocInterface iface = GetUnconfiguredInterface(agent, 0);
+				int index = GetUnconfiguredHardware(agent).FindIndex(delegate(Dictionary<string, string> h) { return Lookup(h, "AutoConfig", "1") != "0"; });
+				if (index < 0)
+				{
+					break;
+				}
+				IocInterface iface = GetUnconfiguredInterface(agent, index);
 				IoLog.Message(string.Format("Auto-configuring {0} ({1})", iface.VisaInterfaceId, iface.Description), "IocAgent.AutoConfig");
 				s_configDataManager.SaveElement(iface);
 			}

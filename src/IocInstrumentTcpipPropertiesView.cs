@@ -386,6 +386,10 @@ namespace Agilent.TMFramework.Connectivity
         public override void UpdateDetailedView()
         {
             base.UpdateDetailedView();
+            m_siclAddressControl.Visible = DetailedView;
+            m_horizontalRuleControl2.Visible = DetailedView;
+            m_autoIdentifyControl.Visible = DetailedView;
+            m_addressCheckControl.Visible = DetailedView;
         }
 
         public override void ShowHelp()

@@ -75,7 +75,6 @@ namespace Agilent.TMFramework.Connectivity
                 {
                     if (!device.IsPxi)
                     {
-                        device.IoLibVerified = false;
                         elements.Add(device);
                     }
                 }
@@ -123,6 +122,7 @@ namespace Agilent.TMFramework.Connectivity
                 return iocm;
             }
 
+            // Like the interfaces prepared for DiscoverModel, the copy is not IO library verified.
             IocElement copy = element.MakeCopy();
             copy.IoLibVerified = false;
             LogProgress(ResMgr.GetString("Progress_VisaDiscovery", copy.DisplayName));

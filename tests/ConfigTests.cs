@@ -179,6 +179,19 @@ namespace IoConfig.Tests
 		}
 
 		[Fact]
+		public void AutoConfigurationStoresAllButHandConfiguredHardware()
+		{
+			m_discovery.AutoConfigureInterfaces();
+
+			IocModel read = Discover();
+			Assert.Equal("USB/GPIB converter MY4400123", read.FindElement("GPIB1").Description);
+			Assert.False(read.ContainsKey("ASRL2"));
+			Assert.False(read.ContainsKey("VXI0"));
+			IocInterfaceTypeSelection serial = Array.Find(m_discovery.GetAvailableInterfaceTypes(), t => IocAgent.GetDriverName(t.AgentIndex) == "serial");
+			Assert.Equal(1, serial.InterfaceCount);
+		}
+
+		[Fact]
 		public void DuplicateSiclNameWarnsUntilWarningsAreReset()
 		{
 			using (IoRegistry root = new IoRegistry())

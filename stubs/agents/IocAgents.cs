@@ -3,7 +3,7 @@
 // unit, auto-configuration priority, texts for the Add Interface dialog) and reports the interfaces of its kind
 // that the hardware file lists. The hardware file is $IOCONFIG_HARDWARE (default ~/.ioconfig/hardware.txt):
 // one interface per line, "<KIND><TAB>key=value<TAB>key=value...", '#' starts a comment. Keys: HardwareId
-// (unique), Description, Details, Number (preferred interface number), BoardNumber.
+// (unique), Description, Details, Number (preferred interface number), BoardNumber, AutoConfig (0 = added by hand only).
 // This one source is built once per agent name (AssemblyName <Name>IocAgent); IocAgent loads the type that
 // carries the file's name and calls these members by reflection.
 using System;

@@ -95,15 +95,15 @@ namespace Agilent.TMFramework.Connectivity
 		/// Enabling puts the IO libraries' gpib-32.dll in place and keeps the other file as
 		/// gpib-32.orig.dll; disabling swaps them back. The saved status becomes 4 (ours, another
 		/// kept; or none left) or 1 (ours, nothing kept) after enabling, 2 (the other's) after
-		/// disabling.
+		/// disabling. True when the library is then switched as asked.
 		/// </summary>
 		private static bool SwitchGpib32(string directory, bool enable, bool sysWow64)
 		{
 			string active = Path.Combine(directory, "gpib-32.dll");
 			string kept = Path.Combine(directory, "gpib-32.orig.dll");
 			string swap = Path.Combine(directory, "gpib-32.swap.dll");
-			bool ours = IocUtility.GetGpib32Status(sysWow64) == Gpib32Status.AgtInstalledFile
-				|| IocUtility.GetGpib32Status(sysWow64) == Gpib32Status.OverWrtByAgt;
+			Gpib32Status current = IocUtility.GetGpib32Status(sysWow64);
+			bool ours = current == Gpib32Status.AgtInstalledFile || current == Gpib32Status.OverWrtByAgt;
 			if (ours != enable && File.Exists(kept))
 			{
 				if (File.Exists(active))
@@ -130,7 +130,8 @@ namespace Agilent.TMFramework.Connectivity
 			{
 				IoRegistry.Gpib32Status = status;
 			}
-			return true;
+			current = IocUtility.GetGpib32Status(sysWow64);
+			return enable == (current == Gpib32Status.AgtInstalledFile || current == Gpib32Status.OverWrtByAgt);
 		}
 
 		public void Dispose()
