@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Resources;
 using System.Windows.Forms;
 using Agilent.TMFramework.Connectivity;
 using Agilent.TMFramework.Connectivity.DriverUpdate;
@@ -15,8 +16,10 @@ using Xunit;
 /// The driver update and IO library version update dialogs over the fixtures in stubs/web: the driver
 /// catalogue, the version XML and the sample IVI configuration store.
 /// </summary>
+[Collection("IoConfigStore")]
 public class DriverUpdateTests : IDisposable
 {
+	private static readonly string s_newVersion = new ResourceManager("Agilent.TMFramework.Connectivity.Res", typeof(IocModel).Assembly).GetString("VersionUpdate_NewUpdateAvailable");
 	private readonly string m_dir = Path.Combine(Path.GetTempPath(), "DriverUpdateTests-" + Guid.NewGuid().ToString("N"));
 
 	public DriverUpdateTests()
@@ -102,8 +105,6 @@ public class DriverUpdateTests : IDisposable
 			Assert.Equal(s_newVersion, view.UpdateStatusDescription);
 		}
 	}
-
-	private static readonly string s_newVersion = new System.Resources.ResourceManager("Agilent.TMFramework.Connectivity.Res", typeof(IocModel).Assembly).GetString("VersionUpdate_NewUpdateAvailable");
 
 	[Theory]
 	[InlineData("17.3.0.0", "available", "18.2.0.0")]

@@ -432,7 +432,8 @@ void uninitialize_dll(void) { clear_tables(); }
 void get_reg_rsrc_info(void) { }
 void initialize_resource_info(void) { }
 void uninitialize_resource_info(void) { clear_tables(); }
-void setup_visa_intf(int hwnd, const char *section) { (void)hwnd; log_line("setup_visa_intf", section, NULL); }
+/* The VISA interface needs no extra set-up here (no wrapper libraries to prepare). */
+void setup_visa_intf(int hwnd, const char *section) { (void)hwnd; (void)section; }
 
 struct status_entry { char section[64]; char driver[64]; int valid; struct status_entry *next; };
 static struct status_entry *s_status;
