@@ -138,7 +138,7 @@ public class ShellTests
 
         view.ClearElement_Click(null, EventArgs.Empty);
         view.InstrumentWebInterface_Click(null, EventArgs.Empty);
-        Assert.Equal(new[] { IocExplorerEventType.ClearResource, IocExplorerEventType.InstrumentWebInterface }, events.Select(e => e.EventType));
+        Assert.Equal(new[] { IocExplorerEventType.ClearResource, IocExplorerEventType.InstrumentWebInterface }, events.Select(e => e.EventType).ToArray());
         Assert.All(events, e => Assert.Same(node, e.EventPayload));
     }
 
@@ -149,7 +149,7 @@ public class ShellTests
         IocContextView view;
         IocContextController controller = NewExplorer(out view);
         IocInstrument instrument = AddTcpipInstrument(controller);
-        instrument.ExplicitName = null;
+        instrument.Description = null;
 
         List<PropertyPair> properties = controller.GetPropertiesRemote(instrument.VisaAddress);
         Assert.Contains(properties, p => p.Key == "VisaAddress" && p.Value == instrument.VisaAddress);
