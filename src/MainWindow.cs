@@ -36,7 +36,6 @@ namespace Agilent.TMFramework.Connectivity
             ClientSize = new Size(760, 520);
             m_split = new SplitContainer();
             m_split.Dock = DockStyle.Fill;
-            m_split.SplitterDistance = 300;
             m_view.Dock = DockStyle.Fill;
             m_split.Panel1.Controls.Add(m_view);
             StatusStrip statusStrip = new StatusStrip();
@@ -44,6 +43,7 @@ namespace Agilent.TMFramework.Connectivity
             statusStrip.Items.Add(m_status);
             Controls.Add(m_split);
             Controls.Add(statusStrip);
+            m_split.SplitterDistance = 380;
 
             Menu = new MainMenu(new MenuItem[] {
                 new MenuItem("&File", new MenuItem[] {
@@ -130,7 +130,7 @@ namespace Agilent.TMFramework.Connectivity
             {
                 case IocExplorerEventType.UpdateSelectedNode:
                 case IocExplorerEventType.UpdatePropertiesView:
-                    ShowPropertiesView(m_controller.SelectedIxTreeNode);
+                    ShowPropertiesView(node ?? m_controller.SelectedIxTreeNode);
                     break;
                 case IocExplorerEventType.UpdateExplorerStatus:
                     UpdateStatus();

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
-using System.Threading.Tasks;
+using System.Threading;
 using System.Windows.Forms;
 using Agilent.TMFramework.AppUtil;
 using Agilent.TMFramework.ApplicationUtilities.ComponentModel;
@@ -60,48 +61,55 @@ public class ShellTests
     }
 
     [Fact]
-    public void Start_ShowsConfiguredTree_ServesRemoteInterface_AndCloses()
+    public void Start_ServesConfiguredInterfacesToRemoteClient_AndExitsOnRequest()
     {
-        ApplicationServices services = Program.CreateServices();
+        string dir = Path.Combine(Path.GetTempPath(), "ShellStart-" + Guid.NewGuid().ToString("N"));
         string address = "http://127.0.0.1:" + FreePort() + "/IoConfig";
-        services.SettingsManager.ConfigSettings.SetValue(Program.RemoteInterfaceAddressSetting, address);
-        using (MainWindow window = new MainWindow(services))
+        string settings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dir, "config"));
+        new ConfigSettings().SetValue(Program.RemoteInterfaceAddressSetting, address);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
+
+        ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + typeof(MainWindow).Assembly.Location + "\"");
+        info.UseShellExecute = false;
+        info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(dir, "config");
+        info.EnvironmentVariables["IOCONFIG_STORE"] = Path.Combine(dir, "store");
+        info.EnvironmentVariables["IOCONFIG_STATE"] = Path.Combine(dir, "state");
+        info.EnvironmentVariables["IOCONFIG_SEED"] = StubFile("ioconfig.seed");
+        info.EnvironmentVariables["IOCONFIG_HARDWARE"] = StubFile("hardware.txt");
+        using (Process program = Process.Start(info))
         {
-            window.Show();
-            Application.DoEvents();
-
-            IxTreeNode root = window.ContextView.PhysicalStructureRoot;
-            Assert.IsType<IocSystem>(root.IocElement);
-            IocElement[] interfaces = window.Controller.MasterModel.GetInterfaces();
-            Assert.NotEmpty(interfaces);
-            foreach (IocElement element in interfaces)
+            IRemoteInterface remote = new ChannelFactory<IRemoteInterface>(new BasicHttpBinding(), address).CreateChannel();
+            StatusList interfaces = null;
+            for (int i = 0; i < 240 && interfaces == null; i++)
             {
-                Assert.Same(element, window.ContextView.GetEquivalentValue(element).IocElement);
+                try
+                {
+                    interfaces = remote.GetInterfacesRemote();
+                }
+                catch (CommunicationException)
+                {
+                    Thread.Sleep(500);
+                }
             }
+            Assert.Equal(new[] { "ASRL1", "GPIB0", "GPIB1", "PXI0", "TCPIP0", "USB0" }, interfaces.Select(s => s.VisaId).OrderBy(s => s).ToArray());
 
-            window.ContextView.SetSelectedElement(interfaces[0]);
-            Assert.NotNull(window.PropertiesView);
-
-            ChannelFactory<IRemoteInterface> factory = new ChannelFactory<IRemoteInterface>(new BasicHttpBinding(), address);
-            Task<StatusList> call = Task.Run(() => factory.CreateChannel().GetInterfacesRemote());
-            while (!call.Wait(20))
-            {
-                Application.DoEvents();
-            }
-            Assert.Equal(interfaces.Select(i => ((IocInterface)i).VisaInterfaceId).OrderBy(s => s),
-                         call.Result.Select(s => s.VisaId).OrderBy(s => s));
-            window.Close();
+            remote.ExitConnectionExpert();
+            Assert.True(program.WaitForExit(30000));
         }
     }
 
     [Fact]
-    public void ModelChangesShowInTree_AndDeleteRequestIsCarriedOut()
+    public void ModelChangesShowInTree_SelectionShowsProperties_AndDeleteRequestIsCarriedOut()
     {
         using (MainWindow window = new MainWindow(Program.CreateServices()))
         {
             IocInstrument instrument = AddTcpipInstrument(window.Controller);
             IxTreeNode node = window.ContextView.GetEquivalentValue(instrument);
             Assert.Same(window.ContextView.GetEquivalentValue(window.Controller.MasterModel.FindElement(instrument.ParentHashKey)), node.Parent);
+
+            ((IxTreeView)window.ContextView.Controls[0]).FireUnknownSelectNodeEvent(node);
+            Assert.IsType<IocInstrumentTcpipPropertiesView>(window.PropertiesView);
 
             window.Controller.RequestDeleteElement(node);
             Assert.False(window.Controller.MasterModel.ContainsEquivalent(instrument));
@@ -173,6 +181,16 @@ public class ShellTests
         instrument.VisaAddress = "TCPIP7::127.0.0.9::inst0::INSTR";
         controller.MasterModel.AddElement(instrument);
         return instrument;
+    }
+
+    private static string StubFile(string name)
+    {
+        DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(dir.FullName, "stubs")))
+        {
+            dir = dir.Parent;
+        }
+        return Path.Combine(dir.FullName, "stubs", "IoConfigStore", "seed", name);
     }
 
     private static int FreePort()
