@@ -58,9 +58,9 @@ namespace Agilent.TMFramework.Connectivity
                     new MenuItem("VISA &Open Report", delegate { m_controller.ShowVisaOpenReport(); }),
                     new MenuItem("64-bit VISA &Conflict Manager", delegate { m_controller.ShowVisa64ConflictManager(); }),
                     new MenuItem("-"),
-                    new MenuItem("Configure &Remote IO Server...", delegate { m_controller.ConfigureRemoteIoServer(); UpdateStatus(); }),
-                    new MenuItem("S&tart Remote IO Server", delegate { m_controller.StartRemoteIoServer(); UpdateStatus(); }),
-                    new MenuItem("Sto&p Remote IO Server", delegate { m_controller.StopRemoteIoServer(); UpdateStatus(); }),
+                    new MenuItem("Configure &Remote IO Server...", delegate { m_controller.ConfigureRemoteIoServer(); RemoteIoServerChanged(); }),
+                    new MenuItem("S&tart Remote IO Server", delegate { m_controller.StartRemoteIoServer(); RemoteIoServerChanged(); }),
+                    new MenuItem("Sto&p Remote IO Server", delegate { m_controller.StopRemoteIoServer(); RemoteIoServerChanged(); }),
                     new MenuItem("-"),
                     new MenuItem("Soft &Front Panel", delegate { m_controller.ShowSoftFrontPanel(m_controller.SelectedIxTreeNode); }),
                     new MenuItem("Check for IO Library &Updates...", delegate { ShowVersionUpdateDialog(); }) }) });
@@ -112,7 +112,15 @@ namespace Agilent.TMFramework.Connectivity
         {
             if (m_remoteHost != null)
             {
-                m_remoteHost.Abort();
+                try
+                {
+                    m_remoteHost.Close(TimeSpan.FromSeconds(5));
+                }
+                catch (Exception ex)
+                {
+                    IoLog.Error("Cannot close the remote interface: " + ex.Message, "MainWindow.OnFormClosed");
+                    m_remoteHost.Abort();
+                }
             }
             if (m_controller.IsSaveNeeded())
             {
@@ -187,7 +195,8 @@ namespace Agilent.TMFramework.Connectivity
                     m_controller.Modify488InterfaceResource(m_controller.SelectedIxTreeNode);
                     break;
                 case IocExplorerEventType.ApplicationExitSilent:
-                    Close();
+                    // Closed after the remote call that asked for it has returned.
+                    BeginInvoke(new MethodInvoker(Close));
                     break;
             }
         }
@@ -220,6 +229,15 @@ namespace Agilent.TMFramework.Connectivity
         {
             m_status.Text = (m_controller.IsRebootActionNeeded() ? "Reboot required. " : "")
                 + (m_controller.IsRemoteIoServerRunning() ? "Remote IO server running." : "");
+        }
+
+        /// <summary>
+        /// Show in the tree and the status line whether the interfaces are now shared remotely.
+        /// </summary>
+        private void RemoteIoServerChanged()
+        {
+            m_controller.UpdateRemotelySharedState();
+            UpdateStatus();
         }
 
         private void WriteConfigurationSummary()

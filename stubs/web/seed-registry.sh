@@ -6,7 +6,8 @@
 #   HKLM\SOFTWARE\IVI                       IviStandardRootDir = REGISTRY_DIR/ivi; its Bin holds the driver modules:
 #                                           AcmeDmm_64.dll, a copy of the built stub DLL (file version 1.0.0.0)
 #   HKLM\SOFTWARE\IVI\ConfigurationServer   MasterStore = stubs/Ivi.ConfigServer.Interop/IviConfigurationStore.xml
-#   HKLM\SOFTWARE\IVI\<vendor>\AcmeDmm\CurrentVersion\SFP\AcmeDmmPanel.exe   a soft front panel of that driver
+#   HKLM\SOFTWARE\IVI\<vendor>\AcmeDmm\CurrentVersion\SFP\AcmeDmmPanel.exe   a soft front panel of that driver:
+#                                           Bin/acmedmmpanel.exe is a copy of stubs/sfp/sfp-standin.sh
 #   HKLM\SOFTWARE\IVI\<vendor>\MMI\AcmeDmmMmi\ModelList\DMM-100              an MMI (Mono lower-cases the model)
 # <vendor> is the key segment the code names.
 set -e
@@ -22,6 +23,7 @@ values() { # KEY_DIR NAME=VALUE...
 }
 mkdir -p "$dir/ivi/Bin"
 cp "$2/Ivi.ConfigServer.Interop.dll" "$dir/ivi/Bin/AcmeDmm_64.dll"
+cp "$stubs/sfp/sfp-standin.sh" "$dir/ivi/Bin/acmedmmpanel.exe"
 values "$ivi" "IviStandardRootDir=$dir/ivi"
 values "$ivi/configurationserver" "MasterStore=$stubs/Ivi.ConfigServer.Interop/IviConfigurationStore.xml"
 values "$vendor/acmedmm/currentversion/sfp/acmedmmpanel.exe" "Description=ACME multimeter soft front panel" "InstallDir=$dir/ivi/Bin" "Version=2.0.0.0"
