@@ -1,6 +1,10 @@
 using System;
 using System.Drawing;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
+using System.Threading;
 using System.Windows.Forms;
 using Agilent.TMFramework.ApplicationUtilities.ComponentModel;
 using Agilent.TMFramework.Connectivity.Explorer;
@@ -82,8 +86,8 @@ namespace Agilent.TMFramework.Connectivity
         public IocElementPropertiesView PropertiesView { get { return m_propertiesView; } }
 
         /// <summary>
-        /// Configure everything at start, then serve the remote interface (from the UI thread, so
-        /// that remote calls run on it).
+        /// Configure everything at start, then serve the remote interface; its calls run on this
+        /// window's thread.
         /// </summary>
         protected override void OnShown(EventArgs e)
         {
@@ -95,7 +99,7 @@ namespace Agilent.TMFramework.Connectivity
             try
             {
                 m_remoteHost = new ServiceHost(m_view, new Uri(m_services.SettingsManager.ConfigSettings.GetValue(Program.RemoteInterfaceAddressSetting)));
-                m_remoteHost.AddServiceEndpoint(typeof(IRemoteInterface), new BasicHttpBinding(), "");
+                m_remoteHost.AddServiceEndpoint(typeof(IRemoteInterface), new BasicHttpBinding(), "").Behaviors.Add(new UiThreadBehavior(SynchronizationContext.Current));
                 m_remoteHost.Open();
             }
             catch (Exception ex)
@@ -112,15 +116,7 @@ namespace Agilent.TMFramework.Connectivity
         {
             if (m_remoteHost != null)
             {
-                try
-                {
-                    m_remoteHost.Close(TimeSpan.FromSeconds(5));
-                }
-                catch (Exception ex)
-                {
-                    IoLog.Error("Cannot close the remote interface: " + ex.Message, "MainWindow.OnFormClosed");
-                    m_remoteHost.Abort();
-                }
+                m_remoteHost.Abort();
             }
             if (m_controller.IsSaveNeeded())
             {
@@ -195,8 +191,13 @@ namespace Agilent.TMFramework.Connectivity
                     m_controller.Modify488InterfaceResource(m_controller.SelectedIxTreeNode);
                     break;
                 case IocExplorerEventType.ApplicationExitSilent:
-                    // Closed after the remote call that asked for it has returned.
-                    BeginInvoke(new MethodInvoker(Close));
+                    // A remote call asks for this: the window closes (and the service host with it)
+                    // once the call's reply is out, as Mono's HTTP listener fails on a reply to a
+                    // closed host.
+                    System.Windows.Forms.Timer exit = new System.Windows.Forms.Timer();
+                    exit.Interval = 500;
+                    exit.Tick += delegate { exit.Dispose(); Close(); };
+                    exit.Start();
                     break;
             }
         }
@@ -259,6 +260,85 @@ namespace Agilent.TMFramework.Connectivity
             {
                 dialog.CurrentVersion = Application.ProductVersion;
                 dialog.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// Runs the remote operations on the window's thread. Mono's service host calls them on pool
+        /// threads, whatever the synchronization context it was opened in.
+        /// </summary>
+        private sealed class UiThreadBehavior : IEndpointBehavior
+        {
+            private readonly SynchronizationContext m_context;
+
+            public UiThreadBehavior(SynchronizationContext context)
+            {
+                m_context = context;
+            }
+
+            public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher dispatcher)
+            {
+                foreach (DispatchOperation operation in dispatcher.DispatchRuntime.Operations)
+                {
+                    operation.Invoker = new UiThreadInvoker(operation.Invoker, m_context);
+                }
+            }
+
+            public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection parameters) { }
+            public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime runtime) { }
+            public void Validate(ServiceEndpoint endpoint) { }
+        }
+
+        private sealed class UiThreadInvoker : IOperationInvoker
+        {
+            private readonly IOperationInvoker m_invoker;
+            private readonly SynchronizationContext m_context;
+
+            public UiThreadInvoker(IOperationInvoker invoker, SynchronizationContext context)
+            {
+                m_invoker = invoker;
+                m_context = context;
+            }
+
+            public bool IsSynchronous { get { return true; } }
+
+            public object[] AllocateInputs()
+            {
+                return m_invoker.AllocateInputs();
+            }
+
+            public object Invoke(object instance, object[] inputs, out object[] outputs)
+            {
+                object result = null;
+                object[] results = null;
+                Exception error = null;
+                m_context.Send(delegate
+                {
+                    try
+                    {
+                        result = m_invoker.Invoke(instance, inputs, out results);
+                    }
+                    catch (Exception e)
+                    {
+                        error = e;
+                    }
+                }, null);
+                if (error != null)
+                {
+                    throw error;
+                }
+                outputs = results;
+                return result;
+            }
+
+            public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state)
+            {
+                throw new NotSupportedException();
+            }
+
+            public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result)
+            {
+                throw new NotSupportedException();
             }
         }
     }

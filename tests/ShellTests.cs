@@ -78,6 +78,7 @@ public class ShellTests
         info.EnvironmentVariables["IOCONFIG_SEED"] = StubFile("ioconfig.seed");
         info.EnvironmentVariables["IOCONFIG_HARDWARE"] = StubFile("hardware.txt");
         using (Process program = Process.Start(info))
+        try
         {
             IRemoteInterface remote = new ChannelFactory<IRemoteInterface>(new BasicHttpBinding(), address).CreateChannel();
             StatusList interfaces = null;
@@ -96,6 +97,15 @@ public class ShellTests
 
             remote.ExitConnectionExpert();
             Assert.True(program.WaitForExit(30000));
+            Assert.Equal(0, program.ExitCode);
+        }
+        finally
+        {
+            if (!program.HasExited)
+            {
+                program.Kill();
+            }
+            Directory.Delete(dir, true);
         }
     }
 
@@ -106,6 +116,7 @@ public class ShellTests
         {
             IocInstrument instrument = AddTcpipInstrument(window.Controller);
             IxTreeNode node = window.ContextView.GetEquivalentValue(instrument);
+            Assert.IsType<IocSystem>(window.ContextView.PhysicalStructureRoot.IocElement);
             Assert.Same(window.ContextView.GetEquivalentValue(window.Controller.MasterModel.FindElement(instrument.ParentHashKey)), node.Parent);
 
             ((IxTreeView)window.ContextView.Controls[0]).FireUnknownSelectNodeEvent(node);
