@@ -37,7 +37,7 @@ namespace Agilent.TMFramework.Connectivity
             m_controller.SendIocExplorerEvent += ReceiveIocExplorerEvent;
 
             Text = "IO Configuration";
-            ClientSize = new Size(760, 520);
+            ClientSize = new Size(860, 560);
             m_split = new SplitContainer();
             m_split.Dock = DockStyle.Fill;
             m_view.Dock = DockStyle.Fill;
@@ -47,7 +47,7 @@ namespace Agilent.TMFramework.Connectivity
             statusStrip.Items.Add(m_status);
             Controls.Add(m_split);
             Controls.Add(statusStrip);
-            m_split.SplitterDistance = 380;
+            m_split.SplitterDistance = 400;
 
             Menu = new MainMenu(new MenuItem[] {
                 new MenuItem("&File", new MenuItem[] {
