@@ -53,7 +53,8 @@ namespace Agilent.TMFramework.Connectivity
         /// <summary>
         /// The resource-key stem of an interface's state, by the rules the controller applies
         /// before adding: a disabled interface takes none, USB instruments come only from
-        /// discovery, and an interface full to its device capacity takes no more.
+        /// discovery, PXI takes no manual adds, and an interface full to its device capacity takes
+        /// no more.
         /// </summary>
         static string InterfaceState(IocInterface intf, IocModel model)
         {
@@ -61,7 +62,7 @@ namespace Agilent.TMFramework.Connectivity
             {
                 return "InvalidInterfaceState";
             }
-            if (intf is IocInterfaceUsb)
+            if (intf is IocInterfaceUsb || intf.IsPxi)
             {
                 return "InterfaceNoManualAdd";
             }

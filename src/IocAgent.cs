@@ -14,7 +14,8 @@ namespace Agilent.TMFramework.Connectivity
 	/// SiclNamePrefix, FirstLogicalUnit, AutoConfigPriority, SelectionEntry, DescriptionText, and
 	/// GetInterfaces(), which returns the interfaces of its kind present in the computer as
 	/// Dictionary&lt;string, string&gt;[] (keys HardwareId, Description, Details, Number, BoardNumber,
-	/// AutoConfig).
+	/// AutoConfig, and VisaInterfaceType when it is not the agent's), and InterfaceChanged(hardwareId),
+	/// which is told of a changed or removed section and answers whether a restart must follow.
 	/// An interface section stores the HardwareId of the interface it configures.
 	/// </remarks>
 	public static class IocAgent
@@ -106,7 +107,7 @@ namespace Agilent.TMFramework.Connectivity
 		{
 			Dictionary<string, string> hardware = GetUnconfiguredHardware(agent)[index];
 			ConfigAgentRecord rec = Agents[agent];
-			VisaInterfaceType type = VisaInfo.GetVisaInterfaceType((string)rec.Get("VisaInterfaceType"));
+			VisaInterfaceType type = VisaInfo.GetVisaInterfaceType(Lookup(hardware, "VisaInterfaceType", (string)rec.Get("VisaInterfaceType")));
 			int number = IocUtility.Parse(Lookup(hardware, "Number", "0"));
 			IocInterface iface = NewInterface(type, IocUtility.Parse(Lookup(hardware, "BoardNumber", "-1"), -1));
 
@@ -211,18 +212,8 @@ namespace Agilent.TMFramework.Connectivity
 			{
 				return 0;
 			}
-			// The hardware is the agent's unconfigured interface with the same description.
-			string hardwareId = string.Empty;
-			foreach (Dictionary<string, string> hardware in GetUnconfiguredHardware(agent))
-			{
-				if (Lookup(hardware, "Description", string.Empty) == ioci.Description)
-				{
-					hardwareId = Lookup(hardware, "HardwareId", string.Empty);
-					break;
-				}
-			}
 			ioci.IntfSection = section;
-			WriteInterface(agent, section, ioci, hardwareId);
+			WriteInterface(agent, section, ioci);
 			ioci.AgentIndex = agent;
 			ioci.AgentFound = true;
 			ioci.Valid = true;
@@ -232,12 +223,16 @@ namespace Agilent.TMFramework.Connectivity
 		/// <summary>Writes the interface's settings to its section.</summary>
 		public static void UpdateInterfaceEntry(int agent, string section, IocInterface ioci)
 		{
-			WriteInterface(agent, section, ioci, null);
+			WriteInterface(agent, section, ioci);
 		}
 
-		/// <summary>Removes the interface's section and releases its names; returns 1 on success.</summary>
+		/// <summary>
+		/// Removes the interface's section and releases its names; returns 1 on success. When the agent
+		/// says the card takes the removal only at a restart, the emptied section keeps the request.
+		/// </summary>
 		public static int DeleteInterfaceEntry(int agent, string section)
 		{
+			string hardwareId;
 			using (IoRegistry root = new IoRegistry())
 			using (IoRegistry key = root.OpenSubkey(section))
 			{
@@ -248,8 +243,14 @@ namespace Agilent.TMFramework.Connectivity
 				IocUtility.UnassignSiclInterfaceName(key.GetValue("Name", string.Empty));
 				IocUtility.UnassignVisaInterfaceName(key.GetValue("VISAName", string.Empty));
 				IocUtility.UnassignLu(key.GetValue("LU", -1));
+				hardwareId = key.GetValue("HardwareId", string.Empty);
 			}
-			return IocUtility.GenericDeleteInterfaceEntry(section) ? 1 : 0;
+			if (!IocUtility.GenericDeleteInterfaceEntry(section))
+			{
+				return 0;
+			}
+			AskForRestart(agent, section, hardwareId);
+			return 1;
 		}
 
 		/// <summary>
@@ -516,6 +517,12 @@ namespace Agilent.TMFramework.Connectivity
 			iface.RebootRequired = record.GetProperty("RebootRequired", 0) != 0;
 			iface.RemotelyShared = record.GetProperty("EnableExport", 0) != 0;
 
+			IocInterfaceVxiGpib vxiGpib = iface as IocInterfaceVxiGpib;
+			if (vxiGpib != null)
+			{
+				vxiGpib.CmdModInterface = record.GetProperty("CmdModInterface", string.Empty);
+				vxiGpib.CmdModPrimaryAddress = record.GetProperty("CmdModPrimaryAddress", string.Empty);
+			}
 			IocInterfaceTcpip tcpip = iface as IocInterfaceTcpip;
 			if (tcpip != null)
 			{
@@ -550,11 +557,16 @@ namespace Agilent.TMFramework.Connectivity
 			return iface;
 		}
 
-		private static void WriteInterface(int agent, string section, IocInterface ioci, string hardwareId)
+		/// <summary>
+		/// Writes the interface's settings to its section. A section without hardware (a new one, or one
+		/// whose delete is undone) is linked to the agent's unconfigured interface with the same description.
+		/// </summary>
+		private static void WriteInterface(int agent, string section, IocInterface ioci)
 		{
 			using (IoRegistry root = new IoRegistry())
 			using (IoRegistry key = root.CreateSubKey(section))
 			{
+				string before = ValuesText(key);
 				string visaName = ioci.VisaInterfaceId;
 				string storedVisaName = key.GetValue("VISAName", string.Empty);
 				if (storedVisaName.Length > 0 && !string.Equals(storedVisaName, visaName, StringComparison.OrdinalIgnoreCase))
@@ -579,11 +591,21 @@ namespace Agilent.TMFramework.Connectivity
 				{
 					key.SetValue(ioci.VisaInterfaceType == VisaInterfaceType.GPIB ? "Agilent488BoardNumber" : "BoardNumber", ioci.MainBoardNumber);
 				}
-				if (!string.IsNullOrEmpty(hardwareId))
+				if (key.GetValue("HardwareId", string.Empty).Length == 0)
 				{
-					key.SetValue("HardwareId", hardwareId);
+					Dictionary<string, string> hardware = GetUnconfiguredHardware(agent).Find(delegate(Dictionary<string, string> h) { return Lookup(h, "Description", string.Empty) == ioci.Description; });
+					if (hardware != null)
+					{
+						key.SetValue("HardwareId", Lookup(hardware, "HardwareId", string.Empty));
+					}
 				}
 
+				IocInterfaceVxiGpib vxiGpib = ioci as IocInterfaceVxiGpib;
+				if (vxiGpib != null)
+				{
+					key.SetValue("CmdModInterface", vxiGpib.CmdModInterface);
+					key.SetValue("CmdModPrimaryAddress", vxiGpib.CmdModPrimaryAddress);
+				}
 				IocInterfaceTcpip tcpip = ioci as IocInterfaceTcpip;
 				if (tcpip != null)
 				{
@@ -602,6 +624,38 @@ namespace Agilent.TMFramework.Connectivity
 				{
 					key.SetValue("PopupOnPlugEvent", IocInterfaceUsb.UsbPopupOnPlugEventTypeToString(usb.PopupOnPlugEvent));
 				}
+				if (ValuesText(key) != before)
+				{
+					AskForRestart(agent, section, key.GetValue("HardwareId", string.Empty));
+				}
+			}
+		}
+
+		/// <summary>A key's values as one text, to tell whether a write changed any.</summary>
+		private static string ValuesText(IoRegistry key)
+		{
+			string text = string.Empty;
+			foreach (string name in key.GetValueNames())
+			{
+				text += name + "=" + key.GetValue(name, string.Empty) + "\n";
+			}
+			return text;
+		}
+
+		/// <summary>
+		/// Tells the agent that the settings of a section's card were changed or removed. When it answers
+		/// that the card takes them only at a restart, the section and the configuration ask for one.
+		/// </summary>
+		private static void AskForRestart(int agent, string section, string hardwareId)
+		{
+			if ((bool)Agents[agent].Call("InterfaceChanged", hardwareId))
+			{
+				using (IoRegistry root = new IoRegistry())
+				using (IoRegistry key = root.CreateSubKey(section))
+				{
+					key.SetValue("RebootRequired", 1);
+				}
+				IoRegistry.RebootRequired = true;
 			}
 		}
 

@@ -1332,7 +1332,9 @@ namespace Agilent.TMFramework.Connectivity
                 // The dialog edited the live element in place, so the copy taken before the dialog
                 // is put back into the model; without this the model would hold two elements with
                 // the same key.
+                UndoSuspend();
                 m_masterModel.ReplaceElement(original, true);
+                UndoResume();
                 if (resource is IocDevice)
                 {
                     string title = ResMgr.GetString("DialogTitle_ConnectionExpert");
@@ -1536,8 +1538,6 @@ namespace Agilent.TMFramework.Connectivity
             if (!(resource is IocVisaAlias) && !resource.Disabled)
             {
                 DiscoverElementWithNoUndo(resource, null, null, true);
-                m_view.ExpandNodeView(resource);
-                m_view.UpdateNodeView(node);
             }
             UndoEnd();
 
@@ -1547,6 +1547,7 @@ namespace Agilent.TMFramework.Connectivity
             {
                 OnIocExplorerEvent(this, new IocExplorerEventArgs(IocExplorerEventType.ShowRebootDialog, true));
             }
+            OnUpdateNodeView(node);
         }
         /// <summary>
         /// Mirrors all of the functionality of a VXI-11 modification, with code added to
@@ -1605,8 +1606,6 @@ namespace Agilent.TMFramework.Connectivity
             if (!resource.Disabled)
             {
                 DiscoverElementWithNoUndo(resource, null, null, true);
-                m_view.ExpandNodeView(resource);
-                m_view.UpdateNodeView(node);
             }
 
             UndoEnd();
@@ -1615,6 +1614,7 @@ namespace Agilent.TMFramework.Connectivity
             {
                 OnIocExplorerEvent(this, new IocExplorerEventArgs(IocExplorerEventType.ShowRebootDialog, true));
             }
+            OnUpdateNodeView(node);
 
             return;
         }
@@ -3056,6 +3056,8 @@ namespace Agilent.TMFramework.Connectivity
             }
 
             SetProperties(resource, properties);
+            SaveResource(resource);
+            UpdateNodeView(m_view.SelectedIxTreeNode);
         }
         #endregion
 

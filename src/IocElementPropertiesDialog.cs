@@ -123,6 +123,28 @@ namespace Agilent.TMFramework.Connectivity
             this.ResumeLayout(false);
         }
 
+        /// <summary>
+        /// Under Mono, scaling the dialog to its font moves a user control that scales its own
+        /// contents (AutoScaleMode.Font) but keeps the unscaled size its parent's designer code gave
+        /// it, which cuts off the right and bottom of those contents; such controls are sized here.
+        /// </summary>
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            base.ScaleControl(factor, specified);
+            ScaleSelfScalingControls(this, factor);
+        }
+
+        private static void ScaleSelfScalingControls(Control parent, SizeF factor)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                ContainerControl container = child as ContainerControl;
+                if (container != null && container.AutoScaleMode == AutoScaleMode.Font)
+                    container.Size = new Size((int)Math.Round(container.Width * factor.Width), (int)Math.Round(container.Height * factor.Height));
+                ScaleSelfScalingControls(child, factor);
+            }
+        }
+
         #region Properties
 
         /// <summary>

@@ -107,6 +107,19 @@ namespace Agilent.TMFramework.Connectivity
 			}
 		}
 
+		/// <summary>
+		/// Builds the SICL address from the interface's SICL id, the ids, the serial number and the
+		/// interface number: "usb0[&lt;manufacturer id&gt;::&lt;model code&gt;::&lt;serial number&gt;::&lt;interface number&gt;]".
+		/// </summary>
+		protected override void UpdateVisaSiclAddresses()
+		{
+			if (m_siclInterfaceId.Length > 0 && m_serialNumber.Length > 0)
+			{
+				m_siclAddress = string.Format("{0}[{1}::{2}::{3}::{4}]", m_siclInterfaceId, m_manufacturerId, m_modelCode, m_serialNumber, m_interfaceNumber);
+			}
+			base.UpdateVisaSiclAddresses();
+		}
+
 		protected void CopyData(IocInstrumentUsb element)
 		{
 			base.CopyData(element);

@@ -468,7 +468,7 @@ namespace Agilent.TMFramework.Connectivity
 
 		/// <summary>
 		/// The number of devices that this interface can support,
-		/// normally 1 for GPIB, ENET, or ASRL interfaces. PXI interfaces do not
+		/// normally 1 for ENET or ASRL interfaces, 30 for GPIB. PXI interfaces do not
 		/// really have a limit so 0x7FFFFFFF is used instead.  Other VISA interfaces
 		/// can have values greater than 1.
 		/// </summary>

@@ -24,7 +24,18 @@ namespace Agilent.TMFramework.Connectivity
 
 		public override IocInstrument NewInstrument()
 		{
-			return (IocInstrument)InitializeNewDevice(new IocInstrumentAsrl());
+			// The port's one instrument: "ASRL1::INSTR", "COM1,488" in SICL.
+			IocInstrument instrument = (IocInstrument)InitializeNewDevice(new IocInstrumentAsrl());
+			instrument.VisaAddress = VisaInterfaceId + "::INSTR";
+			instrument.SiclAddress = SiclInterfaceId + ",488";
+			return instrument;
+		}
+
+		public override IocElementPropertiesView CreateDefaultPropertiesView(IocModel model, ApplicationServices services)
+		{
+			IocElementPropertiesView view = new IocInterfaceIdPropertiesView(this, model, services);
+			view.Hide();
+			return view;
 		}
 	}
 }

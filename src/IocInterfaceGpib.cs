@@ -11,9 +11,13 @@ namespace Agilent.TMFramework.Connectivity
 
 		private int m_busAddress = DefaultBusAddress;
 
+		/// <summary>Primary addresses 0 to 30, less the interface's own.</summary>
+		public const int DeviceCapacityGpib = 30;
+
 		public IocInterfaceGpib()
 		{
 			VisaInterfaceType = VisaInterfaceType.GPIB;
+			DeviceCapacity = DeviceCapacityGpib;
 		}
 
 		/// <summary>
@@ -41,6 +45,13 @@ namespace Agilent.TMFramework.Connectivity
 		public override IocInstrument NewInstrument()
 		{
 			return (IocInstrument)InitializeNewDevice(new IocInstrumentGpib());
+		}
+
+		public override IocElementPropertiesView CreateDefaultPropertiesView(IocModel model, ApplicationServices services)
+		{
+			IocElementPropertiesView view = new IocInterfaceGpibPropertiesView(this, model, services);
+			view.Hide();
+			return view;
 		}
 
 		protected void CopyData(IocInterfaceGpib element)

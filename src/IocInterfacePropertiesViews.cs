@@ -27,6 +27,21 @@ namespace Agilent.TMFramework.Connectivity
         }
     }
 
+    /// <summary>GPIB interface panel, from which its 488 properties are changed.</summary>
+    public class IocInterfaceGpibPropertiesView : IocInterfaceIdPropertiesView
+    {
+        public IocInterfaceGpibPropertiesView(IocElement element, IocModel model, ApplicationServices services)
+            : base(element, model, services)
+        {
+            System.Windows.Forms.Button properties488 = new System.Windows.Forms.Button();
+            properties488.Text = "488 Properties...";
+            properties488.AutoSize = true;
+            properties488.Location = new System.Drawing.Point(8, 124 + 3 * 22);
+            properties488.Click += delegate { OnPropertiesViewEvent(new IocElementPropertiesViewEventArgs(IocElementPropertiesViewEventType.Modify488Properties)); };
+            Controls.Add(properties488);
+        }
+    }
+
     /// <summary>LAN (TCPIP) interface panel.</summary>
     public class IocInterfaceTcpipPropertiesView : IocInterfaceIdPropertiesView
     {

@@ -66,7 +66,7 @@ namespace Agilent.TMFramework.Connectivity
                     new MenuItem("S&tart Remote IO Server", delegate { m_controller.StartRemoteIoServer(); RemoteIoServerChanged(); }),
                     new MenuItem("Sto&p Remote IO Server", delegate { m_controller.StopRemoteIoServer(); RemoteIoServerChanged(); }),
                     new MenuItem("-"),
-                    new MenuItem("Soft &Front Panel", delegate { m_controller.ShowSoftFrontPanel(m_controller.SelectedIxTreeNode); }),
+                    new MenuItem("Soft &Front Panel", delegate { ShowSoftFrontPanel(); }),
                     new MenuItem("Check for IO Library &Updates...", delegate { ShowVersionUpdateDialog(); }) }) });
         }
 
@@ -188,7 +188,10 @@ namespace Agilent.TMFramework.Connectivity
                     }
                     break;
                 case IocExplorerEventType.Show488Options:
-                    m_controller.Modify488InterfaceResource(m_controller.SelectedIxTreeNode);
+                    using (Gpib488OptionsDialog dialog = new Gpib488OptionsDialog(m_services))
+                    {
+                        dialog.ShowDialog();
+                    }
                     break;
                 case IocExplorerEventType.ApplicationExitSilent:
                     // A remote call asks for this: the window closes (and the service host with it)
@@ -249,8 +252,25 @@ namespace Agilent.TMFramework.Connectivity
                 dialog.Filter = "XML files (*.xml)|*.xml";
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
-                    m_controller.WriteConfigurationFile(dialog.FileName);
+                    try
+                    {
+                        m_controller.WriteConfigurationFile(dialog.FileName);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(this, "The configuration summary could not be written: " + ex.Message, Text,
+                            MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
+            }
+        }
+
+        private void ShowSoftFrontPanel()
+        {
+            if (!m_controller.ShowSoftFrontPanel(m_controller.SelectedIxTreeNode))
+            {
+                MessageBox.Show(this, "The selected element has no soft front panel.", Text,
+                    MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 

@@ -462,6 +462,11 @@ namespace Agilent.TMFramework.Connectivity
                 settings.ConfigSettings.SetValue(ConfigSetting_LxiXmlInfoTimeout, SettingsConstants.ConfigSetting_LxiXmlInfoTimeout_DefaultValue);
             }
 
+            if (!settings.ConfigSettings.FindSetting(ConfigSetting_LanSocketInstrumentDefaultSocket))
+            {
+                settings.ConfigSettings.SetValue(ConfigSetting_LanSocketInstrumentDefaultSocket, ConfigSetting_LanSocketInstrumentDefaultSocket_DefaultValue);
+            }
+
 
             // Version Update Settings
             if (!settings.ConfigSettings.FindSetting(ConfigSetting_VersionUpdate_WebTimeoutMilliseconds))

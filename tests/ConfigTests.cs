@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Agilent.TMFramework.Connectivity;
+using Agilent.TMFramework.Connectivity.Explorer;
 using Xunit;
 
 namespace IoConfig.Tests
@@ -176,6 +177,65 @@ namespace IoConfig.Tests
 			Assert.False(Discover().ContainsKey("ASRL1"));
 			IocInterfaceTypeSelection serial = Array.Find(m_discovery.GetAvailableInterfaceTypes(), t => IocAgent.GetDriverName(t.AgentIndex) == "serial");
 			Assert.Equal(2, serial.InterfaceCount);
+		}
+
+		[Fact]
+		public void UndoneInterfaceDeleteKeepsItsHardware()
+		{
+			IocModel model = m_discovery.DiscoverModel();
+			IocElement copy = model.FindElement("ASRL1").MakeCopy();
+			IocAgent.ConfigurationDataManager.DeleteElement(model.FindElement("ASRL1"));
+			// Edit > Undo saves the copy taken before the delete.
+			IocAgent.ConfigurationDataManager.SaveElement(copy);
+
+			IocInterfaceTypeSelection serial = Array.Find(m_discovery.GetAvailableInterfaceTypes(), t => IocAgent.GetDriverName(t.AgentIndex) == "serial");
+			Assert.Equal(1, serial.InterfaceCount);
+		}
+
+		[Fact]
+		public void ChangedOrDeletedCardThatNeedsARestartAsksForOne()
+		{
+			IocModel model = m_discovery.DiscoverModel();
+			m_discovery.SaveModel(model);
+			Assert.False(IocUtility.RebootRequired);
+
+			IocInterface gpib = (IocInterface)model.FindElement("GPIB0");
+			gpib.LogicalUnit = "9";
+			IocAgent.ConfigurationDataManager.SaveElement(gpib);
+			Assert.True(IocUtility.RebootRequired);
+
+			IoRegistry.RebootRequired = false;
+			IocAgent.ConfigurationDataManager.DeleteElement(gpib);
+			Assert.True(IocUtility.RebootRequired);
+		}
+
+		[Fact]
+		public void GpibVxiInterfaceDependsOnTheGpibInterfaceOfItsCommandModule()
+		{
+			IocModel model = m_discovery.DiscoverModel();
+			IocInterfaceVxiGpib vxi = (IocInterfaceVxiGpib)Assert.Single(IocModelUtility.GetDependentInterfaces(model, (IocInterface)model.FindElement("GPIB0")));
+			vxi.CmdModPrimaryAddress = "10";
+			IocAgent.ConfigurationDataManager.SaveElement(vxi);
+
+			Assert.Equal("10", ((IocInterfaceVxiGpib)Discover().FindElement(vxi.VisaInterfaceId)).CmdModPrimaryAddress);
+		}
+
+		// Issue 17.2: a property set through the remote interface shows in the tree and is stored.
+		[Fact]
+		public void RemotePropertyChangeShowsInTreeAndIsStored()
+		{
+			ApplicationServices services = Program.CreateServices();
+			IocContextView view = new IocContextView(services);
+			IocContextController controller = new IocContextController(view, services);
+			view.ContextController = controller;
+			IocModel model = Discover();
+			controller.MasterModel.AddElement(model.GetRootElements()[0]);
+			controller.MasterModel.AddElement(model.FindElement("GPIB0"));
+			controller.MasterModel.AddElement(model.FindElement("GPIB0::22::INSTR"));
+
+			controller.SetPropertiesRemote("GPIB0::22::INSTR", new List<PropertyPair> { new PropertyPair { Key = "ExplicitName", Value = "Bench meter" } });
+			Assert.StartsWith("Bench meter", view.GetEquivalentValue(controller.MasterModel.FindElement("GPIB0::22::INSTR")).Text);
+			Assert.Equal("Bench meter", Discover().FindElement("GPIB0::22::INSTR").ExplicitName);
 		}
 
 		[Fact]

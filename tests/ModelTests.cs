@@ -26,6 +26,18 @@ public class ModelTests
 		return model;
 	}
 
+	// Issue 16.2: an instrument added to a serial port gets the port's address.
+	[Fact]
+	public void SerialInterface_GivesANewInstrumentThePortAddress()
+	{
+		IocInterfaceAsrl asrl = new IocInterfaceAsrl();
+		asrl.VisaInterfaceId = "ASRL2";
+		asrl.SiclInterfaceId = "COM2";
+		IocInstrument instrument = asrl.NewInstrument();
+		Assert.Equal("ASRL2::INSTR", instrument.HashKey);
+		Assert.Equal("COM2,488", instrument.SiclAddress);
+	}
+
 	[Fact]
 	public void VisaInfo_SplitsTypeBoardParametersAndClass()
 	{

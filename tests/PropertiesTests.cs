@@ -150,6 +150,46 @@ public class PropertiesTests
         }
     }
 
+    // Issue 15.2: the GPIB and serial interface panes show the ids the other interface panes show.
+    [Fact]
+    public void GpibAndSerialPanes_ShowTheInterfaceIds()
+    {
+        IocInterface gpib = new IocInterfaceGpib();
+        IocInterface asrl = new IocInterfaceAsrl();
+        foreach (IocInterface intf in new[] { gpib, asrl })
+        {
+            intf.SiclInterfaceId = "sicl7";
+            IocElementPropertiesView view = intf.CreateDefaultPropertiesView(new IocModel(), new ApplicationServices());
+            view.UpdatePropertiesView();
+            Assert.Contains(view.Controls.OfType<PropertyRowControl>(), row => row.Caption == "SICL interface ID:" && row.Value == "sicl7");
+        }
+    }
+
+    // Issues 16.1 and 16.3: a GPIB interface with an instrument takes more; PXI takes none by hand.
+    [Fact]
+    public void AddInstrumentDialog_OffersAGpibInterfaceWithAnInstrumentButNotPxi()
+    {
+        IocModel model = new IocModel();
+        IocInterfaceGpib gpib = new IocInterfaceGpib();
+        gpib.VisaInterfaceId = "GPIB0";
+        model.AddElement(gpib);
+        model.AddElement(GpibInstrument(gpib, 7));
+        IocInterfacePxi pxi = new IocInterfacePxi(0);
+        pxi.VisaInterfaceId = "PXI0";
+        model.AddElement(pxi);
+        using (AddInstrumentDialog dialog = new AddInstrumentDialog(new IocSystem(), model, new ApplicationServices()))
+        {
+            dialog.Show();
+            ListBox list = dialog.Controls.OfType<ListBox>().Single();
+            Assert.Equal(2, list.Items.Count);
+            for (int i = 0; i < 2; i++)
+            {
+                list.SelectedIndex = i;
+                Assert.Equal(dialog.SelectedInterface == gpib, ((Button)dialog.AcceptButton).Enabled);
+            }
+        }
+    }
+
     [Fact]
     public void WarningsDialog_OffersClearingOnlyForAClearableWarning()
     {

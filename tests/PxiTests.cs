@@ -105,6 +105,22 @@ namespace IoConfig.Tests
 		}
 
 		[Fact]
+		public void ChassisDialog_ShowsBus3_TheLastRowsSegment3_AndItsButtons_WithinEachParent()
+		{
+			using (Form dialog = OpenDialogAndClick("singleTriggerRouteControl8", "_pbTrigSegment3"))
+			{
+				foreach (string name in new[] { "lblBus3", "_pbTrigSegment3", "m_setButton", "buttonOK", "m_helpButton" })
+				{
+					for (Control control = Find<Control>(dialog, name); control != dialog; control = control.Parent)
+					{
+						Assert.True(control.Parent.ClientRectangle.Contains(control.Bounds), control.Name + " " + control.Bounds + " outside " + control.Parent.Name + " " + control.Parent.ClientRectangle);
+					}
+				}
+				Assert.Equal("Can be reserved", Find<ChassisDialogTriggerSetControl>(dialog, "chassisDialogTriggerSetControl1").Message);
+			}
+		}
+
+		[Fact]
 		public void StaticReservationBesideADynamicOne_ShowsBoth_AndOnlyTheStaticOneCanBeReleased()
 		{
 			Assert.Equal(TriggerBusStates.DynamicReservation, m_chassis.GetBusSegmentState(1, 3, 1));

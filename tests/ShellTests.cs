@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,6 +13,7 @@ using Agilent.TMFramework.AppUtil;
 using Agilent.TMFramework.ApplicationUtilities.ComponentModel;
 using Agilent.TMFramework.Connectivity;
 using Agilent.TMFramework.Connectivity.Explorer;
+using Agilent.TMFramework.Connectivity.Explorer.Dialogs;
 using Xunit;
 
 public class ShellTests
@@ -20,6 +22,7 @@ public class ShellTests
     {
         // Settings files go to a folder of this test run, not to the user's home.
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "ShellTests-" + Guid.NewGuid().ToString("N")));
+        Environment.SetEnvironmentVariable("IOCONFIG_STORE", Path.Combine(Path.GetTempPath(), "ShellTests-" + Guid.NewGuid().ToString("N")));
     }
 
     [Fact]
@@ -93,7 +96,7 @@ public class ShellTests
                     Thread.Sleep(500);
                 }
             }
-            Assert.Equal(new[] { "ASRL1", "GPIB0", "GPIB1", "PXI0", "TCPIP0", "USB0" }, interfaces.Select(s => s.VisaId).OrderBy(s => s).ToArray());
+            Assert.Equal(new[] { "ASRL1", "GPIB0", "GPIB1", "GPIB-VXI0", "PXI0", "TCPIP0", "USB0" }, interfaces.Select(s => s.VisaId).OrderBy(s => s).ToArray());
 
             remote.ExitConnectionExpert();
             Assert.True(program.WaitForExit(30000));
@@ -172,6 +175,105 @@ public class ShellTests
 
         List<PropertyPair> properties = controller.GetPropertiesRemote(instrument.VisaAddress);
         Assert.Contains(properties, p => p.Key == "VisaAddress" && p.Value == instrument.VisaAddress);
+    }
+
+    // Issue 15.1: a change made with Change Properties shows in the pane of the selected node.
+    [Fact]
+    public void ModifyResource_ShowsTheChangeInThePane()
+    {
+        using (MainWindow window = new MainWindow(Program.CreateServices()))
+        {
+            IocInterface tcpip = (IocInterface)window.Controller.MasterModel.FindElement(AddTcpipInstrument(window.Controller).ParentHashKey);
+            IxTreeNode node = window.ContextView.GetEquivalentValue(tcpip);
+            window.ContextView.SetSelectedIxTreeNode(node);
+            IocElementPropertiesDialog dialog = tcpip.CreateDefaultPropertiesDialog(window.Controller.MasterModel, Program.CreateServices());
+            dialog.Shown += delegate { tcpip.LogicalUnit = "31"; dialog.DialogResult = DialogResult.OK; };
+
+            window.Controller.ModifyResource(node, dialog);
+            Assert.Contains(window.PropertiesView.Controls.OfType<PropertyRowControl>(), row => row.Caption == "Logical unit:" && row.Value == "31");
+        }
+    }
+
+    // Issue 16.4: undoing a change that was refused as a duplicate leaves the other element alone.
+    [Fact]
+    public void UndoAfterRefusedDuplicateChange_LeavesTheOtherElement()
+    {
+        ApplicationServices services = Program.CreateServices();
+        using (MainWindow window = new MainWindow(services))
+        {
+            AddTcpipInstrument(window.Controller);
+            IocInterfaceTcpip second = new IocInterfaceTcpip();
+            second.VisaInterfaceId = "TCPIP8";
+            second.Description = "Second LAN";
+            window.Controller.MasterModel.AddElement(second);
+            IocElementPropertiesDialog dialog = second.CreateDefaultPropertiesDialog(window.Controller.MasterModel, services);
+            dialog.Shown += delegate { second.VisaInterfaceId = "TCPIP7"; dialog.DialogResult = DialogResult.OK; };
+            services.UndoStack.Clear();
+
+            window.Controller.ModifyResource(window.ContextView.GetEquivalentValue(second), dialog);
+            services.UndoStack.Undo();
+            Assert.NotEqual("Second LAN", window.Controller.MasterModel.FindElement("TCPIP7").Description);
+        }
+    }
+
+    // Issue 15.3: the GPIB pane opens the 488 properties, whose options button opens the 488 options.
+    [Fact]
+    public void GpibPane_Opens488Properties_WhoseOptionsButtonOpens488Options()
+    {
+        using (MainWindow window = new MainWindow(Program.CreateServices()))
+        {
+            IocInterfaceGpib gpib = new IocInterfaceGpib();
+            gpib.VisaInterfaceId = "GPIB7";
+            window.Controller.MasterModel.AddElement(gpib);
+            IxTreeNode node = window.ContextView.GetEquivalentValue(gpib);
+            window.ContextView.SetSelectedIxTreeNode(node);
+            ((IxTreeView)window.ContextView.Controls[0]).FireUnknownSelectNodeEvent(node);
+            bool optionsShown = false;
+            WhenOpen<Agt488PropertiesDialog>(properties =>
+            {
+                WhenOpen<Gpib488OptionsDialog>(options => { optionsShown = true; options.Close(); });
+                Buttons(properties).First(b => b.Text == "488 Options...").PerformClick();
+                properties.Close();
+            });
+            // The window is not shown, so the pane's button is clicked as its Click handlers see it.
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Buttons(window.PropertiesView).First(b => b.Text == "488 Properties..."), new object[] { EventArgs.Empty });
+            Assert.True(optionsShown);
+        }
+    }
+
+    // Issue 17.1: the port of a socket instrument starts at the setting's default, so OK is not refused.
+    [Fact]
+    public void AddLanInstrumentsDialog_OpensWithItsDefaultPortAndOk()
+    {
+        ApplicationServices services = Program.CreateServices();
+        using (AddLxiInstrumentsDialog dialog = new AddLxiInstrumentsDialog(new IocSystem(), new IocModel(), services))
+        {
+            dialog.Show();
+            Assert.True(Buttons(dialog).First(b => b.Name == "buttonOK").Enabled);
+        }
+    }
+
+    private static IEnumerable<Button> Buttons(Control root)
+    {
+        return root.Controls.OfType<Button>().Concat(root.Controls.Cast<Control>().SelectMany(Buttons));
+    }
+
+    // Runs act on the form of type T once it is open, from within the modal loop that shows it.
+    private static void WhenOpen<T>(Action<T> act) where T : Form
+    {
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        timer.Interval = 50;
+        timer.Tick += delegate
+        {
+            T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            if (form != null)
+            {
+                timer.Dispose();
+                act(form);
+            }
+        };
+        timer.Start();
     }
 
     private static IocContextController NewExplorer(out IocContextView view)

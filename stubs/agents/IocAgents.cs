@@ -3,7 +3,9 @@
 // unit, auto-configuration priority, texts for the Add Interface dialog) and reports the interfaces of its kind
 // that the hardware file lists. The hardware file is $IOCONFIG_HARDWARE (default ~/.ioconfig/hardware.txt):
 // one interface per line, "<KIND><TAB>key=value<TAB>key=value...", '#' starts a comment. Keys: HardwareId
-// (unique), Description, Details, Number (preferred interface number), BoardNumber, AutoConfig (0 = added by hand only).
+// (unique), Description, Details, Number (preferred interface number), BoardNumber, AutoConfig (0 = added by hand only),
+// VisaInterfaceType (when the interface is of another VISA type than the agent's, e.g. GPIB-VXI for the VXI agent),
+// RebootRequired (1 = the card takes changed or removed settings only at a restart of the computer).
 // This one source is built once per agent name (AssemblyName <Name>IocAgent); IocAgent loads the type that
 // carries the file's name and calls these members by reflection.
 using System;
@@ -119,6 +121,23 @@ namespace IocAgentStub
 				}
 			}
 			return found.ToArray();
+		}
+
+		/// <summary>
+		/// Told that the stored settings of the interface hardwareId were changed or removed; true when
+		/// its card takes them only at a restart of the computer.
+		/// </summary>
+		public bool InterfaceChanged(string hardwareId)
+		{
+			foreach (Dictionary<string, string> entry in GetInterfaces())
+			{
+				string reboot;
+				if (entry["HardwareId"] == hardwareId && entry.TryGetValue("RebootRequired", out reboot))
+				{
+					return reboot == "1";
+				}
+			}
+			return false;
 		}
 	}
 }
