@@ -95,6 +95,8 @@ namespace Agilent.TMFramework.Connectivity
             int minimumDisplayTime = Convert.ToInt32(m_services.SettingsManager.ConfigSettings.GetValue("ApplicationUtilities.ProgressDialogMinimumDisplayTime"));
             m_controller.ConfigureAll(new ProgressDialog(ResMgr.GetString("ProgressTitle_DiscoverAll"),
                 ResMgr.GetString("ProgressDescription_Default"), minimumDisplayTime, minimumDisplayTime));
+            // Reading the configuration at start is no change of the user's to take back.
+            m_services.UndoStack.Clear();
             UpdateStatus();
             try
             {
@@ -141,6 +143,7 @@ namespace Agilent.TMFramework.Connectivity
                     break;
                 case IocExplorerEventType.ShowRebootDialog:
                     m_controller.ShowRebootDialog((bool)e.EventPayload);
+                    UpdateStatus();
                     break;
                 case IocExplorerEventType.RefreshAll:
                     m_controller.DiscoverAll(node, null, null);
