@@ -250,7 +250,7 @@ public class ShellTests
         using (AddLxiInstrumentsDialog dialog = new AddLxiInstrumentsDialog(new IocSystem(), new IocModel(), services))
         {
             dialog.Show();
-            Assert.True(Buttons(dialog).First(b => b.Name == "buttonOK").Enabled);
+            Assert.True(dialog.Controls.Find("buttonOK", true).Single().Enabled);
         }
     }
 
