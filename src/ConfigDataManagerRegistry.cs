@@ -431,11 +431,17 @@ namespace Agilent.TMFramework.Connectivity
 
                             // The canonical entry is written before the old one is deleted, so a
                             // failure in between leaves a duplicate rather than a lost device.
-                            this.UpdateDevice(inst);  // save this instrument in registry
-
-                            // Aliases and USB488 records are kept here because they still refer to
-                            // the same device, now under its canonical key.
-                            this.DeleteVisaDevDevice(sectionName, prev, false, false);  // remove this instrument from registry
+                            // save this instrument in registry; the old key is removed only when the
+                            // write succeeded and the old prefix subtree does not hold the new entry.
+                            if (this.UpdateDevice(inst) &&
+                                !string.Equals(new VisaInfo(prev).VisaAddressPrefix,
+                                               new VisaInfo(inst.VisaAddress).VisaAddressPrefix,
+                                               StringComparison.OrdinalIgnoreCase))
+                            {
+                                // Aliases and USB488 records are kept here because they still refer to
+                                // the same device, now under its canonical key.
+                                this.DeleteVisaDevDevice(sectionName, prev, false, false);  // remove this instrument from registry
+                            }
                         }
                         // Adding instrument entry to the instrument collection
                         if (!instCollection.ContainsKey(instRecord.Key))

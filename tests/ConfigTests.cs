@@ -114,6 +114,15 @@ namespace IoConfig.Tests
 			Assert.Equal("Renamed meter", read.ExplicitName);
 			Assert.True(read.Disabled);
 			Assert.Equal("ACME Instruments,DMM-100,SN0001,1.02", read.IdnString);
+
+			// A device stored under another spelling of its address is kept under the canonical one.
+			using (IoRegistry root = new IoRegistry())
+			using (IoRegistry device = root.CreateSubKey("INTF0\\VISADev\\gpib0::9\\gpib0::9::instr"))
+			{
+				device.SetValue("SiclAddress", "gpib0,9");
+			}
+			Discover();
+			Assert.NotNull(Discover().FindElement("GPIB0::9::INSTR"));
 		}
 
 		[Fact]
