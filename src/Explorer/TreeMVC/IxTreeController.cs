@@ -164,9 +164,9 @@ namespace Agilent.TMFramework.Connectivity.Explorer.TreeMVC
             {
                 // An element with no node of its own selects its parent node instead. That
                 // recursion ends at a node the tree already holds.
-                if (m_model.NodeDictionary.ContainsKey(element.ParentHashKey))
+                IxTreeNode parentNode = m_model.NodeDictionary.GetEquivalentValue(element.ParentHashKey);
+                if (parentNode != null)
                 {
-                    IxTreeNode parentNode = m_model.NodeDictionary[element.ParentHashKey];
                     this.SetSelectedIxTreeNode(parentNode);
                 }
             }
@@ -534,9 +534,8 @@ namespace Agilent.TMFramework.Connectivity.Explorer.TreeMVC
                 {
                     this.DeleteElement(child.IocElement);    // recursive
                 }
-                // The key is removed as given, not upper case, so a mixed-case HashKey leaves its
-                // entry in the dictionary.
-                m_model.NodeDictionary.Remove(element.HashKey);
+                // The key is removed in upper case, matching how it was stored.
+                m_model.NodeDictionary.Remove(element.HashKey.ToUpper());
                 IxTreeNode parentNode = (IxTreeNode)node.Parent;
                 if (parentNode != null)
                 {
