@@ -60,9 +60,9 @@ namespace Agilent.TMFramework.Connectivity.Explorer.TreeMVC
         public bool ContainsEquivalentKey(IocElement element)
         {
             bool returnValue = false;
-            // This key is not converted to upper case, unlike GetEquivalentValue, so a mixed-case
-            // HashKey is never found here.
-            string hashKey = element.HashKey;
+            // This key is converted to upper case, as in GetEquivalentValue, so a mixed-case
+            // HashKey is found here.
+            string hashKey = element.HashKey.ToUpper();
             if (this.ContainsKey(hashKey))
             {
                 returnValue = true;
