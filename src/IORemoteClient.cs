@@ -1005,7 +1005,7 @@ namespace Agilent.TMFramework.Connectivity
         /// </remarks>
         public virtual bool GPIBSearchInitialize(int id, out int controllerAddress)
         {
-            bool returnValue = true;
+            bool returnValue = false;
             // C# requires the out value to be set on every path. -1 is what the mask below sees if
             // the remote call throws before assigning it.
             controllerAddress = -1;
