@@ -65,7 +65,7 @@ public class DriverUpdateTests : IDisposable
 
 		Assert.Equal(new[] { "AcmeDmm 1.0.0.0 True", "AcmeDmm 1.1.0.0 False", "AcmeDmmPanel 2.0.0.0 False" },
 			controller.RecordsForSelectedInstrument("DMM-100").Select(r => r.Id + " " + r.Version + " " + r.Installed));
-		// Registered in the store, but its module file is missing.
+		// Registered in the store under a full path, but its module file is missing.
 		Assert.False(controller.RecordsForSelectedInstrument("PSU-30").Single().Installed);
 	}
 

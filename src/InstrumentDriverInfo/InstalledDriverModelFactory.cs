@@ -508,10 +508,14 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
         {
             string driverVersion=string.Empty;
 
-            // Rooted paths skip the search through the driver directories and the check that the
-            // file exists.
+            // Rooted paths skip the search through the driver directories, but the file must
+            // still exist.
             if (Path.IsPathRooted(modulePath))
             {
+                if (!ValidateDriver(modulePath))
+                {
+                    return string.Empty;
+                }
                 return GetDriverVersionFromDriver(modulePath);
             }
             // The directories are tried in list order, and the first non-empty version wins.
@@ -539,8 +543,7 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
         /// <returns></returns>
         private string GetDriverVersionFromDriver(string driverPath)
         {
-            // A rooted path that does not exist throws FileNotFoundException here, and nothing in
-            // this class catches it.
+            // Callers check that the file exists first; a missing file throws FileNotFoundException.
             FileVersionInfo fileInfo = FileVersionInfo.GetVersionInfo(driverPath);
             if (fileInfo == null)
                 return string.Empty;
