@@ -616,9 +616,11 @@ namespace Agilent.TMFramework.Connectivity
             // Type names are compared as strings, so a derived type never matches the base type.
             // The three reason and source strings use Contains, not equality. A longer string on
             // this side still counts as identical when it holds the other's text, and an empty
-            // string on the other side always matches. The friendly name, explicit name, parent
-            // key and hash key take no part in the result.
+            // string on the other side always matches. The hash key takes no part in the result.
             bool result = this.GetType().ToString() == element.GetType().ToString()
+                && this.m_friendlyName == element.m_friendlyName
+                && this.m_explicitName == element.m_explicitName
+                && this.m_parentHashKey == element.m_parentHashKey
                 && this.m_description == element.m_description
                 && this.m_dirty == element.m_dirty
                 && this.m_hidden == element.m_hidden
