@@ -329,19 +329,25 @@ namespace Agilent.TMFramework.Connectivity
 			{
 				if (m_refreshBusy == true) return;
 				m_refreshBusy = true;
-				// Discovery needs the IO Control process, so it is started first if it is not
-				// already running.
-				StartIoControlSilently();
-				UndoBegin(true);
-				// Throws when the tree has no selected node.
-				UndoRecordAction(IxUndoActionType.UndoSelect, m_ixTreeView.SelectedIxTreeNode.IocElement);
-				m_discoveryManager.ConfigureAll(m_masterModel, true, progressDialog);
-				SaveAll();
-				UndoEnd();
-				m_ixTreeView.UpdateIxTreeView(m_ixTreeView.RootIxTreeNode);
-				m_ixTreeView.ExpandResource(m_ixTreeView.RootIxTreeNode.IocElement);
-				m_ixTreeView.SetSelectedIxTreeNode(m_ixTreeView.RootIxTreeNode);
-				m_refreshBusy = false;
+				try
+				{
+					// Discovery needs the IO Control process, so it is started first if it is not
+					// already running.
+					StartIoControlSilently();
+					UndoBegin(true);
+					// Throws when the tree has no selected node.
+					UndoRecordAction(IxUndoActionType.UndoSelect, m_ixTreeView.SelectedIxTreeNode.IocElement);
+					m_discoveryManager.ConfigureAll(m_masterModel, true, progressDialog);
+					SaveAll();
+					UndoEnd();
+					m_ixTreeView.UpdateIxTreeView(m_ixTreeView.RootIxTreeNode);
+					m_ixTreeView.ExpandResource(m_ixTreeView.RootIxTreeNode.IocElement);
+					m_ixTreeView.SetSelectedIxTreeNode(m_ixTreeView.RootIxTreeNode);
+				}
+				finally
+				{
+					m_refreshBusy = false;
+				}
 			}
 		}
 
