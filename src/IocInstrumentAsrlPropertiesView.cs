@@ -275,11 +275,14 @@ namespace Agilent.TMFramework.Connectivity
             }
 
             // Clears the control's IdnAvailable when the instrument has no IDN or auto-identify is
-            // off. Otherwise the control keeps its current value, which starts as true from
-            // InitializeComponent.
+            // off. Otherwise the control's IdnAvailable is set to true.
             if ((m_IocInstrumentAsrl.IdnAvailable == false) || (m_IocInstrumentAsrl.AutoIdentifyEnabled == false))
             {
                 m_instrumentIdentificationControl.IdnAvailable = false;
+            }
+            else
+            {
+                m_instrumentIdentificationControl.IdnAvailable = true;
             }
 
             m_siclAddressControl.SiclAddress = m_IocInstrumentAsrl.SiclAddress;
