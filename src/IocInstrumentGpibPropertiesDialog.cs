@@ -436,7 +436,7 @@ namespace Agilent.TMFramework.Connectivity
             }
 
             // Re-fill the secondary address selections based on the new primary address.
-            FillAvailableSecondaryAddresses(currentPrimaryAddress, -1);
+            FillAvailableSecondaryAddresses(currentPrimaryAddress, currentPrimaryAddress == m_IocInstrumentGpib.PrimaryAddress ? m_IocInstrumentGpib.SecondaryAddress : -1);
 
             // Try to reselect the secondary address previously selected.
             if (currentSecondaryAddress != -1)

@@ -57,6 +57,17 @@ public class PropertiesTests
         Assert.Equal(DialogResult.OK, dialog.DialogResult);
         Assert.Equal(6, added.PrimaryAddress);
         Assert.Equal(-1, added.SecondaryAddress);
+
+        // An instrument whose primary is changed and changed back is offered its own secondary again.
+        IocInstrumentGpib shared = GpibInstrument(gpib, 9);
+        shared.SecondaryAddress = 3;
+        model.AddElement(shared);
+        dialog = shared.CreateDefaultPropertiesDialog(model, new ApplicationServices());
+        dialog.Show();
+        primaries = Find<ComboBox>(dialog, "m_primaryAddressComboBox");
+        primaries.SelectedItem = "6";
+        primaries.SelectedItem = "9";
+        Assert.Equal("3", Find<ComboBox>(dialog, "m_secondaryAddressComboBox").SelectedItem);
     }
 
     [Fact]
