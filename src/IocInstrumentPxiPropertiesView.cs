@@ -370,7 +370,7 @@ namespace Agilent.TMFramework.Connectivity
             ViewTitleVisible = true;
             ChangePropertiesVisible = false;
 
-            if (m_IocInstrumentPxi.IsAgilentVisaRequired)
+            if (!m_IocInstrumentPxi.IsAgilentVisaRequired)
             {
                 m_lblAgilentDevice.Visible = false;
             }
