@@ -816,7 +816,7 @@ namespace Agilent.TMFramework.Connectivity
 
             if (mIpAddressEx == null)
             {
-                mIpAddressEx = IPAddressEX.ParseIpAddress("1.1.1.1");
+                mIpAddressEx = IPAddressEX.ParseIpAddress(sDefaultIPAddress);
             }
             string address;
             // AutoDetect is resolved on the first update into Hostname or IpAddress and stored
