@@ -107,6 +107,10 @@ namespace Agilent.TMFramework.Connectivity
             {
                 m_instrumentIdentificationControl.IdnAvailable = false;
             }
+            else
+            {
+                m_instrumentIdentificationControl.IdnAvailable = true;
+            }
 
             m_siclAddressControl.SiclAddress = m_iocInstrumentVxi.SiclAddress;
             m_logicalAddressControl.LogicalAddress = m_iocInstrumentVxi.LogicalAddress;
