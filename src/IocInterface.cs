@@ -1116,6 +1116,8 @@ namespace Agilent.TMFramework.Connectivity
 			element.m_agentIndex = m_agentIndex;
             element.m_exported = m_exported;
             element.m_rebootRequired = m_rebootRequired;
+            element.m_deviceCapacity = m_deviceCapacity;
+            element.m_autoConfigPriority = m_autoConfigPriority;
             element.m_mainBoardNumber = m_mainBoardNumber;
             element.m_computerStandardInterface = m_computerStandardInterface;
             element.m_isRemoteInterface = m_isRemoteInterface;
