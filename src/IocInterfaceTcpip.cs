@@ -419,10 +419,12 @@ namespace Agilent.TMFramework.Connectivity
 
                 // Merge in boolean once it's set to true.
                 m_TcpPortmapRequest |= e.m_TcpPortmapRequest;
-                // Booleans merge by OR: once either side is true the result stays true, and a
-                // merge can never turn the flag back to false. Because LogErrors starts true, it
-                // remains true after any merge unless it was false on both sides.
-                m_LogErrors |= e.m_LogErrors;
+                // TcpPortmapRequest merges by OR: once either side is true the result stays true.
+                // LogErrors starts true, so it is only replaced while it still holds that default.
+                if (m_LogErrors == s_LogErrors_InitialValue)
+                {
+                    m_LogErrors = e.m_LogErrors;
+                }
             }
         }
 
