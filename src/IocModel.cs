@@ -758,7 +758,8 @@ namespace Agilent.TMFramework.Connectivity
             {
                 if (child is IocDevice)
                 {
-                    UpdateSubTreeAfterDeviceKeyChanges(child, oldVisaAddress, newVisaAddress);
+                    string childAddress = (child as IocDevice).VisaAddress;
+                    UpdateSubTreeAfterDeviceKeyChanges(child, childAddress, childAddress);
                 }
                 else if (child is IocVisaAlias)
                 {
