@@ -405,6 +405,15 @@ namespace Agilent.TMFramework.Connectivity
 			// Only ids of the same interface type are checked for clashes.
 			Hashtable interfacesTable = IocModelUtility.GetVisaInterfaceIdsAlreadyAssignedOfType(model, visaInfo.InterfaceType);
 			string interfaceTypeString = visaInfo.InterfaceTypeString;
+			if (BoardNumber >= 0)
+			{
+				// Keep the board number, moving to the next free one when it is already used.
+				while (AliasNameExists(interfacesTable, string.Format("{0}{1}", interfaceTypeString, BoardNumber.ToString())))
+				{
+					BoardNumber++;
+				}
+				return string.Format("{0}{1}", interfaceTypeString, BoardNumber.ToString());
+			}
 			return IocModelUtility.GenerateUniqueName(interfaceTypeString, interfacesTable);
 		}
 
