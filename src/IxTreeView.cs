@@ -255,11 +255,11 @@ namespace Agilent.TMFramework.Connectivity
         AddIocElementIcons( element );
 
       // lookup it's index
-      string iconKey = CreateIconKey( element, element.DisplayState );
+      string iconKey = CreateIconKey( element, state );
 
       // special case - decoration for remotely-shared interfaces
       if ( element is IocInterface && ((IocInterface)element).RemotelyShared )
-        iconKey = CreateIconKeyForSharedAttribute( element, element.DisplayState );
+        iconKey = CreateIconKeyForSharedAttribute( element, state );
 
       try
       {
