@@ -369,11 +369,11 @@ namespace Agilent.TMFramework.Connectivity
 				}
 				// IndexOf returns -1 when "]:" is absent, so pos becomes 0 and remoteName stays
 				// empty. For "lan[host]:gpib0,9", "]:" is at 8, so pos is 9 and the substring
-				// starts at the ':'.
+				// starts just after the ':'.
 				pos = (siclAddress.IndexOf("]:") + 1);
 				if (pos > 0)
 				{
-					remoteName = siclAddress.Substring(pos);
+					remoteName = siclAddress.Substring(pos + 1);
 				}
 
 				// If 'interface_alias' has been specified, then this
