@@ -27,8 +27,8 @@ namespace Agilent.TMFramework.Connectivity.WebPageScraper
             }
             else if (this.ContainsKey(key))
             {
-                // The stored value is returned as it is.
-                return this[key];
+                // The stored value is returned, with null converted to an empty string.
+                return this[key] ?? string.Empty;
             }
             else
             {
