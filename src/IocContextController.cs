@@ -682,30 +682,32 @@ namespace Agilent.TMFramework.Connectivity
                     //refresh already under way
                     return;
                 }
-                // The busy flag is cleared at the end of the block only; if discovery throws it
-                // stays set and later refreshes return early.
                 m_refreshBusy = true;
+                try
+                {
+                    StartIoControlSilently();
 
-                StartIoControlSilently();
+                    // UndoBegin(true) opens a composite where only the explicit UndoSelect below moves
+                    // the selection on undo.
+                    UndoBegin(true);
+                    UndoRecordAction(IxUndoActionType.UndoSelect, m_view.SelectedIxTreeNode.IocElement);
 
-                // UndoBegin(true) opens a composite where only the explicit UndoSelect below moves
-                // the selection on undo.
-                UndoBegin(true);
-                UndoRecordAction(IxUndoActionType.UndoSelect, m_view.SelectedIxTreeNode.IocElement);
+                    /// <remarks>This not just discovery!  This is configure everything, create a new resource model.
+                    /// The discovery method is discoverAll.  This is 3x faster.</remarks>
+                    m_discoveryManager.ConfigureAll(m_masterModel, true, progressDialog);
+                    // Configuration rebuilds the whole model, so the result is written to the config
+                    // file before the undo composite is closed.
+                    SaveAll();
 
-                /// <remarks>This not just discovery!  This is configure everything, create a new resource model.
-                /// The discovery method is discoverAll.  This is 3x faster.</remarks>
-                m_discoveryManager.ConfigureAll(m_masterModel, true, progressDialog);
-                // Configuration rebuilds the whole model, so the result is written to the config
-                // file before the undo composite is closed.
-                SaveAll();
+                    UndoEnd();
 
-                UndoEnd();
-
-                m_view.ExpandNodeView(m_view.PhysicalStructureRoot);
-                m_view.SetSelectedIxTreeNode(m_view.PhysicalStructureRoot);
-
-                m_refreshBusy = false;
+                    m_view.ExpandNodeView(m_view.PhysicalStructureRoot);
+                    m_view.SetSelectedIxTreeNode(m_view.PhysicalStructureRoot);
+                }
+                finally
+                {
+                    m_refreshBusy = false;
+                }
             }
         }
 
