@@ -334,10 +334,14 @@ namespace Agilent.TMFramework.Connectivity
             m_addressCheckControl.AutoCheck = m_IocInstrumentGpib.DeviceDefined ? false : true;
 
             // Identification is marked unavailable when the element has no IDN string or
-            // auto-identify is off. Nothing here sets it back to true.
+            // auto-identify is off, and available otherwise.
             if ((m_IocInstrumentGpib.IdnAvailable == false) || (m_IocInstrumentGpib.AutoIdentifyEnabled == false))
             {
                 m_instrumentIdentificationControl.IdnAvailable = false;
+            }
+            else
+            {
+                m_instrumentIdentificationControl.IdnAvailable = true;
             }
         }
 

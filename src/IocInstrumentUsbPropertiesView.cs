@@ -364,11 +364,15 @@ namespace Agilent.TMFramework.Connectivity
                 m_instrumentIdentificationControl.IdnString = string.Empty;
             }
 
-            // This only clears the control's flag and nothing here sets it back to true. Both a
-            // missing IDN and disabled auto-identify mark it unavailable.
+            // Both a missing IDN and disabled auto-identify mark it unavailable; otherwise it is
+            // available.
             if ((m_IocInstrumentUsb.IdnAvailable == false) || (m_IocInstrumentUsb.AutoIdentifyEnabled == false))
             {
                 m_instrumentIdentificationControl.IdnAvailable = false;
+            }
+            else
+            {
+                m_instrumentIdentificationControl.IdnAvailable = true;
             }
 
             //VisaVerifier
