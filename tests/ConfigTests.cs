@@ -229,7 +229,7 @@ namespace IoConfig.Tests
 			Assert.Equal("10", ((IocInterfaceVxiGpib)Discover().FindElement(vxi.VisaInterfaceId)).CmdModPrimaryAddress);
 		}
 
-		// Issue 17.2: a property set through the remote interface shows in the tree and is stored.
+		// A property set through the remote interface shows in the tree and is stored.
 		[Fact]
 		public void RemotePropertyChangeShowsInTreeAndIsStored()
 		{

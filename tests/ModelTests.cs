@@ -26,7 +26,7 @@ public class ModelTests
 		return model;
 	}
 
-	// Issue 16.2: an instrument added to a serial port gets the port's address.
+	// An instrument added to a serial port gets the port's address.
 	[Fact]
 	public void SerialInterface_GivesANewInstrumentThePortAddress()
 	{

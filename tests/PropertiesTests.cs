@@ -161,7 +161,7 @@ public class PropertiesTests
         }
     }
 
-    // Issue 15.2: the GPIB and serial interface panes show the ids the other interface panes show.
+    // The GPIB and serial interface panes show the ids the other interface panes show.
     [Fact]
     public void GpibAndSerialPanes_ShowTheInterfaceIds()
     {
@@ -176,7 +176,7 @@ public class PropertiesTests
         }
     }
 
-    // Issues 16.1 and 16.3: a GPIB interface with an instrument takes more; PXI takes none by hand.
+    // A GPIB interface with an instrument takes more; PXI takes none by hand.
     [Fact]
     public void AddInstrumentDialog_OffersAGpibInterfaceWithAnInstrumentButNotPxi()
     {

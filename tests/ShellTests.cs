@@ -131,7 +131,7 @@ public class ShellTests
         }
     }
 
-    // Issue 12.1: ending an in-place rename without a new label keeps the element's own label.
+    // Ending an in-place rename without a new label keeps the element's own label.
     [Fact]
     public void RenameEndedWithoutLabel_KeepsExplicitName()
     {
@@ -145,7 +145,7 @@ public class ShellTests
         Assert.Equal("Bench scope", instrument.ExplicitName);
     }
 
-    // Issue 12.2: the context menu's requests act on the right-clicked node, not on the selected one.
+    // The context menu's requests act on the right-clicked node, not on the selected one.
     [Fact]
     public void ContextMenuRequests_ActOnRightClickedNode()
     {
@@ -164,7 +164,7 @@ public class ShellTests
         Assert.All(events, e => Assert.Same(node, e.EventPayload));
     }
 
-    // Issue 12.4: a property without a value does not fail the whole remote call.
+    // A property without a value does not fail the whole remote call.
     [Fact]
     public void GetPropertiesRemote_ListsPropertiesWithoutValue()
     {
@@ -177,7 +177,7 @@ public class ShellTests
         Assert.Contains(properties, p => p.Key == "VisaAddress" && p.Value == instrument.VisaAddress);
     }
 
-    // Issue 15.1: a change made with Change Properties shows in the pane of the selected node.
+    // A change made with Change Properties shows in the pane of the selected node.
     [Fact]
     public void ModifyResource_ShowsTheChangeInThePane()
     {
@@ -194,7 +194,7 @@ public class ShellTests
         }
     }
 
-    // Issue 16.4: undoing a change that was refused as a duplicate leaves the other element alone.
+    // Undoing a change that was refused as a duplicate leaves the other element alone.
     [Fact]
     public void UndoAfterRefusedDuplicateChange_LeavesTheOtherElement()
     {
@@ -216,7 +216,7 @@ public class ShellTests
         }
     }
 
-    // Issue 15.3: the GPIB pane opens the 488 properties, whose options button opens the 488 options.
+    // The GPIB pane opens the 488 properties, whose options button opens the 488 options.
     [Fact]
     public void GpibPane_Opens488Properties_WhoseOptionsButtonOpens488Options()
     {
@@ -242,7 +242,7 @@ public class ShellTests
         }
     }
 
-    // Issue 17.1: the port of a socket instrument starts at the setting's default, so OK is not refused.
+    // The port of a socket instrument starts at the setting's default, so OK is not refused.
     [Fact]
     public void AddLanInstrumentsDialog_OpensWithItsDefaultPortAndOk()
     {
