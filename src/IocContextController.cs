@@ -738,37 +738,42 @@ namespace Agilent.TMFramework.Connectivity
                     return;
                 }
                 m_refreshBusy = true;
-
-                StartIoControlSilently();
-
-                UndoBegin(true);
-                UndoRecordAction(IxUndoActionType.UndoSelect, currentNode.IocElement);
-                // The reboot state is recorded because discovery may change
-                // IocUtility.RebootRequired and undo has to restore it.
-                UndoRecordAction(IxUndoActionType.UndoReboot, currentNode.IocElement);
-
-                string progressTitle = title;
-                string progressDescription = description;
-                if (progressTitle == null)
+                try
                 {
-                    progressTitle = ResMgr.GetString("ProgressTitle_DiscoverAll");
+                    StartIoControlSilently();
+
+                    UndoBegin(true);
+                    UndoRecordAction(IxUndoActionType.UndoSelect, currentNode.IocElement);
+                    // The reboot state is recorded because discovery may change
+                    // IocUtility.RebootRequired and undo has to restore it.
+                    UndoRecordAction(IxUndoActionType.UndoReboot, currentNode.IocElement);
+
+                    string progressTitle = title;
+                    string progressDescription = description;
+                    if (progressTitle == null)
+                    {
+                        progressTitle = ResMgr.GetString("ProgressTitle_DiscoverAll");
+                    }
+                    if (progressDescription == null)
+                    {
+                        progressDescription = ResMgr.GetString("ProgressDescription_Default");
+                    }
+                    int progressDelay = ProgressDialogMinimumDisplayTime();
+                    int cancelTimeout = ProgressDialogCancelTimeout();
+                    IProgressDialog progressDialog = new ProgressDialog(
+                        progressTitle, progressDescription, progressDelay, cancelTimeout);
+
+                    // Discovery runs while m_discoveryLock is held; any other caller that takes the
+                    // lock waits until it finishes.
+                    m_discoveryManager.DiscoverAll(m_masterModel, true, progressDialog);
+                    SaveAll();
+
+                    UndoEnd();
                 }
-                if (progressDescription == null)
+                finally
                 {
-                    progressDescription = ResMgr.GetString("ProgressDescription_Default");
+                    m_refreshBusy = false;
                 }
-                int progressDelay = ProgressDialogMinimumDisplayTime();
-                int cancelTimeout = ProgressDialogCancelTimeout();
-                IProgressDialog progressDialog = new ProgressDialog(
-                    progressTitle, progressDescription, progressDelay, cancelTimeout);
-
-                // Discovery runs while m_discoveryLock is held; any other caller that takes the
-                // lock waits until it finishes.
-                m_discoveryManager.DiscoverAll(m_masterModel, true, progressDialog);
-                SaveAll();
-
-                UndoEnd();
-                m_refreshBusy = false;
             }
             //fire of message that machines may have done something new (eg names of what VISA can see)
             UpdateRemotelySharedState();
@@ -810,50 +815,55 @@ namespace Agilent.TMFramework.Connectivity
                     return;
                 }
                 m_refreshBusy = true;
-
-                StartIoControlSilently();
-
-                UndoBegin(true);
-                UndoRecordAction(IxUndoActionType.UndoSelect, currentNode.IocElement);
-                UndoRecordAction(IxUndoActionType.UndoReboot, currentNode.IocElement);
-
-                string progressTitle = title;
-                string progressDescription = description;
-                if (progressTitle == null)
+                try
                 {
-                    progressTitle = ResMgr.GetString("ProgressTitle_DiscoverAll");
-                }
-                if (progressDescription == null)
-                {
-                    progressDescription = ResMgr.GetString("ProgressDescription_Default");
-                }
-                int progressDelay = ProgressDialogMinimumDisplayTime();
-                int cancelTimeout = ProgressDialogCancelTimeout();
-                IProgressDialog progressDialog = new ProgressDialog(
-                    progressTitle, progressDescription, progressDelay, cancelTimeout);
+                    StartIoControlSilently();
 
-                // Reads the persisted configuration rather than the live model, so interfaces
-                // removed from the tree can still appear here.
-                IocModel detectedElements = m_discoveryManager.DiscoverAllPersistedConfiguration();
-                IEnumerable<IocElement> interfaces = detectedElements.GetInterfaces();
-                foreach (IocElement intf in interfaces)
-                {
-                    IocInterface intface = (IocInterface)intf;
+                    UndoBegin(true);
+                    UndoRecordAction(IxUndoActionType.UndoSelect, currentNode.IocElement);
+                    UndoRecordAction(IxUndoActionType.UndoReboot, currentNode.IocElement);
 
-                    // we don't detect Serial or TCPIP machines via this route.  TCPIP are discovered
-                    // via their own discovery mechanisms, and GPIB is actually a generic name that
-                    // covers interfaces over USB or serial ports.
-                    if (intface is IocInterfaceAsrl || intface is IocInterfaceTcpip)
+                    string progressTitle = title;
+                    string progressDescription = description;
+                    if (progressTitle == null)
                     {
-                        continue;
+                        progressTitle = ResMgr.GetString("ProgressTitle_DiscoverAll");
                     }
+                    if (progressDescription == null)
+                    {
+                        progressDescription = ResMgr.GetString("ProgressDescription_Default");
+                    }
+                    int progressDelay = ProgressDialogMinimumDisplayTime();
+                    int cancelTimeout = ProgressDialogCancelTimeout();
+                    IProgressDialog progressDialog = new ProgressDialog(
+                        progressTitle, progressDescription, progressDelay, cancelTimeout);
 
-                    // Each interface is discovered into the master model, not into the persisted
-                    // copy it came from.
-                    m_discoveryManager.DiscoverElement(intface, m_masterModel, true, progressDialog);
+                    // Reads the persisted configuration rather than the live model, so interfaces
+                    // removed from the tree can still appear here.
+                    IocModel detectedElements = m_discoveryManager.DiscoverAllPersistedConfiguration();
+                    IEnumerable<IocElement> interfaces = detectedElements.GetInterfaces();
+                    foreach (IocElement intf in interfaces)
+                    {
+                        IocInterface intface = (IocInterface)intf;
+
+                        // we don't detect Serial or TCPIP machines via this route.  TCPIP are discovered
+                        // via their own discovery mechanisms, and GPIB is actually a generic name that
+                        // covers interfaces over USB or serial ports.
+                        if (intface is IocInterfaceAsrl || intface is IocInterfaceTcpip)
+                        {
+                            continue;
+                        }
+
+                        // Each interface is discovered into the master model, not into the persisted
+                        // copy it came from.
+                        m_discoveryManager.DiscoverElement(intface, m_masterModel, true, progressDialog);
+                    }
+                    UndoEnd();
                 }
-                UndoEnd();
-                m_refreshBusy = false;
+                finally
+                {
+                    m_refreshBusy = false;
+                }
             }
             //fire of message that machines may have done something new (eg names of what VISA can see)
             UpdateRemotelySharedState();
@@ -892,73 +902,78 @@ namespace Agilent.TMFramework.Connectivity
             // This method takes no lock; only the busy flag keeps it from overlapping another
             // refresh.
             m_refreshBusy = true;
-
-            StartIoControlSilently();
-
-            string progressTitle = title;
-            string progressDescription = description;
-            if (progressTitle == null)
+            try
             {
-                progressTitle = ResMgr.GetString("ProgressTitle_DiscoverAll");
-            }
-            if (progressDescription == null)
-            {
-                progressDescription = ResMgr.GetString("ProgressDescription_Default");
-            }
-            int progressDelay = ProgressDialogMinimumDisplayTime();
-            int cancelTimeout = ProgressDialogCancelTimeout();
-            IProgressDialog progressDialog = new ProgressDialog(
-                progressTitle, progressDescription, progressDelay, cancelTimeout);
+                StartIoControlSilently();
 
-            IocModel detectedElements = m_discoveryManager.DiscoverAllPersistedConfiguration();
-            // The element is looked up in the persisted configuration; it can be missing when the
-            // user deleted it while the request was in flight.
-            IocElement target = detectedElements.FindElement(visaId);
-            if (target != null)
-            {
-            /// <summary>
-            /// the user could have deleted the instrument while this refresh was processing- do not
-            /// record an error if this is the case</summary>
-
-                bool ignored = target.Disabled;
-                if (!ignored)
+                string progressTitle = title;
+                string progressDescription = description;
+                if (progressTitle == null)
                 {
-                    if (target is IocDevice)
+                    progressTitle = ResMgr.GetString("ProgressTitle_DiscoverAll");
+                }
+                if (progressDescription == null)
+                {
+                    progressDescription = ResMgr.GetString("ProgressDescription_Default");
+                }
+                int progressDelay = ProgressDialogMinimumDisplayTime();
+                int cancelTimeout = ProgressDialogCancelTimeout();
+                IProgressDialog progressDialog = new ProgressDialog(
+                    progressTitle, progressDescription, progressDelay, cancelTimeout);
+
+                IocModel detectedElements = m_discoveryManager.DiscoverAllPersistedConfiguration();
+                // The element is looked up in the persisted configuration; it can be missing when the
+                // user deleted it while the request was in flight.
+                IocElement target = detectedElements.FindElement(visaId);
+                if (target != null)
+                {
+                /// <summary>
+                /// the user could have deleted the instrument while this refresh was processing- do not
+                /// record an error if this is the case</summary>
+
+                    bool ignored = target.Disabled;
+                    if (!ignored)
                     {
-                        IocElement parent = m_masterModel.FindElement(target.ParentHashKey);
-                        if (parent != null)
+                        if (target is IocDevice)
                         {
-                            ignored = parent.Disabled;
+                            IocElement parent = m_masterModel.FindElement(target.ParentHashKey);
+                            if (parent != null)
+                            {
+                                ignored = parent.Disabled;
+                            }
                         }
                     }
+                    // Ignored targets are neither discovered nor logged.
+                    if (target != null && !ignored)
+                    {
+                        UndoBegin(true);
+                        UndoRecordAction(IxUndoActionType.UndoSelect, currentNode.IocElement);
+                        UndoRecordAction(IxUndoActionType.UndoReboot, currentNode.IocElement);
+
+                        /// <summary>
+                        /// Now discover the instrument- if the instrument has aliases it will
+                        /// need to find them.  It is much more expensive to discover the
+                        /// instrument via a refresh because it does not pass back the
+                        /// alias-finding capability.  We need this, so we must use
+                        /// discoverElement
+                        /// </summary>
+
+                        m_discoveryManager.DiscoverElement(target, m_masterModel, true, progressDialog);
+                        UndoEnd();
+                    }
                 }
-                // Ignored targets are neither discovered nor logged.
-                if (target != null && !ignored)
+                else
                 {
-                    UndoBegin(true);
-                    UndoRecordAction(IxUndoActionType.UndoSelect, currentNode.IocElement);
-                    UndoRecordAction(IxUndoActionType.UndoReboot, currentNode.IocElement);
-
-                    /// <summary>
-                    /// Now discover the instrument- if the instrument has aliases it will
-                    /// need to find them.  It is much more expensive to discover the
-                    /// instrument via a refresh because it does not pass back the
-                    /// alias-finding capability.  We need this, so we must use
-                    /// discoverElement
-                    /// </summary>
-
-                    m_discoveryManager.DiscoverElement(target, m_masterModel, true, progressDialog);
-                    UndoEnd();
+                    IoLog.Message(string.Format("{0} has been deleted and is not in the tree.", visaId), "IocExplorer.DiscoverSelectedVisaIdFromExternalEvent");
                 }
-            }
-            else
-            {
-                IoLog.Message(string.Format("{0} has been deleted and is not in the tree.", visaId), "IocExplorer.DiscoverSelectedVisaIdFromExternalEvent");
-            }
 
-            // The flag is cleared on every path that set it, including when the target is missing
-            // or ignored.
-            m_refreshBusy = false;
+                // The flag is cleared on every path that set it, including when the target is missing
+                // or ignored.
+            }
+            finally
+            {
+                m_refreshBusy = false;
+            }
         }
 
         /// <summary>
@@ -983,25 +998,30 @@ namespace Agilent.TMFramework.Connectivity
                     return;
                 }
                 m_refreshBusy = true;
+                try
+                {
+                    StartIoControlSilently();
 
-                StartIoControlSilently();
+                    UndoBegin(true);
+                    // The element recorded here can be null when the node has no element;
+                    // UndoRecordAction copies it, so callers pass nodes that carry one.
+                    UndoRecordAction(IxUndoActionType.UndoSelect, node.IocElement);
+                    UndoRecordAction(IxUndoActionType.UndoReboot, node.IocElement);
+                    //also this could have removed modifications done to SICL resources so
+                    //this needs to be recorded also
 
-                UndoBegin(true);
-                // The element recorded here can be null when the node has no element;
-                // UndoRecordAction copies it, so callers pass nodes that carry one.
-                UndoRecordAction(IxUndoActionType.UndoSelect, node.IocElement);
-                UndoRecordAction(IxUndoActionType.UndoReboot, node.IocElement);
-                //also this could have removed modifications done to SICL resources so
-                //this needs to be recorded also
+                    /// <summary>
+                    /// the actual refresh work is delegated
+                    /// </summary>
 
-                /// <summary>
-                /// the actual refresh work is delegated
-                /// </summary>
+                    DiscoverElementWithNoUndo(node.IocElement, title, description, false);
 
-                DiscoverElementWithNoUndo(node.IocElement, title, description, false);
-
-                UndoEnd();
-                m_refreshBusy = false;
+                    UndoEnd();
+                }
+                finally
+                {
+                    m_refreshBusy = false;
+                }
             }
             //fire of message that machines may have done something new (eg names of what VISA can see)
             UpdateRemotelySharedState();
@@ -1041,65 +1061,70 @@ namespace Agilent.TMFramework.Connectivity
                     m_refreshBusy = true;
                 }
 
-                StartIoControlSilently();
-
-                /// <summary>
-                /// additional setup to handle case where the element is an alias
-                /// when discovering an alias, we want to discover its parent instead
-                /// </summary>
-
-                IocElement refreshElement = element;
-                // An alias is not discovered on its own; its parent instrument is refreshed
-                // instead, and if the parent cannot be found the alias itself is passed on after
-                // logging.
-                if (refreshElement is IocVisaAlias)
+                try
                 {
-                    if (m_masterModel.ContainsEquivalent(refreshElement.ParentHashKey))
+                    StartIoControlSilently();
+
+                    /// <summary>
+                    /// additional setup to handle case where the element is an alias
+                    /// when discovering an alias, we want to discover its parent instead
+                    /// </summary>
+
+                    IocElement refreshElement = element;
+                    // An alias is not discovered on its own; its parent instrument is refreshed
+                    // instead, and if the parent cannot be found the alias itself is passed on after
+                    // logging.
+                    if (refreshElement is IocVisaAlias)
                     {
-                        IocElement parent = m_masterModel.FindElement(refreshElement.ParentHashKey);
-                        if (parent != null)
+                        if (m_masterModel.ContainsEquivalent(refreshElement.ParentHashKey))
                         {
-                            refreshElement = parent;
+                            IocElement parent = m_masterModel.FindElement(refreshElement.ParentHashKey);
+                            if (parent != null)
+                            {
+                                refreshElement = parent;
+                            }
+                            else
+                            {
+                                IoLog.Error(string.Format("Could not find parent {0} for IocVisaAlias element {1}", refreshElement.ParentHashKey, refreshElement.HashKey), "InstrumentExplorerController.DiscoverElementWithNoUndo");
+                            }
                         }
                         else
                         {
                             IoLog.Error(string.Format("Could not find parent {0} for IocVisaAlias element {1}", refreshElement.ParentHashKey, refreshElement.HashKey), "InstrumentExplorerController.DiscoverElementWithNoUndo");
                         }
                     }
-                    else
+
+                    string progressTitle = title;
+                    string progressDescription = description;
+                    if (progressTitle == null)
                     {
-                        IoLog.Error(string.Format("Could not find parent {0} for IocVisaAlias element {1}", refreshElement.ParentHashKey, refreshElement.HashKey), "InstrumentExplorerController.DiscoverElementWithNoUndo");
+                        // The default title names the element the user clicked, even when its parent
+                        // is what is refreshed.
+                        progressTitle = string.Format(ResMgr.GetString("ProgressTitle_DiscoverElement"), element.DisplayName);
                     }
+                    if (progressDescription == null)
+                    {
+                        progressDescription = ResMgr.GetString("ProgressDescription_Default");
+                    }
+                    int progressDelay = ProgressDialogMinimumDisplayTime();
+                    int cancelDelay = ProgressDialogCancelTimeout();
+                    // This value is read but not passed to the dialog.
+                    int discoveryDelay = ProgressDialogTimeDelay();
+                    IProgressDialog progressDialog = new ProgressDialog(
+                        progressTitle, progressDescription, progressDelay, cancelDelay);
+
+
+                    m_discoveryManager.DiscoverElement(refreshElement, m_masterModel, true, progressDialog);
+                    // The whole model is saved because discovery of one element can change other
+                    // elements too.
+                    SaveAll();
                 }
-
-                string progressTitle = title;
-                string progressDescription = description;
-                if (progressTitle == null)
+                finally
                 {
-                    // The default title names the element the user clicked, even when its parent
-                    // is what is refreshed.
-                    progressTitle = string.Format(ResMgr.GetString("ProgressTitle_DiscoverElement"), element.DisplayName);
-                }
-                if (progressDescription == null)
-                {
-                    progressDescription = ResMgr.GetString("ProgressDescription_Default");
-                }
-                int progressDelay = ProgressDialogMinimumDisplayTime();
-                int cancelDelay = ProgressDialogCancelTimeout();
-                // This value is read but not passed to the dialog.
-                int discoveryDelay = ProgressDialogTimeDelay();
-                IProgressDialog progressDialog = new ProgressDialog(
-                    progressTitle, progressDescription, progressDelay, cancelDelay);
-
-
-                m_discoveryManager.DiscoverElement(refreshElement, m_masterModel, true, progressDialog);
-                // The whole model is saved because discovery of one element can change other
-                // elements too.
-                SaveAll();
-
-                if (testForBusy)
-                {
-                    m_refreshBusy = false;
+                    if (testForBusy)
+                    {
+                        m_refreshBusy = false;
+                    }
                 }
             }
         }
