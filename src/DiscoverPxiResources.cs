@@ -49,10 +49,9 @@ namespace Agilent.TMFramework.Connectivity
                 // The address format flag is read once per pass, so every module in one pass gets
                 // the same format.
                 var instrument = new IocInstrumentPxi(device, isLegacyAddress);
-                var visaAddress = string.Empty;
                 // The VISA address is always set to empty here, replacing anything the constructor
                 // may have set.
-                instrument.VisaAddress = visaAddress;
+                instrument.VisaAddress = string.Empty;
                 instrument.Verified = true;
                 instrument.PxiVerified = true;
                 model.AddElement(instrument);            

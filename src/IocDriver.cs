@@ -20,7 +20,7 @@ namespace Agilent.TMFramework.Connectivity
             // The view is created hidden, so the caller decides when and where it is shown.
             IocDriverPropertiesView iocDriverView = new IocDriverPropertiesView(this, model, services);
             iocDriverView.Hide();
-            return (IocElementPropertiesView)iocDriverView;
+            return iocDriverView;
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Agilent.TMFramework.Connectivity
             IocDriverPropertiesDialog iocDriverDialog = new IocDriverPropertiesDialog(this, model, services);
             iocDriverDialog.Hide();
             iocDriverDialog.UpdatePropertiesDialog();
-            return (IocElementPropertiesDialog)iocDriverDialog;
+            return iocDriverDialog;
         }
 
 	}

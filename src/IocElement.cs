@@ -191,8 +191,7 @@ namespace Agilent.TMFramework.Connectivity
                 // it is empty. A null name throws here, because Length is read.
                 if (this.m_explicitName.Length > 0) return this.m_explicitName;
                 if (this.m_friendlyName.Length > 0) return this.m_friendlyName;
-                string s = this.DefaultFriendlyName;
-                return s;
+                return this.DefaultFriendlyName;
             }
             set
             {

@@ -241,19 +241,19 @@ namespace Agilent.TMFramework.Connectivity
 
 	public override bool IsIdentical(IocElement element)
 	{
-		bool high = base.IsIdentical(element);
+		bool baseIdentical = base.IsIdentical(element);
 		// Matches on the PCI bus, device and function only when both elements are exactly this
 		// type, and only when the base comparison also matches.
-		bool low = false;
+		bool samePciAddress = false;
 		if (element.GetType() == this.GetType())
 		{
 			IocInstrumentPxi pxi = (IocInstrumentPxi)element;
-			low = (this.m_pciBusNumber == pxi.m_pciBusNumber) &&
+			samePciAddress = (this.m_pciBusNumber == pxi.m_pciBusNumber) &&
 					(this.m_pciDeviceNumber == pxi.m_pciDeviceNumber) &&
 					(this.m_pciFunctionNumber == pxi.m_pciFunctionNumber);
 		}
-		if (high)
-			return low;
+		if (baseIdentical)
+			return samePciAddress;
 
 		return false;
 	}
@@ -434,8 +434,8 @@ namespace Agilent.TMFramework.Connectivity
 			// stays false, so a later call retries the lookup.
 			if ((this.m_pciBusNumber != -1) && (this.m_pciDeviceNumber != -1) && (this.m_pciFunctionNumber != -1))
 			{
-				bool high = m_modInstDiscovery.DeviceInfoFromBusDeviceFunction(this.m_pciIntfNumber, this.m_pciBusNumber, this.m_pciDeviceNumber, this.m_pciFunctionNumber, ref this.m_pxiInfo);
-				if (high)
+				bool found = m_modInstDiscovery.DeviceInfoFromBusDeviceFunction(this.m_pciIntfNumber, this.m_pciBusNumber, this.m_pciDeviceNumber, this.m_pciFunctionNumber, ref this.m_pxiInfo);
+				if (found)
 				{
 					this.m_chassisNumber = m_pxiInfo.chassisNumber;
 					this.m_slotNumber = m_pxiInfo.slotNumber;
@@ -444,8 +444,8 @@ namespace Agilent.TMFramework.Connectivity
 			}
 			else if ((this.m_chassisNumber != -1) && (this.m_slotNumber != -1) && (this.m_pciFunctionNumber != -1))
 			{
-				bool high = m_modInstDiscovery.DeviceInfoFromChassisSlotFunction(this.m_pciIntfNumber, this.m_chassisNumber, this.m_slotNumber, this.m_pciFunctionNumber, ref this.m_pxiInfo);
-				if (high)
+				bool found = m_modInstDiscovery.DeviceInfoFromChassisSlotFunction(this.m_pciIntfNumber, this.m_chassisNumber, this.m_slotNumber, this.m_pciFunctionNumber, ref this.m_pxiInfo);
+				if (found)
 				{
 					this.m_pciBusNumber = m_pxiInfo.busNumber;
 					this.m_pciDeviceNumber = m_pxiInfo.devNumber;

@@ -505,8 +505,7 @@ namespace Agilent.TMFramework.Connectivity
         {
             get
             {
-                IocElementVerifiedSubState state = base.VerifiedState;
-                return state;
+                return base.VerifiedState;
             }
         }
 

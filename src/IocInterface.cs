@@ -131,10 +131,9 @@ namespace Agilent.TMFramework.Connectivity
                 case TestStatus.InterfaceTypeMismatch:
                     // Only the type-mismatch text takes a parameter: the resource string is
                     // formatted with the readable name of the expected interface type.
-                    string interfaceTypeString =
+                    resultString =
                         string.Format(ResMgr.GetString("ConnectionTest_Interface_InterfaceTypeMismatch"),
                             VisaInfo.GetVisaInterfaceTypeString(interfaceType));
-                    resultString = interfaceTypeString;
                     break;
 
                 case TestStatus.Unknown:
@@ -364,9 +363,8 @@ namespace Agilent.TMFramework.Connectivity
 				// below still runs for it.
 				if ( logicalUnit < 0 || short.MaxValue < logicalUnit )
 				{
-					string tmp = string.Format( "Attempting to set LogicalUnit to out of range value {0}.",
-												logicalUnit );
-					IoLog.Error( tmp, "IocInterface.set_LogicalUnit" );
+					IoLog.Error( string.Format( "Attempting to set LogicalUnit to out of range value {0}.",
+												logicalUnit ), "IocInterface.set_LogicalUnit" );
 				}
 
 				m_logicalUnit = logicalUnit;
@@ -707,25 +705,25 @@ namespace Agilent.TMFramework.Connectivity
 			{
 				// Create an alias reference to use the special IocInterface
 				// specific values.
-				IocInterface tmpInt = (IocInterface)element;
+				IocInterface other = (IocInterface)element;
 
 				// Now check for the sub-component values for IocInterface.
-				childResult = ( m_visaInterfaceId == tmpInt.m_visaInterfaceId &&
-								m_siclInterfaceId == tmpInt.m_siclInterfaceId &&
-                                m_remotelyShared == tmpInt.m_remotelyShared &&
-								m_deviceDiscoveryEnabled == tmpInt.m_deviceDiscoveryEnabled &&
-								m_logicalUnit == tmpInt.m_logicalUnit &&
-								m_visaInterfaceType == tmpInt.m_visaInterfaceType &&
-								m_intfSection == tmpInt.m_intfSection &&
-								m_valid == tmpInt.m_valid &&
-								m_driverName == tmpInt.m_driverName &&
-								m_agentFound == tmpInt.m_agentFound &&
-								m_agentIndex == tmpInt.m_agentIndex &&
-								m_rebootRequired == tmpInt.m_rebootRequired &&
-                                m_exported == tmpInt.m_exported &&
-                                m_mainBoardNumber == tmpInt.m_mainBoardNumber &&
-                                m_computerStandardInterface == tmpInt.m_computerStandardInterface &&
-                                m_isRemoteInterface == tmpInt.m_isRemoteInterface
+				childResult = ( m_visaInterfaceId == other.m_visaInterfaceId &&
+								m_siclInterfaceId == other.m_siclInterfaceId &&
+                                m_remotelyShared == other.m_remotelyShared &&
+								m_deviceDiscoveryEnabled == other.m_deviceDiscoveryEnabled &&
+								m_logicalUnit == other.m_logicalUnit &&
+								m_visaInterfaceType == other.m_visaInterfaceType &&
+								m_intfSection == other.m_intfSection &&
+								m_valid == other.m_valid &&
+								m_driverName == other.m_driverName &&
+								m_agentFound == other.m_agentFound &&
+								m_agentIndex == other.m_agentIndex &&
+								m_rebootRequired == other.m_rebootRequired &&
+                                m_exported == other.m_exported &&
+                                m_mainBoardNumber == other.m_mainBoardNumber &&
+                                m_computerStandardInterface == other.m_computerStandardInterface &&
+                                m_isRemoteInterface == other.m_isRemoteInterface
 								);
 			}
 
@@ -811,69 +809,69 @@ namespace Agilent.TMFramework.Connectivity
 			{
 				// Create an alias reference to use the special IocInterface
 				// specific values.
-				IocInterface tmpInt = (IocInterface)element;
+				IocInterface other = (IocInterface)element;
 
 				// Now check for the sub-component values for IocInterface.
 				if ( m_visaInterfaceId == string.Empty )
 				{
-					m_visaInterfaceId = tmpInt.m_visaInterfaceId;
+					m_visaInterfaceId = other.m_visaInterfaceId;
 				}
 
 				if ( m_visaInterfaceType == VisaInterfaceType.Unknown )
 				{
-					m_visaInterfaceType = tmpInt.m_visaInterfaceType;
+					m_visaInterfaceType = other.m_visaInterfaceType;
 				}
 
 				if ( m_siclInterfaceId == string.Empty )
 				{
-					m_siclInterfaceId = tmpInt.m_siclInterfaceId;
+					m_siclInterfaceId = other.m_siclInterfaceId;
 				}
 
 				if ( m_intfSection == string.Empty )
 				{
-					m_intfSection = tmpInt.m_intfSection;
+					m_intfSection = other.m_intfSection;
 				}
 
 				if ( m_driverName == string.Empty )
 				{
-					m_driverName = tmpInt.m_driverName;
+					m_driverName = other.m_driverName;
 				}
 
 				// Values that overrule old stuff.
-				m_deviceDiscoveryEnabled |= tmpInt.m_deviceDiscoveryEnabled;
-				m_valid |= tmpInt.m_valid;
-				m_agentFound |= tmpInt.m_agentFound;
-				m_exported |= tmpInt.m_exported;
-                m_remotelyShared |= tmpInt.m_remotelyShared;
-                m_computerStandardInterface |= tmpInt.m_computerStandardInterface;
-                m_isRemoteInterface |= tmpInt.m_isRemoteInterface;
-                m_rebootRequired |= tmpInt.m_rebootRequired;
+				m_deviceDiscoveryEnabled |= other.m_deviceDiscoveryEnabled;
+				m_valid |= other.m_valid;
+				m_agentFound |= other.m_agentFound;
+				m_exported |= other.m_exported;
+                m_remotelyShared |= other.m_remotelyShared;
+                m_computerStandardInterface |= other.m_computerStandardInterface;
+                m_isRemoteInterface |= other.m_isRemoteInterface;
+                m_rebootRequired |= other.m_rebootRequired;
 
 				// Handle enumerations in an efficient manner, since they are
 				// a number.
 				if ( m_logicalUnit == s_logicalUnit_NullValue )
 				{
-					m_logicalUnit = tmpInt.m_logicalUnit;
+					m_logicalUnit = other.m_logicalUnit;
 				}
 
 				// s_agentIndex_NullValue must stay negative, because any non-negative index here
 				// is taken as a real agent index and is kept.
 				if ( m_agentIndex == s_agentIndex_NullValue )
 				{
-					m_agentIndex = tmpInt.m_agentIndex;
+					m_agentIndex = other.m_agentIndex;
 				}
 
 				// A capacity equal to the default of 1 counts as unset. A real capacity of 1 is
 				// replaced by the source's value, for example a PXI source's 0x7FFFFFFF.
 				if ( m_deviceCapacity == s_deviceCapacity_DefaultValue )
 				{
-					m_deviceCapacity = tmpInt.m_deviceCapacity;
+					m_deviceCapacity = other.m_deviceCapacity;
 				}
 
                 // -1 is the unset main board number, matching the field's initial value.
                 if ( m_mainBoardNumber == -1 )
                 {
-                    m_mainBoardNumber = tmpInt.m_mainBoardNumber;
+                    m_mainBoardNumber = other.m_mainBoardNumber;
                 }
 			}
 		}//End MergeElement()
@@ -1138,15 +1136,15 @@ namespace Agilent.TMFramework.Connectivity
 		/// </returns>
 		public int CompareTo(object obj)
 		{
-			IocInterface tmpObj = obj as IocInterface;
-			if ( tmpObj != null )
+			IocInterface other = obj as IocInterface;
+			if ( other != null )
 			{
                 // Interfaces with a higher auto config priority come first.
-                if ( AutoConfigPriority > tmpObj.AutoConfigPriority )
+                if ( AutoConfigPriority > other.AutoConfigPriority )
                 {
                     return -1;
                 }
-                if ( AutoConfigPriority < tmpObj.AutoConfigPriority )
+                if ( AutoConfigPriority < other.AutoConfigPriority )
                 {
                     return 1;
                 }
@@ -1570,8 +1568,7 @@ namespace Agilent.TMFramework.Connectivity
         /// </returns>
         public override string DumpString()
         {
-            string retVal = base.DumpString() + "\nIocInterfacePxi\n";
-            return retVal;
+            return base.DumpString() + "\nIocInterfacePxi\n";
         }//End DumpString()
 
 		//==================================================================

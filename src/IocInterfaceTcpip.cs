@@ -354,8 +354,7 @@ namespace Agilent.TMFramework.Connectivity
         {
             // None of the TCPIP-specific settings take part in equivalence; two interfaces that
             // differ only in timeouts or protocol are treated as interchangeable.
-            bool result = base.IsEquivalent(element);
-            return result;
+            return base.IsEquivalent(element);
         }
 
         /// <summary>

@@ -148,11 +148,11 @@ namespace Agilent.TMFramework.Connectivity
                     if (sessionId != 0)
                     {
                         // create an array of 256 characters
-                        byte[] kernalName = new byte[256];
+                        byte[] kernelNameBuffer = new byte[256];
 
                         // and call an instrument-control function to
                         // get its 256 characters into our variable.
-                        int error = IORemoteClient.RemoteClient.SiclIcmd(sessionId, 524302, ref kernalName);
+                        int error = IORemoteClient.RemoteClient.SiclIcmd(sessionId, 524302, ref kernelNameBuffer);
 
                         // On any nonzero error the cached name is left as it was.
                         if (error == 0)
@@ -160,13 +160,13 @@ namespace Agilent.TMFramework.Connectivity
                             // The reply is a zero-terminated ASCII buffer of 256 bytes. Only the
                             // part before the first zero byte is kept, then trimmed; for example
                             // 'A','B',' ',0,… becomes "AB".
-                            char[] Str2 = new char[1];
-                            Str2[0] = '\0';
-                            m_kernelMfgName = System.Text.Encoding.ASCII.GetString(kernalName);
+                            char[] terminator = new char[1];
+                            terminator[0] = '\0';
+                            m_kernelMfgName = System.Text.Encoding.ASCII.GetString(kernelNameBuffer);
 
                             // This needs a zero byte somewhere within the 256 bytes, because
                             // Substring takes this index as a length.
-                            int intIndexOfEOC = m_kernelMfgName.IndexOfAny(Str2, 0);
+                            int intIndexOfEOC = m_kernelMfgName.IndexOfAny(terminator, 0);
                             m_kernelMfgName = m_kernelMfgName.Substring(0, intIndexOfEOC);
                             m_kernelMfgName = m_kernelMfgName.Trim();
 
@@ -246,14 +246,14 @@ namespace Agilent.TMFramework.Connectivity
             // properties match.
             if (element is IocInterfaceUsb)
             {
-                IocInterfaceUsb BaseElement = (IocInterfaceUsb)element;
+                IocInterfaceUsb otherUsb = (IocInterfaceUsb)element;
 
                 // The cached field is compared rather than the KernelMfgName property, so
                 // comparing never triggers a remote read. A name read on only one side makes the
                 // elements differ.
                 if (
-                    (m_popupOnPlugEvent == BaseElement.m_popupOnPlugEvent) &&
-                    (m_kernelMfgName == BaseElement.m_kernelMfgName)
+                    (m_popupOnPlugEvent == otherUsb.m_popupOnPlugEvent) &&
+                    (m_kernelMfgName == otherUsb.m_kernelMfgName)
                     )
                 {
                     ThisElementsAreSame = true;
@@ -303,13 +303,13 @@ namespace Agilent.TMFramework.Connectivity
 
             if (element is IocInterfaceUsb)
             {
-                IocInterfaceUsb Local_element = (IocInterfaceUsb)element;
+                IocInterfaceUsb otherUsb = (IocInterfaceUsb)element;
 
                 // An element explicitly set to AlwaysPopup cannot be told apart from an untouched
                 // one, so it also takes the other element's value.
                 if (m_popupOnPlugEvent == s_popupOnPlugEvent_InitialValue)
                 {
-                    m_popupOnPlugEvent = Local_element.m_popupOnPlugEvent;
+                    m_popupOnPlugEvent = otherUsb.m_popupOnPlugEvent;
                 }
             }
         }
@@ -323,10 +323,9 @@ namespace Agilent.TMFramework.Connectivity
         ///<inheritdoc />
         public override IocInstrument NewInstrument()
         {
-            IocInstrument instrNewIocInstrument = new IocInstrumentUsb();
             // InitializeNewDevice is given a USB instrument, so the cast back to IocInstrument
             // holds for what this method creates.
-            return (IocInstrument)InitializeNewDevice(instrNewIocInstrument);
+            return (IocInstrument)InitializeNewDevice(new IocInstrumentUsb());
         }
         #endregion
 
@@ -447,11 +446,10 @@ namespace Agilent.TMFramework.Connectivity
         public override string DumpString()
         {
             // The kernel name is not part of the dump, so producing it makes no remote call.
-            string DumpStr = 
+            return
                 base.DumpString() +
                 "\n" + "IocInterfaceUsb" +
                 "\n" + "   popupOnPlugEvent = " + PopupOnPlugEvent;
-            return DumpStr;
         }
         #endregion
 

@@ -112,12 +112,12 @@ namespace Agilent.TMFramework.Connectivity
         /// <inheritdoc/>
         public override IocElementPropertiesDialog CreateDefaultPropertiesDialog(IocModel model, ApplicationServices services)
         {
-            IocInterfacePropertiesDialog view = new IocInterfaceVxiPropertiesDialog(this, model, services);
-            view.Hide();
+            IocInterfacePropertiesDialog dialog = new IocInterfaceVxiPropertiesDialog(this, model, services);
+            dialog.Hide();
             // The dialog is filled from this element before it is returned, so callers get current
             // values without refreshing.
-            view.UpdatePropertiesDialog();
-            return view;
+            dialog.UpdatePropertiesDialog();
+            return dialog;
         }
 
         /// <inheritdoc/>

@@ -189,11 +189,11 @@ namespace Agilent.TMFramework.Connectivity
         /// <inheritdoc/>
         public override IocElementPropertiesDialog CreateDefaultPropertiesDialog(IocModel model, ApplicationServices services)
         {
-            IocInterfacePropertiesDialog view = new IocInterfaceVxiGpibPropertiesDialog(this, model, services);
-            view.Hide();
+            IocInterfacePropertiesDialog dialog = new IocInterfaceVxiGpibPropertiesDialog(this, model, services);
+            dialog.Hide();
             // The dialog is filled before it is returned, just as in the direct VXI variant.
-            view.UpdatePropertiesDialog();
-            return view;
+            dialog.UpdatePropertiesDialog();
+            return dialog;
         }
 
         /// <inheritdoc/>

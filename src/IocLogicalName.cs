@@ -25,7 +25,7 @@ namespace Agilent.TMFramework.Connectivity
             // The alias view is created hidden; showing it is left to the caller.
             IocLogicalNamePropertiesView iocLogicalNameView = new IocLogicalNamePropertiesView(this, model, services);
             iocLogicalNameView.Hide();
-            return (IocElementPropertiesView)iocLogicalNameView;
+            return iocLogicalNameView;
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Agilent.TMFramework.Connectivity
             IocLogicalNamePropertiesDialog iocLogicalNameDialog = new IocLogicalNamePropertiesDialog(this, model, services);
             iocLogicalNameDialog.Hide();
             iocLogicalNameDialog.UpdatePropertiesDialog();
-            return (IocElementPropertiesDialog)iocLogicalNameDialog;
+            return iocLogicalNameDialog;
         }
     }
 }

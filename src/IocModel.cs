@@ -106,8 +106,7 @@ namespace Agilent.TMFramework.Connectivity
         {
             get
             {
-                int iC = m_mergedTable.Count;
-                return (iC);
+                return m_mergedTable.Count;
             }
         }
 
@@ -151,13 +150,13 @@ namespace Agilent.TMFramework.Connectivity
             {
                 m_remotelyShared = value;
                 var Interfaces = GetInterfaces();
-                foreach (IocElement X in Interfaces)
+                foreach (IocElement element in Interfaces)
                 {
-                    IocInterface In = X as IocInterface;
-                    if (In.IsRemotelySharable())
+                    IocInterface iface = element as IocInterface;
+                    if (iface.IsRemotelySharable())
                     {
-                        In.RemotelyShared = value;
-                        In.OnElementUpdateEvent(null);
+                        iface.RemotelyShared = value;
+                        iface.OnElementUpdateEvent(null);
                     }
                 }
             }
@@ -545,10 +544,9 @@ namespace Agilent.TMFramework.Connectivity
 
         public void ProcessAllElements(ElementProcess function)
         {
-            var La = m_mergedTable.Values;
-            foreach (IocElement F in La)
+            foreach (IocElement element in m_mergedTable.Values)
             {
-                function(F);
+                function(element);
             }
         }
 
@@ -694,8 +692,8 @@ namespace Agilent.TMFramework.Connectivity
                         {
                             newVisaParentAddress = parentAddress.GetValue(attachedElem, null).ToString();
                             // Now set the new address and visa_id in the trio of the alias
-                            IocVisaAlias A = (IocVisaAlias)element;
-                            A.VisaAddress = newVisaParentAddress;
+                            IocVisaAlias alias = (IocVisaAlias)element;
+                            alias.VisaAddress = newVisaParentAddress;
                         }
                     }
                 }
@@ -718,10 +716,10 @@ namespace Agilent.TMFramework.Connectivity
             }
             catch (System.Exception eX)
             {
-                String bsX = eX.Message;
+                String errorMessage = eX.Message;
                 // Any failure is logged and swallowed. The element may already have been removed
                 // from the table by then, and it is not put back.
-                IoLog.Error(string.Format("Internal exception eaten:\n{0}", bsX), "IocModel.UpdateVisaIdFoSubTree");
+                IoLog.Error(string.Format("Internal exception eaten:\n{0}", errorMessage), "IocModel.UpdateVisaIdFoSubTree");
             }
         }
 
@@ -738,16 +736,16 @@ namespace Agilent.TMFramework.Connectivity
                 return;
             }
             // Update the Device
-            IocDevice intlD = FindElement(oldVisaAddress) as IocDevice;
-            if (intlD != null)
+            IocDevice foundDevice = FindElement(oldVisaAddress) as IocDevice;
+            if (foundDevice != null)
             {
-                m_mergedTable.Remove(intlD.HashKey);
-                intlD.VisaAddress = newVisaAddress;
-                if (intlD.FriendlyName == oldVisaAddress)
+                m_mergedTable.Remove(foundDevice.HashKey);
+                foundDevice.VisaAddress = newVisaAddress;
+                if (foundDevice.FriendlyName == oldVisaAddress)
                 {
-                    intlD.FriendlyName = newVisaAddress;
+                    foundDevice.FriendlyName = newVisaAddress;
                 }
-                m_mergedTable.Add(intlD.HashKey, intlD);
+                m_mergedTable.Add(foundDevice.HashKey, foundDevice);
             }
             // Elements that are neither devices nor aliases are left unchanged, and the alias and
             // device entries are re-keyed without unsubscribing from and re-subscribing to their
@@ -887,8 +885,8 @@ namespace Agilent.TMFramework.Connectivity
                 // The element stored in this model is copied, not the one passed in, and adding it
                 // subscribes the target model to it. The elements themselves are shared between
                 // the two models, not duplicated.
-                IocElement child = m_mergedTable[element.HashKey];
-                model.AddElement(child);
+                IocElement storedElement = m_mergedTable[element.HashKey];
+                model.AddElement(storedElement);
                 var kids = GetChildrenEnumerable(element);
                 foreach (IocElement kid in kids)
                 {

@@ -847,12 +847,12 @@ namespace Agilent.TMFramework.Connectivity
 			// Make the changes the VisaAlias objects, as necessary
 			foreach (IocElement e in model.GetVisaAliases())
 			{
-				IocVisaAlias elementvalias = (IocVisaAlias)e;
+				IocVisaAlias alias = (IocVisaAlias)e;
 
 				// Update configuration visa elements and their SICL addresses
-				if (elementvalias.SiclAddress.IndexOf(oldName) != -1)
+				if (alias.SiclAddress.IndexOf(oldName) != -1)
 				{
-					string parentKey = elementvalias.ParentHashKey;
+					string parentKey = alias.ParentHashKey;
 
 					if (model.ContainsKey(parentKey))
 					{
@@ -862,7 +862,7 @@ namespace Agilent.TMFramework.Connectivity
 						if (parentElement != null)
 						{
 							// Update SICL info.
-							elementvalias.SiclAddress = parentElement.SiclAddress;
+							alias.SiclAddress = parentElement.SiclAddress;
 						}
 					}
 					else
@@ -1021,14 +1021,14 @@ namespace Agilent.TMFramework.Connectivity
 		/// case insensitive).
 		/// </summary>
 		/// <param name="baseName">The base name</param>
-		/// <param name="interfacesTable">A hash table of name already used
+		/// <param name="usedNames">A hash table of name already used
 		/// or null if no names are being used.</param>
 		/// <returns>A unique name</returns>
-		private static string GenerateUniqueName(string baseName, Hashtable interfacesTable)
+		private static string GenerateUniqueName(string baseName, Hashtable usedNames)
 		{
 			string uniqueNameString = baseName;
 
-			if (interfacesTable == null)
+			if (usedNames == null)
 			{
 				// Return baseName.
 				return baseName;
@@ -1036,7 +1036,7 @@ namespace Agilent.TMFramework.Connectivity
 
 			// The base name is returned unchanged when it is free; suffixes are tried only on a
 			// clash, for example "GPIB" then "GPIB_1", "GPIB_2".
-			if (AliasNameExists(interfacesTable, uniqueNameString))
+			if (AliasNameExists(usedNames, uniqueNameString))
 			{
 				// Start the search with 1 and iterate until uniqueness is achieved.
 				for (int i = 1; i < 1000; i++)
@@ -1045,7 +1045,7 @@ namespace Agilent.TMFramework.Connectivity
 					uniqueNameString = string.Format("{0}_{1}", baseName, i.ToString());
 
 					// Test this string.
-					if (AliasNameExists(interfacesTable, uniqueNameString))
+					if (AliasNameExists(usedNames, uniqueNameString))
 					{
 						continue;
 					}
@@ -1064,12 +1064,12 @@ namespace Agilent.TMFramework.Connectivity
 		/// Determines if a name is contained in an alias context.
 		/// An alias name is case insensitive.
 		/// </summary>
-		/// <param name="interfacesTable">A table containing case sensitive names.</param>
+		/// <param name="usedNames">A table containing case sensitive names.</param>
 		/// <param name="name">A name to search for.</param>
 		/// <returns>True if present; otherwise, false.</returns>
-		private static bool AliasNameExists(Hashtable interfacesTable, string name)
+		private static bool AliasNameExists(Hashtable usedNames, string name)
 		{
-			if (interfacesTable == null)
+			if (usedNames == null)
 			{
 				return false;
 			}
@@ -1077,17 +1077,17 @@ namespace Agilent.TMFramework.Connectivity
 			// Hashtable keys are case sensitive, so only the exact, all-upper and all-lower
 			// spellings are matched; a mixed-case variant such as "Gpib" against a stored "GPIB"
 			// with different casing is not caught.
-			if (interfacesTable.ContainsKey(name))
+			if (usedNames.ContainsKey(name))
 			{
 				return true;
 			}
 
-			else if (interfacesTable.ContainsKey(name.ToUpperInvariant()))
+			else if (usedNames.ContainsKey(name.ToUpperInvariant()))
 			{
 				return true;
 			}
 
-			else if (interfacesTable.ContainsKey(name.ToLowerInvariant()))
+			else if (usedNames.ContainsKey(name.ToLowerInvariant()))
 			{
 				return true;
 			}

@@ -48,8 +48,7 @@ namespace Agilent.TMFramework.Connectivity
             {
                 // Formatted from the raw system name, so the display follows FriendlyName, which
                 // is the same value.
-                string res = FormatDisplayName(m_systemName, null);
-                return (res);
+                return FormatDisplayName(m_systemName, null);
             }
         }
 
@@ -95,16 +94,16 @@ namespace Agilent.TMFramework.Connectivity
         /// </summary>
         public override bool IsIdentical(IocElement element)
         {
-            bool b = base.IsIdentical(element);
+            bool baseIdentical = base.IsIdentical(element);
             bool other_checks = false;
             if (element is IocSystem)
             {
-                IocSystem temp = element as IocSystem;
-                other_checks = (m_systemName == temp.m_systemName);
+                IocSystem other = element as IocSystem;
+                other_checks = (m_systemName == other.m_systemName);
             }
             // Both the base comparison and the system-name comparison must hold; an element that
             // is not an IocSystem never counts as identical.
-            if (b) return other_checks;
+            if (baseIdentical) return other_checks;
             return false;
         }
 

@@ -192,7 +192,7 @@ namespace Agilent.TMFramework.Connectivity
 		/// <param name="services">Application services passed to the IoConfigurationModule</param>
 		public override IocElementPropertiesView CreateDefaultPropertiesView(IocModel model, ApplicationServices services)
 		{
-			IocVisaAliasPropertiesView tempView = new IocVisaAliasPropertiesView((IocElement)this, model, services);
+			IocVisaAliasPropertiesView tempView = new IocVisaAliasPropertiesView(this, model, services);
 			tempView.Hide(); 
 			return tempView;
 		}
@@ -205,7 +205,7 @@ namespace Agilent.TMFramework.Connectivity
 		/// <returns>A Default IocElementPropertiesDialog object.</returns>
 		public override IocElementPropertiesDialog CreateDefaultPropertiesDialog(IocModel model, ApplicationServices services)
 		{
-			IocVisaAliasPropertiesDialog tempDialog = new IocVisaAliasPropertiesDialog((IocElement)this, model, services);
+			IocVisaAliasPropertiesDialog tempDialog = new IocVisaAliasPropertiesDialog(this, model, services);
 			tempDialog.Hide(); 
 			// The dialog is filled from the element before it is returned, so the caller receives
 			// it already populated.
