@@ -35,7 +35,7 @@ namespace Agilent.TMFramework.Connectivity
                 return retVal;
             }
 
-            using (IoRegistry subKey = new IoRegistry())
+            using (IoRegistry root = new IoRegistry())
             {
                 // Getting the instrument names from each section
                 foreach (string s in sectionNames)
@@ -52,7 +52,7 @@ namespace Agilent.TMFramework.Connectivity
 
                         // Read all interface properties, the instruments attached to this physical interface,
                         //  and add them to the ConfigData object as the canonical instruments.
-                        using (IoRegistry node = OpenSubKey(subKey, section))
+                        using (IoRegistry node = OpenSubKey(root, section))
                         {
                             this.ReadAllProperties(node, entry);
                             // Reading devices can rewrite the registry: non-canonical keys are
@@ -61,13 +61,13 @@ namespace Agilent.TMFramework.Connectivity
                             this.ReadVisaDevicesAndConvertToCanonicalForm(node, retVal, section);
                         }
                         string visaName = entry.GetProperty("VISAName", string.Empty);
-                        string friendlyName = entry.GetProperty("Name", string.Empty);
+                        string siclName = entry.GetProperty("Name", string.Empty);
 
                         // An interface with neither VISAName nor Name is left out, though its
                         // instruments were already added above.
-                        if (visaName.Length > 0 || friendlyName.Length > 0)
+                        if (visaName.Length > 0 || siclName.Length > 0)
                         {
-                            // The key is the VISA name, which may be empty when only a friendly
+                            // The key is the VISA name, which may be empty when only a SICL
                             // name exists.
                             entry.Key = visaName;
                             // Add this intf object to our list of intfc objects 
@@ -77,12 +77,12 @@ namespace Agilent.TMFramework.Connectivity
                 }  // end foreach
 
                 // Read and convert all aliases to canonical form
-                this.ReadAliasesAndConvertToCanonicalForm(subKey, retVal);
+                this.ReadAliasesAndConvertToCanonicalForm(root, retVal);
 
                 // ReadConfigurationAgentMap
-                ReadConfigAgentMap(subKey, retVal);
+                ReadConfigAgentMap(root, retVal);
 
-            }  // subKey disposed by using statement
+            }  // root disposed by using statement
             return retVal;
         }
 
@@ -186,7 +186,7 @@ namespace Agilent.TMFramework.Connectivity
         private bool DeleteInterfaceEntry(IocInterface ioci)
         {
             bool status = false;
-            string asMsg = string.Empty;
+            string failedCall = string.Empty;
 
             if (ioci == null)
             {
@@ -215,12 +215,12 @@ namespace Agilent.TMFramework.Connectivity
             if (idx >= 0)
             {
                 status = IocAgent.DeleteInterfaceEntry(idx, intfSection) > 0;
-                asMsg = "DeleteInterfaceEntry";
+                failedCall = "DeleteInterfaceEntry";
             }
             else
             {
                 status = IocUtility.GenericDeleteInterfaceEntry(intfSection);
-                asMsg = "GenericDeleteInterfaceEntry";
+                failedCall = "GenericDeleteInterfaceEntry";
             }
             if (status)
             {
@@ -234,7 +234,7 @@ namespace Agilent.TMFramework.Connectivity
             else
             {
                 string program = "ConfigDataManagerRegistry.DeleteInterfaceEntry";
-                string whyFailed = string.Format("VisaInterfaceId = {0}\n  {1} failed", ioci.VisaInterfaceId, asMsg);
+                string whyFailed = string.Format("VisaInterfaceId = {0}\n  {1} failed", ioci.VisaInterfaceId, failedCall);
                 IoLog.Message(whyFailed, program);
             }
             return status;
@@ -351,8 +351,7 @@ namespace Agilent.TMFramework.Connectivity
 
         private IoRegistry OpenSubKey(IoRegistry node, string subKeyName)
         {
-            IoRegistry retVal = node.OpenSubkey(subKeyName);
-            return retVal;
+            return node.OpenSubkey(subKeyName);
         }
 
         /// <summary>
@@ -365,15 +364,13 @@ namespace Agilent.TMFramework.Connectivity
         private void ReadAllProperties(IoRegistry section, ConfigDataRecord propertyHolder)
         {
             string[] valueNames = section.GetValueNames();
-            string name;
             string value;
             foreach (string valueName in valueNames)
             {
-                name = valueName;
                 // Every value is read as a string, with an empty string as the default.
                 value = section.GetValue(valueName, string.Empty);
 
-                propertyHolder.AddProperty(name, value);
+                propertyHolder.AddProperty(valueName, value);
             }
         }
 
@@ -697,11 +694,11 @@ namespace Agilent.TMFramework.Connectivity
                             {
                                 using (IoRegistry usb488Key = sectionKey.OpenSubkey("Usb488Devices"))
                                 {
-                                    string[] useDevs = usb488Key.GetSubKeyNames();
-                                    foreach (string us in useDevs)
+                                    string[] usbDevices = usb488Key.GetSubKeyNames();
+                                    foreach (string usbDevice in usbDevices)
                                     {
                                         bool usbDeviceFound = false;
-                                        using (IoRegistry usbDevKey = usb488Key.OpenSubkey(us))
+                                        using (IoRegistry usbDevKey = usb488Key.OpenSubkey(usbDevice))
                                         {
                                             string serialNumber = usbDevKey.GetValue("SerialNumber", string.Empty);
                                             int productId = usbDevKey.GetValue("ProductID", 0);
@@ -729,7 +726,7 @@ namespace Agilent.TMFramework.Connectivity
                                         }
                                         if (usbDeviceFound)
                                         {
-                                            usb488Key.DeleteSubKeyTree(us);
+                                            usb488Key.DeleteSubKeyTree(usbDevice);
                                         }
                                     }
                                 }
@@ -854,9 +851,8 @@ namespace Agilent.TMFramework.Connectivity
                                                         if (iocd is IocInstrumentTcpip)
                                                         {
                                                             IocInstrumentTcpip tcpip = (IocInstrumentTcpip)iocd;
-                                                            string backward = tcpip.MacAddressString;
                                                             int intIPAddrType = (int)tcpip.AddressType;
-                                                            memberKey.SetValue("MacAddress", backward);
+                                                            memberKey.SetValue("MacAddress", tcpip.MacAddressString);
                                                             memberKey.SetValue("HostName", tcpip.HostName);
                                                             memberKey.SetValue("IPAddress", tcpip.IpAddressString);
                                                             memberKey.SetValue("AddressType", intIPAddrType.ToString());

@@ -148,7 +148,7 @@ namespace Agilent.TMFramework.Connectivity
                     System.Text.Encoding.ASCII.GetBytes(pingMessage).CopyTo(data, 0);
                     // Each Send waits up to recvTimeoutMs, so the whole loop can run for about
                     // twice the timeout.
-                    reply = pingObject.Send(address.IpAddressString, (int)recvTimeoutMs, this.data);
+                    reply = pingObject.Send(address.IpAddressString, recvTimeoutMs, this.data);
 
                     if (reply == null)
                     {

@@ -63,17 +63,17 @@ namespace Agilent.TMFramework.Connectivity
 			this.Instruments = (IoResourceSummaryInstrument[])list.ToArray(typeof(IoResourceSummaryInstrument));
 		}
 
-		public void AddInterface(IoResourceSummaryInterface dev)
+		public void AddInterface(IoResourceSummaryInterface summaryInterface)
 		{
 			ArrayList list = new ArrayList(this.Interfaces);
-			list.Add(dev);
+			list.Add(summaryInterface);
 			this.Interfaces = (IoResourceSummaryInterface[])list.ToArray(typeof(IoResourceSummaryInterface));
 		}
 
-		public void AddAlias(IoResourceSummaryAlias dev)
+		public void AddAlias(IoResourceSummaryAlias alias)
 		{
 			ArrayList list = new ArrayList(this.Aliases);
-			list.Add(dev);
+			list.Add(alias);
 			this.Aliases = (IoResourceSummaryAlias[])list.ToArray(typeof(IoResourceSummaryAlias));
 		}
 

@@ -22,7 +22,7 @@ namespace Agilent.TMFramework.Connectivity
         private static object msRemoteServerNumberLock = new object();
 
         /// <summary>
-        /// Lock object for mIORemoteClient = RemoteGetObject().
+        /// Lock object for mRemoteLibraryObject = RemoteGetObject().
         /// All methods can use the same lock object.
         /// </summary>
         private static object msRemoteGetObjectLock = new object();
@@ -40,7 +40,7 @@ namespace Agilent.TMFramework.Connectivity
         /// <summary>
         /// The remote client.
         /// </summary>
-        private AgilentIOServerInterface mIORemoteClient;
+        private AgilentIOServerInterface mRemoteLibraryObject;
 
         /// <summary>
         /// Dummy remote client to use when problems exist.
@@ -331,7 +331,7 @@ namespace Agilent.TMFramework.Connectivity
                 // Null only for an instance that never completed InitializeRemoteServer. Every
                 // wrapper below then throws a NullReferenceException inside its try, logs it
                 // unless disposing, and returns its default.
-                return this.mIORemoteClient;
+                return this.mRemoteLibraryObject;
             }
         }
 
@@ -396,14 +396,14 @@ namespace Agilent.TMFramework.Connectivity
                 // created at a time.
                 lock (IORemoteClient.msRemoteGetObjectLock)
                 {
-                    this.mIORemoteClient = (AgilentIOServerInterface)System.Activator.GetObject(typeof(AgilentIOServerInterface),
+                    this.mRemoteLibraryObject = (AgilentIOServerInterface)System.Activator.GetObject(typeof(AgilentIOServerInterface),
                         string.Format("ipc://{0}/{1}", this.mPortName, AgilentIOServerInterface.ipcURIName));
                 }
 
                 // GetObject normally returns a proxy even when nothing is listening, so this
                 // branch is seldom where a dead helper is caught. An unreachable helper is
                 // detected by Ready() in CreateInstance.
-                if (this.mIORemoteClient != null)
+                if (this.mRemoteLibraryObject != null)
                 {
                     status = true;
                 }

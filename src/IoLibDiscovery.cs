@@ -170,11 +170,7 @@ namespace Agilent.TMFramework.Connectivity
         public IocInterface NewInterface(IocInterfaceInstanceSelection instance)
         {
             // The instance must be non-null; it is dereferenced with no check.
-            IocInterface new_element = null;
-
-            new_element = IocAgent.GetUnconfiguredInterface(instance.AgentIndex, instance.InterfaceIndex);
-
-            return new_element;
+            return IocAgent.GetUnconfiguredInterface(instance.AgentIndex, instance.InterfaceIndex);
         }
 
         //=========================================================
@@ -183,11 +179,7 @@ namespace Agilent.TMFramework.Connectivity
         //=========================================================
         public IocInstrument NewInstrument(IocInterface element)
         {
-            IocInstrument new_element;
-
-            new_element = element.NewInstrument();
-
-            return new_element;
+            return element.NewInstrument();
         }
 
         //=========================================================
@@ -196,11 +188,7 @@ namespace Agilent.TMFramework.Connectivity
         //=========================================================
         public IocVisaAlias NewVisaAlias(IocDevice element)
         {
-            IocVisaAlias new_element;
-
-            new_element = element.NewVisaAlias();
-
-            return new_element;
+            return element.NewVisaAlias();
         }
         //=========================================================
         // GetRemoteIoServerConfiguration method
@@ -235,8 +223,7 @@ namespace Agilent.TMFramework.Connectivity
 
         public IocModel DiscoverModel()
         {
-            IocModel iocm = new IocModel();
-            return DiscoverModel(iocm);
+            return DiscoverModel(new IocModel());
         }
 
         /// <summary>
@@ -311,10 +298,10 @@ namespace Agilent.TMFramework.Connectivity
                     // in order for this device narrative to be considered on instruments in the IO root's alias configuration,
                     //  it must have the same name, the instrument has to be in the model already (meaning it was successfully discovered
                     //  by some library) and the alias name cannot have been used elsewhere in the registry (creating a better visa name).
-                    IocVisaAlias ioAliasToPersistenceFile = new IocVisaAlias();
-                    ioAliasToPersistenceFile.VisaAlias = persistedRecord.Name;
-                    ioAliasToPersistenceFile.VisaAddress = persistedRecord.VisaId;
-                    model.AddElement(ioAliasToPersistenceFile);
+                    IocVisaAlias persistedAlias = new IocVisaAlias();
+                    persistedAlias.VisaAlias = persistedRecord.Name;
+                    persistedAlias.VisaAddress = persistedRecord.VisaId;
+                    model.AddElement(persistedAlias);
                 }
             }
         }
@@ -361,7 +348,7 @@ namespace Agilent.TMFramework.Connectivity
 
                 if (tempElement is IocSystem)
                 {
-                    iocm.AddElement(tempElement as IocSystem);
+                    iocm.AddElement(tempElement);
                     DiscoverModel(iocm);
                 }
                 else if (tempElement is IocInterface)
@@ -622,7 +609,7 @@ namespace Agilent.TMFramework.Connectivity
         /// Backing delegate for the event. The add and remove accessors are synchronized, but it is
         /// read below without locking.
         /// </summary>
-        private ProgressEventHandler dv;
+        private ProgressEventHandler m_sendProgressEvent;
 
         /// <summary>
         /// The SendProgressEvent provides client software with a means to
@@ -636,12 +623,12 @@ namespace Agilent.TMFramework.Connectivity
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                dv += value;
+                m_sendProgressEvent += value;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                dv -= value;
+                m_sendProgressEvent -= value;
             }
         }
 
@@ -681,8 +668,8 @@ namespace Agilent.TMFramework.Connectivity
 
             // The event carries the raw description and numbers, not the formatted log text.
             ProgressEventArgs progress = new ProgressEventArgs(ProgressEventType.OverallProgress, description, count, min, max);
-            if (dv != null)
-                dv(this, progress);
+            if (m_sendProgressEvent != null)
+                m_sendProgressEvent(this, progress);
 
         }
 

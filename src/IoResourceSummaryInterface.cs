@@ -21,8 +21,7 @@ namespace Agilent.TMFramework.Connectivity
             this.FriendlyName = dev.FriendlyName;
             // The interface type is stored as its text name so the summary carries no enum
             // dependency.
-            var interfaceType = dev.VisaInterfaceType.ToString();
-            this.InterfaceType = interfaceType;
+            this.InterfaceType = dev.VisaInterfaceType.ToString();
         }
 
         public IoResourceSummaryInterface()

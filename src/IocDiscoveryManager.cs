@@ -103,11 +103,11 @@ namespace Agilent.TMFramework.Connectivity
 
 		public static void RemoveConfiguration(ApplicationServices services)
 		{
-			using (IoRegistry protectedOS = new IoRegistry())
+			using (IoRegistry root = new IoRegistry())
 			{
 				// An empty subkey name deletes the whole tree under the key that IoRegistry
 				// opened.
-				protectedOS.DeleteSubKeyTree(string.Empty);
+				root.DeleteSubKeyTree(string.Empty);
 			}
 		}
 
@@ -435,8 +435,8 @@ namespace Agilent.TMFramework.Connectivity
 			// The timeDelay wait is a grace period: if the thread finishes within it, the progress
 			// dialog is never shown. With the delay of 0 passed by both callers, the wait only
 			// polls, so the dialog is shown unless the thread has already completed.
-			bool bStillDiscovering = m_discoveryThreadCompleted.WaitOne(timeDelay, false);
-			if (bStillDiscovering == false)
+			bool bDiscoveryCompleted = m_discoveryThreadCompleted.WaitOne(timeDelay, false);
+			if (bDiscoveryCompleted == false)
 			{
 				progressDialog.ShowProgress();
 			}
@@ -684,15 +684,15 @@ namespace Agilent.TMFramework.Connectivity
 			try
 			{
 				// Create a security object that grants everyone full access.
-				EventWaitHandleSecurity mSec = new EventWaitHandleSecurity();
+				EventWaitHandleSecurity security = new EventWaitHandleSecurity();
 				// S-1-1-0 is the well-known Everyone SID. Granting it FullControl lets processes
 				// running under other accounts open and signal the shared global event.
-				SecurityIdentifier self = new SecurityIdentifier(@"S-1-1-0");
+				SecurityIdentifier everyone = new SecurityIdentifier(@"S-1-1-0");
 				EventWaitHandleAccessRule rule = new EventWaitHandleAccessRule(
-					self,
+					everyone,
 					EventWaitHandleRights.FullControl,
 					AccessControlType.Allow);
-				mSec.AddAccessRule(rule);
+				security.AddAccessRule(rule);
 
 				// Open or Create the global event.
 				// The name of the global event is the definition of the protocol between the PXIRM
@@ -706,7 +706,7 @@ namespace Agilent.TMFramework.Connectivity
 					EventResetMode.ManualReset,	// mode
 					pxiRMDoneEventName,			// event name
 					out isNewEvent,				// newly created event
-					mSec);						// event security
+					security);						// event security
 			}
 			catch (UnauthorizedAccessException uae)
 			{
@@ -976,10 +976,8 @@ namespace Agilent.TMFramework.Connectivity
 					IocDevice persistedDevice = device as IocDevice;
 					if (persistedDevice != null)
 					{
-						string sVisaAddress = persistedDevice.VisaAddress;
-
 						IocVisaAlias alias = new IocVisaAlias();
-						alias.VisaAddress = sVisaAddress;
+						alias.VisaAddress = persistedDevice.VisaAddress;
 							alias.SiclAddress = persistedDevice.SiclAddress;
 
 						alias.VisaAlias = aliasData.Name;
@@ -1041,15 +1039,13 @@ namespace Agilent.TMFramework.Connectivity
 			string value = m_services.SettingsManager.UserSettings.GetValue("ApplicationUtilities.AutoConfigurationEnabled");
 			// Convert.ToBoolean returns false for null and throws on text other than "True" or
 			// "False".
-			bool bResult = System.Convert.ToBoolean(value);
-			return bResult;
+			return System.Convert.ToBoolean(value);
 		}
 
 		private bool AutoDiscoveryEnabled()
 		{
 			string value = m_services.SettingsManager.UserSettings.GetValue("ApplicationUtilities.AutoDiscoveryEnabled");
-			bool bResult = System.Convert.ToBoolean(value);
-			return bResult;
+			return System.Convert.ToBoolean(value);
 		}
 	}
 }

@@ -358,8 +358,7 @@ namespace Agilent.TMFramework.Connectivity
 		{
 			get
 			{
-				PlatformID result = Environment.OSVersion.Platform;
-				return result;
+				return Environment.OSVersion.Platform;
 			}
 		}
 
@@ -370,8 +369,7 @@ namespace Agilent.TMFramework.Connectivity
 			{
 				// A pointer wider than 4 bytes means a 64-bit process. Under WOW64 a 32-bit
 				// process reports false even on a 64-bit OS.
-				bool result = (Marshal.SizeOf(typeof(IntPtr)) > 4) ? true : false;
-				return result;
+				return Marshal.SizeOf(typeof(IntPtr)) > 4;
 			}
 		}
 
@@ -387,9 +385,9 @@ namespace Agilent.TMFramework.Connectivity
 			// back to the interface object, so later calls skip the registry scan.
 			if (intfSection == string.Empty)
 			{
-				using (IoRegistry visaDevicesKey = new IoRegistry())
+				using (IoRegistry rootKey = new IoRegistry())
 				{
-					if (visaDevicesKey.IsValid)
+					if (rootKey.IsValid)
 					{
 						// VISA names are compared without regard to case. Both sides are
 						// upper-cased before comparison.
@@ -397,13 +395,13 @@ namespace Agilent.TMFramework.Connectivity
 
 						// The "INTF" subkeys identify all of the interfaces.  Each subkey has
 						// a "VisaName" string whose value identifies the visa interface name.
-						string[] intfSubkeyNames = visaDevicesKey.GetSubKeyNames();
+						string[] intfSubkeyNames = rootKey.GetSubKeyNames();
 						foreach (string intfSubkey in intfSubkeyNames)
 						{
 							// Check only the "INTF" subkeys.
 							if (intfSubkey.StartsWith("INTF"))
 							{
-								using (IoRegistry intfKey = visaDevicesKey.OpenSubkey(intfSubkey))
+								using (IoRegistry intfKey = rootKey.OpenSubkey(intfSubkey))
 								{
 									// Subkeys without a VISAName read as empty, and they never
 									// match a non-empty interface id.
@@ -433,23 +431,23 @@ namespace Agilent.TMFramework.Connectivity
 			string intfSection = iocd.IntfSection;
 			if (intfSection == string.Empty)
 			{
-				using (IoRegistry visaDevicesKey = new IoRegistry())
+				using (IoRegistry rootKey = new IoRegistry())
 				{
 					// Parse the address to get the visa interface name.
 					VisaInfo visaInfo = new VisaInfo(iocd.VisaAddress);
-					if (visaDevicesKey.IsValid && visaInfo.ParseError == false)
+					if (rootKey.IsValid && visaInfo.ParseError == false)
 					{
 						string visaInterfaceName = visaInfo.VisaInterfaceId.ToUpper();
 
 						// The "INTF" subkeys identify all of the interfaces.  Each subkey has
 						// a "VisaName" string whose value identifies the visa interface name.
-						string[] intfSubkeyNames = visaDevicesKey.GetSubKeyNames();
+						string[] intfSubkeyNames = rootKey.GetSubKeyNames();
 						foreach (string intfSubkey in intfSubkeyNames)
 						{
 							// Check only the "INTF" subkeys.
 							if (intfSubkey.StartsWith("INTF"))
 							{
-								using (IoRegistry intfKey = visaDevicesKey.OpenSubkey(intfSubkey))
+								using (IoRegistry intfKey = rootKey.OpenSubkey(intfSubkey))
 								{
 									if (intfKey.GetValue("VISAName", string.Empty).ToUpper() == visaInterfaceName)
 									{
@@ -476,8 +474,8 @@ namespace Agilent.TMFramework.Connectivity
 			string nameToCheck = aliasName.ToLower();
 			try
 			{
-				using (IoRegistry visaDevicesKey = new IoRegistry())
-				using (IoRegistry devicesKey = visaDevicesKey.OpenSubkey("VisaDevices"))
+				using (IoRegistry rootKey = new IoRegistry())
+				using (IoRegistry devicesKey = rootKey.OpenSubkey("VisaDevices"))
 				{
 					string[] names = devicesKey.GetValueNames();
 					// Result becomes true only after the value names were read successfully, so an
@@ -508,8 +506,8 @@ namespace Agilent.TMFramework.Connectivity
 			string nameToCheck = aliasName.ToLower();
 			try
 			{
-				using (IoRegistry visaDevicesKey = new IoRegistry())
-				using (IoRegistry devicesKey = visaDevicesKey.OpenSubkey("Devices"))
+				using (IoRegistry rootKey = new IoRegistry())
+				using (IoRegistry devicesKey = rootKey.OpenSubkey("Devices"))
 				{
 					string[] names = devicesKey.GetValueNames();
 					result = true;
@@ -647,7 +645,7 @@ namespace Agilent.TMFramework.Connectivity
 							string lanDeviceName = String.Empty;
 							// A port of -1 marks the port as not given. An unparsable port falls
 							// back to the device's current PortNumber rather than 0.
-							int portNumber = -1;
+							int portNumber = IocInstrumentTcpip.sPortNumberNone;
 							if (visaInfo.ParamArray.Length > 0)
 								lanDeviceName = visaInfo.ParamArray[0];
 							if (visaInfo.ParamArray.Length > 1)
@@ -684,26 +682,25 @@ namespace Agilent.TMFramework.Connectivity
 			try
 			{
 				// Get the key that identifies the instrument interface.
-				using (IoRegistry visaDevicesKey = new IoRegistry())
+				using (IoRegistry rootKey = new IoRegistry())
 				{
 					// Check if the lan server is installed.
-					if (visaDevicesKey.IsValid == false)
+					if (rootKey.IsValid == false)
 					{
 						// Throwing here only reaches the catch below. The caller then sees empty
 						// outputs, and the failure is written to the log.
-						ArgumentOutOfRangeException e = new ArgumentOutOfRangeException("GetSiclInterfaceName");
-						throw e;
+						throw new ArgumentOutOfRangeException("GetSiclInterfaceName");
 					}
 
 					// The "INTF" subkeys identify all of the interfaces.  Each subkey has
 					// a "VisaName" string whose value identifies the visa interface name.
-					string[] intfSubkeyNames = visaDevicesKey.GetSubKeyNames();
+					string[] intfSubkeyNames = rootKey.GetSubKeyNames();
 					foreach (string intfSubkey in intfSubkeyNames)
 					{
 						// Check only the "INTF" subkeys.
 						if (intfSubkey.StartsWith("INTF"))
 						{
-							using (IoRegistry intfKey = visaDevicesKey.OpenSubkey(intfSubkey))
+							using (IoRegistry intfKey = rootKey.OpenSubkey(intfSubkey))
 							{
 								string intfName = intfKey.GetValue("VISAName", string.Empty);
 								if (intfName.ToUpper() == visaInterfaceName.ToUpper())
@@ -719,7 +716,7 @@ namespace Agilent.TMFramework.Connectivity
 									// branch.
 									if (intfId != string.Empty)
 									{
-										using (IoRegistry aliasKey = visaDevicesKey.OpenSubkey("Aliases"))
+										using (IoRegistry aliasKey = rootKey.OpenSubkey("Aliases"))
 										{
 											// If the Interface value names an entry in Aliases,
 											// that entry's driver is used. Otherwise the Interface
@@ -774,23 +771,23 @@ namespace Agilent.TMFramework.Connectivity
 		{
 			// TryParse overwrites this on failure, which is why the default is returned explicitly
 			// below. A null input throws at ToLower.
-			int iterate = defaultValue;
+			int parsed = defaultValue;
 			bool success = false;
 			// A "0x" or "0X" prefix switches to hex with invariant culture. For example "0x1F"
 			// gives 31 and "0x" alone gives the default. Plain numbers use the current culture.
 			if (inputString.ToLower().StartsWith("0x"))
 			{
 				success = int.TryParse(inputString.Substring(2), System.Globalization.NumberStyles.HexNumber,
-					CultureInfo.InvariantCulture, out iterate);
+					CultureInfo.InvariantCulture, out parsed);
 			}
 			else
 			{
-				success = int.TryParse(inputString, out iterate);
+				success = int.TryParse(inputString, out parsed);
 			}
 
 			if (success)
 			{
-				return iterate;
+				return parsed;
 			}
 			else
 			{
@@ -1091,10 +1088,10 @@ namespace Agilent.TMFramework.Connectivity
 		{
 			bool result = false;
 
-			int isVisaPresent = IoRegistry.VisaPresentDword;
+			int visaPresent = IoRegistry.VisaPresentDword;
 			// A VisaPresent value of 2 marks a secondary install. Any other value, including 1,
 			// returns false.
-			if (isVisaPresent == 2)
+			if (visaPresent == 2)
 				result = true;
 
 			return result;
@@ -1134,12 +1131,11 @@ namespace Agilent.TMFramework.Connectivity
 
 					// Indicate what company created the visa32 we found.
 					companyName = visa32Info.CompanyName;
-					string test = companyName.ToLower();
 
 					// Status is 1 when the file's company name contains the checked text in any
 					// case. Any other readable name gives 2. A missing file or unreadable version
 					// info leaves 0.
-					if (test.IndexOf("agilent") >= 0)
+					if (companyName.ToLower().IndexOf("agilent") >= 0)
 					{
 						result = 1;
 					}
@@ -1162,7 +1158,7 @@ namespace Agilent.TMFramework.Connectivity
 		/// </summary>
 		public static string Get32BitSystemDirectory()
 		{
-			string system32Dir = (string) Environment.SystemDirectory;
+			string system32Dir = Environment.SystemDirectory;
 
 			// Check if this is a 64 bit environment.
 			if (IntPtr.Size == 8)
@@ -1199,10 +1195,10 @@ namespace Agilent.TMFramework.Connectivity
 			AgilentVisaStatus result = AgilentVisaStatus.NotInstalled;
 
 			// Get the Registry setting.
-			int installedIntoPrimaryPosition = IoRegistry.VisaPresentDword;
+			int visaPresent = IoRegistry.VisaPresentDword;
 
 			// Only do anything if we were installed.
-			if (installedIntoPrimaryPosition != 0)
+			if (visaPresent != 0)
 			{
 				bool isAgilent = false;
 				bool fileExists = false;
@@ -1235,7 +1231,7 @@ namespace Agilent.TMFramework.Connectivity
 					}
 				}
 
-				if (installedIntoPrimaryPosition == 1)
+				if (visaPresent == 1)
 				{
 					// We are installed as primary.
 					if (isAgilent)
@@ -1460,8 +1456,8 @@ namespace Agilent.TMFramework.Connectivity
 				string visaResourceClass = visaInfo.ResourceClassString;
 
 				// Get the key that identifies the instrument interface.
-				using (IoRegistry visaInfoKey = new IoRegistry())
-				using (IoRegistry defaultRsrcsKey = visaInfoKey.OpenSubkey("VISAInfo\\DefaultRsrcs"))
+				using (IoRegistry rootKey = new IoRegistry())
+				using (IoRegistry defaultRsrcsKey = rootKey.OpenSubkey("VISAInfo\\DefaultRsrcs"))
 				{
 					// Get the list of resource classes.
 					string[] resourceClassSubkeyNames = defaultRsrcsKey.GetSubKeyNames();
@@ -1498,8 +1494,8 @@ namespace Agilent.TMFramework.Connectivity
 				string visaResourceClass = visaInfo.ResourceClassString;
 
 				// Get the key that identifies the instrument interface.
-				using (IoRegistry visaInfoKey = new IoRegistry())
-				using (IoRegistry defaultRsrcsKey = visaInfoKey.OpenSubkey("VISAInfo\\DefaultIntfRsrcs"))
+				using (IoRegistry rootKey = new IoRegistry())
+				using (IoRegistry defaultRsrcsKey = rootKey.OpenSubkey("VISAInfo\\DefaultIntfRsrcs"))
 				{
 					// Get the list of resource classes.
 					string[] resourceClassSubkeyNames = defaultRsrcsKey.GetSubKeyNames();
@@ -1527,9 +1523,9 @@ namespace Agilent.TMFramework.Connectivity
 			bool result = false;
 			try
 			{
-				int exists = generic_delete_interface_entry(sectionName);
+				int deleted = generic_delete_interface_entry(sectionName);
 				// Any positive native return maps to true. Zero or negative maps to false.
-				result = (exists > 0) ? true : false;
+				result = (deleted > 0) ? true : false;
 			}
 			catch (Exception e)
 			{
@@ -2821,8 +2817,7 @@ namespace Agilent.TMFramework.Connectivity
 			get
 			{
 				string gpib32path = Environment.SystemDirectory + "\\gpib-32.dll";
-				string companyName = IocUtility.GetCompanyNameFromGpib32File(gpib32path);
-				return companyName;
+				return IocUtility.GetCompanyNameFromGpib32File(gpib32path);
 			}
 		}
 		/// <summary>Determine the name of the company that made the gpib-32 file associated with this PC OS. (32 bit only OS)</summary>
@@ -2831,8 +2826,7 @@ namespace Agilent.TMFramework.Connectivity
 			get
 			{
 				string gpib32path = IocUtility.Get32BitSystemDirectory() + "\\gpib-32.dll";
-				string companyName = IocUtility.GetCompanyNameFromGpib32File(gpib32path);
-				return companyName;
+				return IocUtility.GetCompanyNameFromGpib32File(gpib32path);
 			}
 		}
 
@@ -2842,8 +2836,7 @@ namespace Agilent.TMFramework.Connectivity
 			get
 			{
 				string gpib32path = Environment.SystemDirectory + "\\gpib-32.orig.dll";
-				string companyName = IocUtility.GetCompanyNameFromGpib32File(gpib32path);
-				return companyName;
+				return IocUtility.GetCompanyNameFromGpib32File(gpib32path);
 			}
 		}
 		/// <summary>Determine the name of the company that made the gpib-32.orig file associated with this PC OS. (32 bit only OS)</summary>
@@ -2852,8 +2845,7 @@ namespace Agilent.TMFramework.Connectivity
 			get
 			{
 				string gpib32path = IocUtility.Get32BitSystemDirectory() + "\\gpib-32.orig.dll";
-				string companyName = IocUtility.GetCompanyNameFromGpib32File(gpib32path);
-				return companyName;
+				return IocUtility.GetCompanyNameFromGpib32File(gpib32path);
 			}
 		}
 
@@ -2866,25 +2858,25 @@ namespace Agilent.TMFramework.Connectivity
 			{
 				// Get the meaning to the state of the popup menu contrl.
 				int popupState = IoRegistry.Agilent82357PopupControlValue;
-				PopupOnPlugEventType wuTypeState = PopupOnPlugEventType.AlwaysPopup;
+				PopupOnPlugEventType popupType = PopupOnPlugEventType.AlwaysPopup;
 				// Unknown stored values, as well as the default, map to AlwaysPopup.
 				switch (popupState)
 				{
 					case (int) PopupOnPlugEventType.NeverPopup:
-						wuTypeState = PopupOnPlugEventType.NeverPopup;
+						popupType = PopupOnPlugEventType.NeverPopup;
 						break;
 					case (int) PopupOnPlugEventType.PopupForNewDevices:
-						wuTypeState = PopupOnPlugEventType.PopupForNewDevices;
+						popupType = PopupOnPlugEventType.PopupForNewDevices;
 						break;
 					case (int) PopupOnPlugEventType.AlwaysPopup:
-						wuTypeState = PopupOnPlugEventType.AlwaysPopup;
+						popupType = PopupOnPlugEventType.AlwaysPopup;
 						break;
 					default:
-						wuTypeState = PopupOnPlugEventType.AlwaysPopup;
+						popupType = PopupOnPlugEventType.AlwaysPopup;
 						break;
 				}
 
-				return wuTypeState;
+				return popupType;
 			}
 
 			set
@@ -2975,12 +2967,12 @@ namespace Agilent.TMFramework.Connectivity
 		/// <returns>The number of characters copied to the destination buffer.</returns>
 		public static int GetPrivateProfileString(string appName, string keyName, string defaultValue, out string returnValue, string fileName)
 		{
-			StringBuilder tmpString = new StringBuilder(4096);
+			StringBuilder buffer = new StringBuilder(4096);
 			// The native side receives the 4096-character capacity, so longer profile values are
 			// cut off at that size. The return value is the number of characters copied, not
 			// counting the terminator.
-			int result = GetPrivateProfileStringRaw(appName, keyName, defaultValue, tmpString, tmpString.Capacity, fileName);
-			returnValue = tmpString.ToString();
+			int result = GetPrivateProfileStringRaw(appName, keyName, defaultValue, buffer, buffer.Capacity, fileName);
+			returnValue = buffer.ToString();
 			return result;
 		}
 
@@ -2993,20 +2985,20 @@ namespace Agilent.TMFramework.Connectivity
 		{
 			bool result = false;
 			// The array starts empty, so an invalid key scans nothing and returns false.
-			string[] Arr_strIntfSection = new string[0];
-			using (IoRegistry visaDevicesKey = new IoRegistry())
+			string[] subkeyNames = new string[0];
+			using (IoRegistry rootKey = new IoRegistry())
 			{
-				if (visaDevicesKey.IsValid)
+				if (rootKey.IsValid)
 				{
-					Arr_strIntfSection = visaDevicesKey.GetSubKeyNames();
+					subkeyNames = rootKey.GetSubKeyNames();
 				}
 			}
-			for (int i = 0; i < Arr_strIntfSection.Length; i++)
+			for (int i = 0; i < subkeyNames.Length; i++)
 			{
-				if (Arr_strIntfSection[i].ToUpper().StartsWith(@"INTF"))
+				if (subkeyNames[i].ToUpper().StartsWith(@"INTF"))
 				{
 					// Check only the "INTF" subkeys.
-					int rebootRequired = IocUtility.ReadSiclConfigInt(Arr_strIntfSection[i], "RebootRequired", 0);
+					int rebootRequired = IocUtility.ReadSiclConfigInt(subkeyNames[i], "RebootRequired", 0);
 					if (rebootRequired != 0)
 					{
 						// We need to do something special.
@@ -3163,8 +3155,7 @@ namespace Agilent.TMFramework.Connectivity
 			catch (Exception ex)
 			{
 				success = false;
-				string message = ex.Message;
-				IoLog.Message(string.Format("Exception caught while attempting to launch SFP:\nPath: {0}\nError: {1}", path, message), "IocUtility.LaunchDefaultSfpForInstrument");
+				IoLog.Message(string.Format("Exception caught while attempting to launch SFP:\nPath: {0}\nError: {1}", path, ex.Message), "IocUtility.LaunchDefaultSfpForInstrument");
 			}
 
 			return success;
@@ -3188,8 +3179,7 @@ namespace Agilent.TMFramework.Connectivity
 			catch (Exception ex)
 			{
 				success = false;
-				string message = ex.Message;
-				IoLog.Message(string.Format("Exception caught while attempting to launch MSFP {0}MI:\nPath: {1}\nError: {2}", sfpInfo.ExecutableName, path, message), "IocUtility.LaunchSpecificSfpForInstrument");
+				IoLog.Message(string.Format("Exception caught while attempting to launch MSFP {0}MI:\nPath: {1}\nError: {2}", sfpInfo.ExecutableName, path, ex.Message), "IocUtility.LaunchSpecificSfpForInstrument");
 			}
 
 			return success;
@@ -3213,8 +3203,7 @@ namespace Agilent.TMFramework.Connectivity
 			catch (Exception ex)
 			{
 				success = false;
-				string message = ex.Message;
-				IoLog.Message(string.Format("Exception caught while attempting to launch MMI:\nPath: {0}\nError: {1}", path, message), "IocUtility.LaunchMmi");
+				IoLog.Message(string.Format("Exception caught while attempting to launch MMI:\nPath: {0}\nError: {1}", path, ex.Message), "IocUtility.LaunchMmi");
 			}
 
 			return success;

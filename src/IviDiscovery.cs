@@ -32,8 +32,7 @@ namespace Agilent.TMFramework.Connectivity
             {
                 // With no store, every later DiscoverModel call returns its model unchanged.
                 m_iviConfigStore = null;
-                string tmp = "The IVI Shared Code is missing";
-                IoLog.Error(tmp, "IviDiscovery");
+                IoLog.Error("The IVI Shared Code is missing", "IviDiscovery");
                 return;
             }
 
@@ -57,10 +56,10 @@ namespace Agilent.TMFramework.Connectivity
             catch (Exception ex) // if all goes haywire :(
             {
                 // send our message
-                string tmp = String.Format("Error Deserializing the IVI config store from path: {0}\nThe error is {1}", m_iviConfigStoreSourcePath, ex.Message);
+                string message = String.Format("Error Deserializing the IVI config store from path: {0}\nThe error is {1}", m_iviConfigStoreSourcePath, ex.Message);
                 // A failed load is only logged; the store object is kept, and later discovery
                 // reads whatever it holds.
-                IoLog.Error(tmp, "IviDiscovery");
+                IoLog.Error(message, "IviDiscovery");
             }
         }
         #endregion

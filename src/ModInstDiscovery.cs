@@ -261,23 +261,23 @@ namespace Agilent.TMFramework.Connectivity {
         public bool PxiTransactedTrigControlStart(int chassisNumber) {
             bool retVal = false;
             int vi_status = 0;
-            IntPtr NullPtr = new IntPtr(0);
+            IntPtr handle = new IntPtr(0);
 
             // Only one transaction may be open per instance. Starting a second one before End
             // throws instead of overwriting the open handle.
-            if (m_trigInfoPtr != NullPtr) {
+            if (m_trigInfoPtr != handle) {
                 throw new System.InvalidOperationException("PxiTrigControlEnd() must be called before calling PxiTrigControlStart() again.");
             }
 
-            m_trigInfoPtr = NullPtr;
+            m_trigInfoPtr = handle;
 
             // The local is passed by ref and receives the native transaction handle.
-            vi_status = PxiTransactedTrigInfoStart(chassisNumber, ref NullPtr);
+            vi_status = PxiTransactedTrigInfoStart(chassisNumber, ref handle);
 
             // The handle is stored only on success. A failed start leaves the field at zero, so
             // Start can be called again without calling End first.
             if (vi_status == 0) {
-                m_trigInfoPtr = NullPtr;
+                m_trigInfoPtr = handle;
                 retVal = true;
             }
 

@@ -114,18 +114,18 @@ namespace Agilent.TMFramework.Connectivity
 					else if (visaInfo.ResourceClass == VisaResourceClass.INSTR)						// "INSTR"
 					{
 
-						int idRM = 0;
+						int instrumentSession = 0;
 						int identity = 0;
 						// Preset to 2 so that when identity is 0 the session-type query is
 						// skipped. sesTypeTest then stays 0 and the check below passes.
 						int sesType = 2;
 						int sesTypeTest = 0;
 
-						int openErr = IORemoteClient.RemoteClient.AgViOpen(this.m_drmSession, visaAddress, 0, 0, out idRM);
+						int openErr = IORemoteClient.RemoteClient.AgViOpen(this.m_drmSession, visaAddress, 0, 0, out instrumentSession);
 						if (openErr >= 0)
 						{
 							// Check SICL error status to see if session is ok.
-							IORemoteClient.RemoteClient.AgViGetAttribute(idRM, 268402697, out identity);
+							IORemoteClient.RemoteClient.AgViGetAttribute(instrumentSession, 268402697, out identity);
 							if (identity > 0)
 							{
 								sesTypeTest = IORemoteClient.RemoteClient.SiclIgetsesstype(identity, ref sesType);
@@ -133,7 +133,7 @@ namespace Agilent.TMFramework.Connectivity
 
 							// The probe session is closed before any decision, so the early
 							// returns below leak nothing.
-							IORemoteClient.RemoteClient.AgViClose(idRM);
+							IORemoteClient.RemoteClient.AgViClose(instrumentSession);
 							// Only TCPIP addresses get the remote-name fallback. Other interface
 							// types continue to the err switch.
 							if (sesTypeTest != 0)
@@ -245,13 +245,13 @@ namespace Agilent.TMFramework.Connectivity
 		{
 			// Every failure path returns the empty string.
 			string result = string.Empty;
-			int idRM = 0;
+			int instrumentSession = 0;
 
 			try
 			{
 				SetConnectionTimeout(visaAddress, connectionTimeoutMs);
 
-				int err = IORemoteClient.RemoteClient.AgViOpen(this.m_drmSession, visaAddress, 0, 0, out idRM);
+				int err = IORemoteClient.RemoteClient.AgViOpen(this.m_drmSession, visaAddress, 0, 0, out instrumentSession);
 				if (err < 0)
 				{
 					return result;
@@ -261,13 +261,13 @@ namespace Agilent.TMFramework.Connectivity
 				// attribute set. Both tests are case-sensitive.
 				if (visaAddress.StartsWith("ASRL") || visaAddress.EndsWith("SOCKET"))
 				{
-					IORemoteClient.RemoteClient.AgViSetAttribute(idRM, 1073676344, (short) 1);
+					IORemoteClient.RemoteClient.AgViSetAttribute(instrumentSession, 1073676344, (short) 1);
 				}
 
-				err = IORemoteClient.RemoteClient.AgViPrintf(idRM, "*IDN?\n");
+				err = IORemoteClient.RemoteClient.AgViPrintf(instrumentSession, "*IDN?\n");
 				if (err >= 0)
 				{
-					err = IORemoteClient.RemoteClient.AgViRead(idRM, out result, 1024);
+					err = IORemoteClient.RemoteClient.AgViRead(instrumentSession, out result, 1024);
 					if (err >= 0)
 					{
 						// The reply is cut at the first newline, then trailing NULs are trimmed.
@@ -280,10 +280,10 @@ namespace Agilent.TMFramework.Connectivity
 						result = result.TrimEnd(new char[] {'\0'});
 					}
 				}
-				IORemoteClient.RemoteClient.AgViClose(idRM);
-				// Zeroing idRM stops the finally block from closing the session twice. After an
+				IORemoteClient.RemoteClient.AgViClose(instrumentSession);
+				// Zeroing instrumentSession stops the finally block from closing the session twice. After an
 				// exception, the finally block closes it.
-				idRM = 0;
+				instrumentSession = 0;
 			}
 			
 			catch (System.Exception ex)
@@ -292,9 +292,9 @@ namespace Agilent.TMFramework.Connectivity
 			}
 			finally
 			{
-				if (idRM != 0)
+				if (instrumentSession != 0)
 				{
-					IORemoteClient.RemoteClient.AgViClose(idRM);
+					IORemoteClient.RemoteClient.AgViClose(instrumentSession);
 				}
 			}
 
@@ -396,7 +396,7 @@ namespace Agilent.TMFramework.Connectivity
 				}
 
 				int IDRem = 0;
-				VisaInterfaceType IType = VisaInterfaceType.unknown;
+				VisaInterfaceType detectedType = VisaInterfaceType.unknown;
 				int err = 0;
 
 				IDRem = IORemoteClient.RemoteClient.SiclOpen(siclAddress);
@@ -449,11 +449,11 @@ namespace Agilent.TMFramework.Connectivity
 						{
 							if (remoteName.ToLower().StartsWith("gpib"))
 							{
-								IType = VisaInterfaceType.GPIB;
+								detectedType = VisaInterfaceType.GPIB;
 							}
 							else if (remoteName.ToLower().StartsWith("vxi"))
 							{
-								IType = VisaInterfaceType.VXI;
+								detectedType = VisaInterfaceType.VXI;
 							}
 							else
 							{
@@ -466,47 +466,47 @@ namespace Agilent.TMFramework.Connectivity
 							{
 								case 1:
 								{
-									IType = VisaInterfaceType.GPIB;
+									detectedType = VisaInterfaceType.GPIB;
 									break;
 								}
 								case 2:
 								{
-									IType = VisaInterfaceType.VXI;
+									detectedType = VisaInterfaceType.VXI;
 									break;
 								}
 								case 3:
 								{
-									IType = VisaInterfaceType.ASRL;
+									detectedType = VisaInterfaceType.ASRL;
 									break;
 								}
 								case 9:
 								{
-									IType = VisaInterfaceType.TCPIP;
+									detectedType = VisaInterfaceType.TCPIP;
 									break;
 								}
 								case 11:
 								{
-									IType = VisaInterfaceType.TCPIP;
+									detectedType = VisaInterfaceType.TCPIP;
 									break;
 								}
 								case 12:
 								{
-									IType = VisaInterfaceType.USB;
+									detectedType = VisaInterfaceType.USB;
 									break;
 								}
 								case 14:
 								{
-									IType = VisaInterfaceType.RSIB;
+									detectedType = VisaInterfaceType.RSIB;
 									break;
 								}
 								case 16:
 								{
-									IType = VisaInterfaceType.PXI;
+									detectedType = VisaInterfaceType.PXI;
 									break;
 								}
 								default:
 								{
-									IType = VisaInterfaceType.unknown;
+									detectedType = VisaInterfaceType.unknown;
 									break;
 								}
 							}
@@ -520,19 +520,19 @@ namespace Agilent.TMFramework.Connectivity
 				}
 
 				// err is either a bus-check result or the open errno. Any code not listed maps to
-				// ResourceNotFound. When the open fails, IType stays unknown.
+				// ResourceNotFound. When the open fails, detectedType stays unknown.
 				switch (err)
 				{
 					// Verify PASSED if interface type is listed as unknown or if interface type returned matches expectations
 					case 0:
 					{
 						// A zero interfaceType skips the type check, so any detected type passes.
-						if ((interfaceType != 0) && (IType != interfaceType))
+						if ((interfaceType != 0) && (detectedType != interfaceType))
 						{
 							// A 'Remote' VISA Interface may return (rsib) when we are expecting (tcpip)
-							if ((IType == VisaInterfaceType.RSIB) && (interfaceType == VisaInterfaceType.TCPIP))
+							if ((detectedType == VisaInterfaceType.RSIB) && (interfaceType == VisaInterfaceType.TCPIP))
 								return TestStatus.Present;
-							else	// (IType != VisaInterfaceType.RSIB) - or - (interfaceType != VisaInterfaceType.TCPIP)
+							else	// (detectedType != VisaInterfaceType.RSIB) - or - (interfaceType != VisaInterfaceType.TCPIP)
 								return TestStatus.InterfaceTypeMismatch;
 						}
 						else
@@ -587,7 +587,7 @@ namespace Agilent.TMFramework.Connectivity
 		{
 			try
 			{
-				string rsib_addr = string.Empty;
+				string relayAddress = string.Empty;
 
 				VisaInfo visaInfo = new VisaInfo(visaAddress);
 
@@ -604,10 +604,10 @@ namespace Agilent.TMFramework.Connectivity
 						{
 							// Keep only the part ahead of the first '['
 
-							int btPos = addr.ToString().IndexOf("[");
-							if (btPos >= 0)
+							int bracketPos = addr.ToString().IndexOf("[");
+							if (bracketPos >= 0)
 							{
-								addr = new System.Text.StringBuilder(addr.ToString().Substring(0, btPos), 1024);
+								addr = new System.Text.StringBuilder(addr.ToString().Substring(0, bracketPos), 1024);
 							}
 							break;
 						}
@@ -621,7 +621,7 @@ namespace Agilent.TMFramework.Connectivity
 						}
 						case VisaInterfaceType.RSIB:
 						{
-							rsib_addr = addr.ToString();
+							relayAddress = addr.ToString();
 							break;
 						}
 						case VisaInterfaceType.ASRL:
@@ -642,19 +642,19 @@ namespace Agilent.TMFramework.Connectivity
 						}
 					}
 
-					// TCPIP and RSIB both arrive here, so rsib_addr always holds the address
+					// TCPIP and RSIB both arrive here, so relayAddress always holds the address
 					// queried above. For TCPIP, that is the part trimmed at '['.
-					rsib_addr = addr.ToString();
+					relayAddress = addr.ToString();
 				}
 
 				// Empty when the attribute query failed or the interface type is not remote. No
 				// relay session is opened then.
-				if (rsib_addr.Length == 0)
+				if (relayAddress.Length == 0)
 				{
 					return;
 				}
 
-				int id = IORemoteClient.RemoteClient.SiclOpen(rsib_addr);
+				int id = IORemoteClient.RemoteClient.SiclOpen(relayAddress);
 				// Only a positive id is treated as an open relay session.
 				if (id > 0)
 				{

@@ -4,15 +4,15 @@ namespace Agilent.TMFramework.Connectivity
     {
         public static TestVisaSummary CreateInstance(IocModel iocm)
         {
-	        var retry = new TestVisaSummary();
+	        var summary = new TestVisaSummary();
             var appServices = new ApplicationServices();
             // The test discovery provider is installed before discovery runs, so the summary is
             // built from TestVisaOpenDiscovery results.
-            retry.m_visaOpenDiscoveryProvider = new TestVisaOpenDiscovery(appServices);
+            summary.m_visaOpenDiscoveryProvider = new TestVisaOpenDiscovery(appServices);
 
-            retry.DiscoverAndSummarize(iocm);
+            summary.DiscoverAndSummarize(iocm);
 
-			return retry;
+			return summary;
         }
     }
 }

@@ -127,9 +127,9 @@ namespace Agilent.TMFramework.Connectivity
             m_preferred.Items.AddRange(m_names.ToArray());
             m_preferred.SelectedIndex = m_guids.IndexOf(preferred.ToString()) + 1;
 
-            int resources;
-            m_client.VISACM_GetResourceCount(out resources);
-            for (int r = 0; r < resources; r++)
+            int resourceCount;
+            m_client.VISACM_GetResourceCount(out resourceCount);
+            for (int r = 0; r < resourceCount; r++)
             {
                 short type, number, handlers, handlerType;
                 StringBuilder session = new StringBuilder(TextSize);

@@ -17,7 +17,7 @@ namespace Agilent.TMFramework.Connectivity
         /// <summary>Columns of the rollup table that the grid shows; the rest stay hidden.</summary>
         static readonly string[] ShownColumns = {
             VisaOpenRollup.StatusIconCol, VisaOpenRollup.VisaIdCol, VisaOpenRollup.VisaAliasCol,
-            VisaOpenRollup.VisaManagerCol, VisaOpenRollup.ViFindRsrcCol, VisaOpenRollup.StatusMesssageCol,
+            VisaOpenRollup.VisaManagerCol, VisaOpenRollup.ViFindRsrcCol, VisaOpenRollup.StatusMessageCol,
             VisaOpenRollup.ShortDiscussionCol };
 
         ApplicationServices m_services;

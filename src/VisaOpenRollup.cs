@@ -81,7 +81,7 @@ namespace Agilent.TMFramework.Connectivity
         /// <summary>
         /// Status message indicating the cause of the status.
         /// </summary>
-        public const string StatusMesssageCol = "StatusMesssageCol";
+        public const string StatusMessageCol = "StatusMesssageCol";
 
         /// <summary>
         /// Indicates whether the VISA VisaId is currently reachable.
@@ -158,11 +158,11 @@ namespace Agilent.TMFramework.Connectivity
             var visaManagerColumn = _dt.Columns.Add(VisaManagerCol, typeof(string));
             var viFindRsrcColumn = _dt.Columns.Add(ViFindRsrcCol, typeof(string));
             var shortDiscussionColumn = _dt.Columns.Add(ShortDiscussionCol, typeof(string));
-            var statusDescColumn = _dt.Columns.Add(DetailDiscussionCol, typeof(string));
-            var indicatedStatusColumn = _dt.Columns.Add(StatusIconCol, typeof(Bitmap));
-            var statusMessageColumn = _dt.Columns.Add(StatusMesssageCol, typeof(string));
+            var detailDiscussionColumn = _dt.Columns.Add(DetailDiscussionCol, typeof(string));
+            var statusIconColumn = _dt.Columns.Add(StatusIconCol, typeof(Bitmap));
+            var statusMessageColumn = _dt.Columns.Add(StatusMessageCol, typeof(string));
             var reachableColumn = _dt.Columns.Add(ReachableCol, typeof(bool));
-            var indicatedStatusString = _dt.Columns.Add(IndicatedStatusCol, typeof(string));
+            var indicatedStatusColumn = _dt.Columns.Add(IndicatedStatusCol, typeof(string));
             var computerStandardColumn = _dt.Columns.Add(ComputerStandardCol, typeof(bool));
             var collisionStateColumn = _dt.Columns.Add(CollisionStateCol, typeof(string));
             var button1NameColumn = _dt.Columns.Add(Button1NameCol, typeof(string));
@@ -412,21 +412,18 @@ namespace Agilent.TMFramework.Connectivity
         /// </summary>
         public static string GetRowDetailedDiscussion(DataRow row)
         {
-            var text = row[DetailDiscussionCol].ToString();
-            return ExpandNewLines(text);
+            return ExpandNewLines(row[DetailDiscussionCol].ToString());
         }
 
         public static string GetRowStatusMessage(DataRow row)
         {
-            return row[StatusMesssageCol].ToString();
+            return row[StatusMessageCol].ToString();
         }
 
         public static Bitmap GetRowStatusIcon(DataRow row)
         {
             // Returns null when the cell holds DBNull.
-            var statusIcon = row[StatusIconCol] as Bitmap;
-
-            return statusIcon;
+            return row[StatusIconCol] as Bitmap;
         }
 
         public static string GetRowButton1Name(DataRow row)

@@ -23,9 +23,9 @@ namespace Agilent.TMFramework.Connectivity
 
                 try
                 {
-                    using (IoRegistry rkSytem = new IoRegistry())
+                    using (IoRegistry rkSystem = new IoRegistry())
                     {
-                        using (IoRegistry rkVisaInfo = rkSytem.OpenSubkey("VisaInfo"))
+                        using (IoRegistry rkVisaInfo = rkSystem.OpenSubkey("VisaInfo"))
                         {
                             // ToUpper makes the stored value case-insensitive.
                             string strLogging = rkVisaInfo.GetValue("Logging", string.Empty);
@@ -77,9 +77,9 @@ namespace Agilent.TMFramework.Connectivity
 
                 try
                 {
-                    using (IoRegistry rkSytem = new IoRegistry())
+                    using (IoRegistry rkSystem = new IoRegistry())
                     {
-                        using (IoRegistry rkVisaInfo = rkSytem.OpenSubkey("VisaInfo"))
+                        using (IoRegistry rkVisaInfo = rkSystem.OpenSubkey("VisaInfo"))
                         {
                             rkVisaInfo.SetValue("Logging", strLogging);
                         }
@@ -104,11 +104,11 @@ namespace Agilent.TMFramework.Connectivity
 
                 try
                 {
-                    using (IoRegistry rkSytem = new IoRegistry())
+                    using (IoRegistry rkSystem = new IoRegistry())
                     {
-                        if (rkSytem != null)
+                        if (rkSystem != null)
                         {
-                            using (IoRegistry rkVisaInfo = rkSytem.OpenSubkey("VisaInfo"))
+                            using (IoRegistry rkVisaInfo = rkSystem.OpenSubkey("VisaInfo"))
                             {
                                 if (rkVisaInfo != null)
                                 {
@@ -142,9 +142,9 @@ namespace Agilent.TMFramework.Connectivity
 
                 try
                 {
-                    using (IoRegistry rkSytem = new IoRegistry())
+                    using (IoRegistry rkSystem = new IoRegistry())
                     {
-                        using (IoRegistry rkVisaInfo = rkSytem.OpenSubkey("VisaInfo"))
+                        using (IoRegistry rkVisaInfo = rkSystem.OpenSubkey("VisaInfo"))
                         {
                             rkVisaInfo.SetValue("DefaultLockWait", nDefaultLockWait);
                         }

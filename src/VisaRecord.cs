@@ -436,8 +436,8 @@ namespace Agilent.TMFramework.Connectivity
                 {
                     // The order matters: AgConfigured is checked first, then the resource's own
                     // id, and only when that id is 0 the public id of the library is consulted.
-                    int maufacId = DiscoveredResource.ManufacturerId;
-                    switch (maufacId)
+                    int manufacturerId = DiscoveredResource.ManufacturerId;
+                    switch (manufacturerId)
                     {
                         case 4086:
                             // National VISA implementation, manufacturer id one

@@ -46,9 +46,7 @@ namespace Agilent.TMFramework.Connectivity
         public bool IsEqualTo(VisaResource resource)
         {
             // Because CompareTo throws on null, IsEqualTo(null) throws instead of returning false.
-            var iEqual = CompareTo(resource);
-            var fEqual = iEqual == 0;
-            return fEqual;
+            return CompareTo(resource) == 0;
         }
 
         #region enumerations
@@ -220,21 +218,21 @@ namespace Agilent.TMFramework.Connectivity
 			// Break the resource descriptor into components.
             StringCollection components = new StringCollection();
             string resource = name;
-			int iSemi,iBegSq,iEndSq;
+			int iSeparator,iBegSq,iEndSq;
             // Splits on "::" except where the "::" lies between "[" and "]", so an alias written
             // in brackets such as "x[a::b]" stays one component. Only the first bracket pair in
             // the remaining text is considered on each pass.
             while (true)
             {
 				// semi colon index
-                iSemi = resource.IndexOf("::");
+                iSeparator = resource.IndexOf("::");
 				// beginning square bracket index
 				iBegSq = resource.IndexOf("[");
 				// end square bracket index
 				iEndSq = iBegSq >= 0 ? resource.IndexOf("]") : -1;
 				// assure that index to beg == -1 when [ and ] don't exist
 				iBegSq = iEndSq >= 0 ? iBegSq : -1;
-                if (iSemi < 0)
+                if (iSeparator < 0)
                 {
                     components.Add(resource);
                     break;
@@ -242,23 +240,23 @@ namespace Agilent.TMFramework.Connectivity
 				else
 				{
 					// is this index considered any of the alias array?
-					if ((iBegSq < 0) || (iSemi < iBegSq) || (iSemi > iEndSq))
+					if ((iBegSq < 0) || (iSeparator < iBegSq) || (iSeparator > iEndSq))
 					{
-						components.Add(resource.Substring(0, iSemi));
-						resource = resource.Substring(iSemi + 2, resource.Length - iSemi - 2);
+						components.Add(resource.Substring(0, iSeparator));
+						resource = resource.Substring(iSeparator + 2, resource.Length - iSeparator - 2);
 					}
 					else
 					{
-						// reset iSemi to be the semi colon
-						iSemi = resource.IndexOf("::",iEndSq);
+						// reset iSeparator to be the semi colon
+						iSeparator = resource.IndexOf("::",iEndSq);
 						// END SQ bracket before semi colon
-						if (iSemi < 0)
+						if (iSeparator < 0)
 						{
 							components.Add(resource);
 							break;
 						}
-						components.Add(resource.Substring(0, iSemi));
-						resource = resource.Substring(iSemi + 2, resource.Length - iSemi - 2);
+						components.Add(resource.Substring(0, iSeparator));
+						resource = resource.Substring(iSeparator + 2, resource.Length - iSeparator - 2);
 					}
 				}
             }

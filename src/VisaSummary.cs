@@ -70,8 +70,7 @@ namespace Agilent.TMFramework.Connectivity
         {
             get
             {
-                bool tmpBool = (_publicVisaManufacturerId == VisaResource.AgManufacturerId);
-                return tmpBool;
+                return _publicVisaManufacturerId == VisaResource.AgManufacturerId;
             }
         }
         /// <summary>
@@ -82,8 +81,7 @@ namespace Agilent.TMFramework.Connectivity
         {
             get
             {
-                bool tmpBool = (_publicVisaManufacturerId == 0);
-                return tmpBool;
+                return _publicVisaManufacturerId == 0;
             }
         }
         public bool PublicVisaViFindError
@@ -200,7 +198,7 @@ namespace Agilent.TMFramework.Connectivity
                         {
                             string rsrcName = agRecord.PredictedResource.CanonicalResourceDescriptor;
                             string idnName = agRecord.DiscoveredResource.CanonicalResourceDescriptor;
-                            bool tmpComputerStandard = false;
+                            bool onComputerStandardInterface = false;
                             int manufacturerId = agRecord.DiscoveredResource.ManufacturerId;
 
                             // If we are accessing an Agilent instrument at a resource description that VISA doesn't
@@ -214,14 +212,14 @@ namespace Agilent.TMFramework.Connectivity
                                 // instead of the Agilent one.
                                 if ((agRecord.DiscoveredResource.InterfaceType == "ASRL") || (agRecord.DiscoveredResource.InterfaceName == "TCPIP0") || (agRecord.DiscoveredResource.InterfaceName == "USB0"))
                                 {
-                                    tmpComputerStandard = true;
+                                    onComputerStandardInterface = true;
                                     manufacturerId = this.PublicVisaManufacturerId;
                                 }
                             }
 
                             if (agRecord.PredictedResource != null)
                             {
-                                if (tmpComputerStandard || (rsrcName == idnName))
+                                if (onComputerStandardInterface || (rsrcName == idnName))
                                 {
                                     VisaResource vr = VisaResource.Parse(agRecord.PredictedResource.CanonicalResourceDescriptor, manufacturerId, false, agRecord.ComputerStandardInterface, -1, new string[0], null, String.Empty);
                                     VisaRecord foundRecord = VisaRecord.CreateInstanceMain(vr);
@@ -461,10 +459,10 @@ namespace Agilent.TMFramework.Connectivity
             IoLog.Indent();
             foreach (VisaRecord vr in PublicVisaRecordArray)
             {
-                string tmp0 = String.Empty;
-                string tmp1 = String.Empty;
-                int tmpId0 = 0;
-                int tmpId1 = 0;
+                string mainVisaName = String.Empty;
+                string agilentVisaName = String.Empty;
+                int mainManufacturerId = 0;
+                int agilentManufacturerId = 0;
                 string idnString = String.Empty;
                 if (this.PublicVendorIsMissing == true)
                 {
@@ -477,19 +475,19 @@ namespace Agilent.TMFramework.Connectivity
                 ComputeNewCaseNumber(vr);
                 if (vr.DiscoveredResource != null)
                 {
-                    tmp0 = vr.DiscoveredResource.ToString();
-                    tmpId0 = vr.DiscoveredResource.ManufacturerId;
+                    mainVisaName = vr.DiscoveredResource.ToString();
+                    mainManufacturerId = vr.DiscoveredResource.ManufacturerId;
                     idnString = vr.DiscoveredResource.IdnString;
                 }
                 if (vr.PredictedResource != null)
                 {
-                    tmp1 = vr.PredictedResource.ToString();
-                    tmpId1 = vr.PredictedResource.ManufacturerId;
+                    agilentVisaName = vr.PredictedResource.ToString();
+                    agilentManufacturerId = vr.PredictedResource.ManufacturerId;
                 }
                 IoLog.Message(String.Format("VisaRecord: case#=0x{0:x} (old case#={1})", vr.NewCaseNumber, vr.CaseNumber), String.Empty);
-                IoLog.Message(String.Format("   Main VISA Name    = '{0}'", tmp0), String.Empty);
-                IoLog.Message(String.Format("   Agilent VISA Name = '{0}'", tmp1), String.Empty);
-                IoLog.Message(String.Format("     MfgId               = {0}, {1}", tmpId0, tmpId1), String.Empty);
+                IoLog.Message(String.Format("   Main VISA Name    = '{0}'", mainVisaName), String.Empty);
+                IoLog.Message(String.Format("   Agilent VISA Name = '{0}'", agilentVisaName), String.Empty);
+                IoLog.Message(String.Format("     MfgId               = {0}, {1}", mainManufacturerId, agilentManufacturerId), String.Empty);
                 IoLog.Message(String.Format("     ResourceStatus      = {0}", vr.ResourceStatus), String.Empty);
                 IoLog.Message(String.Format("     CollisionState      = {0}", vr.CollisionState), String.Empty);
                 IoLog.Message(String.Format("     VisibleInViFindRsrc = {0}", vr.VisibleInViFindRsrc), String.Empty);

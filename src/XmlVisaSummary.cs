@@ -23,16 +23,14 @@ namespace Agilent.TMFramework.Connectivity
             ApplicationServices services = new ApplicationServices();
             XmlVisaOpenDiscovery xmlDiscovery = new XmlVisaOpenDiscovery(services);
             xmlDiscovery.DiscoverFromXmlFile(dataFileName);
-            XmlVisaSummary keeper =  PointAndDiscover(xmlDiscovery);
-            return keeper;
+            return PointAndDiscover(xmlDiscovery);
         }
         public static XmlVisaSummary CreateInstanceFromString(string xmlString)
         {
             ApplicationServices services = new ApplicationServices();
             XmlVisaOpenDiscovery xmlDiscovery = new XmlVisaOpenDiscovery(services);
             xmlDiscovery.DiscoverFromXmlString(xmlString);
-            XmlVisaSummary keeper = PointAndDiscover(xmlDiscovery);
-            return keeper;
+            return PointAndDiscover(xmlDiscovery);
         }
         static XmlVisaSummary PointAndDiscover(XmlVisaOpenDiscovery xmlDiscovery)
         {

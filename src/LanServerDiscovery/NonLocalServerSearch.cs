@@ -26,7 +26,7 @@ namespace Agilent.TMFramework.Connectivity.LanServerDiscovery
 		/// Progress report: the address concerned, its position (0 to ipRange) and the size of the
 		/// range.
 		/// </summary>
-		public delegate void SearchCallback(NonLocalServerSearch server, IPAddressEX found, int index, int ipRange, Reason action);
+		public delegate void SearchCallback(NonLocalServerSearch search, IPAddressEX address, int index, int ipRange, Reason action);
 
 		private readonly SearchCallback _callback;
 

@@ -93,22 +93,22 @@ namespace Agilent.TMFramework.Connectivity.Discovery.WebPageProcessing
 		/// <summary>
 		/// Firmware revision from webpage description
 		/// </summary>
-		public const string FirwwareRevFromWeb = "FirwwareRevFromWeb";
+		public const string FirmwareRevFromWeb = "FirwwareRevFromWeb";
 
 		/// <summary>
 		/// Firmware revision from webpage description
 		/// </summary>
-		public const string FirwwareRevFromWebDescription = "FirwwareRevFromWebDescription";
+		public const string FirmwareRevFromWebDescription = "FirwwareRevFromWebDescription";
 
 		/// <summary>
 		/// Firmware revision from xml file description
 		/// </summary>
-		public const string FirwwareRevFromXml = "FirwwareRevFromXml";
+		public const string FirmwareRevFromXml = "FirwwareRevFromXml";
 
 		/// <summary>
 		/// Firmware revision from idn string
 		/// </summary>
-		public const string FirwwareRevFromIdn = "FirwwareRevFromIdn";
+		public const string FirmwareRevFromIdn = "FirwwareRevFromIdn";
 
 		/// <summary>
 		/// Description from webpage
@@ -193,7 +193,7 @@ namespace Agilent.TMFramework.Connectivity.Discovery.WebPageProcessing
 		/// <summary>
 		///  Firmware revision derived
 		/// </summary>
-		public const string FirwwareRevDerived = "FirwwareRevDerived";
+		public const string FirmwareRevDerived = "FirwwareRevDerived";
 		
 		/// <summary>
 		/// IDn derived (modified, if alt-IDN is true).
