@@ -197,9 +197,7 @@ namespace Agilent.TMFramework.Connectivity
             {
                 return;
             }
-            string host = tcpipResource.LanName;
-
-            ViewInstrumentWebPage(host);
+            ViewInstrumentWebPage(tcpipResource.LanName);
         }
 
         /// <summary>
@@ -1253,7 +1251,7 @@ namespace Agilent.TMFramework.Connectivity
             if (node == selected)
             {
                 /// <summary>
-                /// Phase 4 functionality- we disabled the currently selected node- so
+                /// We disabled the currently selected node- so
                 /// update the properties dialog that used to be available, but is no longer!
                 /// </summary>
                 OnIocExplorerEvent(this, new IocExplorerEventArgs(IocExplorerEventType.UpdatePropertiesView, null));
@@ -1304,7 +1302,7 @@ namespace Agilent.TMFramework.Connectivity
             if (node == selected)
             {
                 /// <summary>
-                /// Phase 4 functionality- we enabled the currently selected node- so
+                /// We enabled the currently selected node- so
                 /// update the properties dialog.
                 /// </summary>
                 OnIocExplorerEvent(this, new IocExplorerEventArgs(IocExplorerEventType.UpdatePropertiesView, null));
@@ -1409,11 +1407,11 @@ namespace Agilent.TMFramework.Connectivity
                         /// current model;
                         /// create a new model and replace the interface in this model with n</remarks>
 
-                        string oldVisaId = o.VisaInterfaceId;
-                        string oldSiclId = o.SiclInterfaceId;
+                        string newVisaId = o.VisaInterfaceId;
+                        string newSiclId = o.SiclInterfaceId;
                         // The live interface is given back its old ids so the model can find and
                         // remove it under the key it was stored with; the new ids were kept in
-                        // oldVisaId and oldSiclId.
+                        // newVisaId and newSiclId.
                         o.VisaInterfaceId = n.VisaInterfaceId;
                         o.SiclInterfaceId = n.SiclInterfaceId;
 
@@ -1438,13 +1436,13 @@ namespace Agilent.TMFramework.Connectivity
                         subModel.ReplaceElement(o, false);
                         //The resources in subModel have not been renamed to reflect their o->n name changes:
 
-                        if (o.VisaInterfaceId != oldVisaId)
+                        if (o.VisaInterfaceId != newVisaId)
                         {
-                            IocModelUtility.UpdateVisaInterfaceIdAndChildren(subModel, o, oldVisaId);
+                            IocModelUtility.UpdateVisaInterfaceIdAndChildren(subModel, o, newVisaId);
                         }
-                        if (o.SiclInterfaceId != oldSiclId)
+                        if (o.SiclInterfaceId != newSiclId)
                         {
-                            IocModelUtility.UpdateSiclInterfaceIdAndChildren(subModel, o, oldSiclId);
+                            IocModelUtility.UpdateSiclInterfaceIdAndChildren(subModel, o, newSiclId);
                         }
 
                         IocModelUtility.MergeSubmodel(m_masterModel, subModel);
@@ -1480,7 +1478,7 @@ namespace Agilent.TMFramework.Connectivity
                         /// this back into the current model
                         /// create a new model and replace the interface in this model with n</remarks>
 
-                        string oldVisaAddress = o.VisaAddress;
+                        string newVisaAddress = o.VisaAddress;
                         // As with interfaces, the device is given back its old address before
                         // deletion, since the model is keyed by that address.
                         o.VisaAddress = n.VisaAddress;
@@ -1494,7 +1492,7 @@ namespace Agilent.TMFramework.Connectivity
                         m_discoveryManager.DeleteModel(subModel);
                         // Rewrites the device and the addresses of its children from the old
                         // address to the new one before the submodel is merged back.
-                        subModel.UpdateSubTreeAfterDeviceKeyChanges(o, n.VisaAddress, oldVisaAddress);
+                        subModel.UpdateSubTreeAfterDeviceKeyChanges(o, n.VisaAddress, newVisaAddress);
 
                         IocModelUtility.MergeSubmodel(m_masterModel, subModel);
 
@@ -1523,7 +1521,7 @@ namespace Agilent.TMFramework.Connectivity
                         /// current model, and to prevent writing bogus cache values to
                         /// disk, delete all of the cache from the alias trying to change in order to update the caches on all aliases</remarks>
 
-                        string oldVisaAlias = o.VisaAlias;
+                        string newVisaAlias = o.VisaAlias;
                         // The live alias is given its old name back so the model can find it by
                         // the key it was stored under.
                         o.VisaAlias = n.VisaAlias;
@@ -1533,7 +1531,7 @@ namespace Agilent.TMFramework.Connectivity
                         m_discoveryManager.DeleteModel(subModel);
                         // Renames the alias in the detached submodel from the old name to the name
                         // the user entered.
-                        IocModelUtility.UpdateVisaAlias(subModel, o, oldVisaAlias);
+                        IocModelUtility.UpdateVisaAlias(subModel, o, newVisaAlias);
 
                         IocModelUtility.MergeSubmodel(m_masterModel, subModel);
 
@@ -2219,8 +2217,7 @@ namespace Agilent.TMFramework.Connectivity
                 return false;
             }
 
-            bool didSfpDisplay = IocUtility.LaunchDefaultSfpForInstrument(instrument);
-            return didSfpDisplay;
+            return IocUtility.LaunchDefaultSfpForInstrument(instrument);
         }
 
         public void ExitConnectionExpert()
@@ -2770,9 +2767,9 @@ namespace Agilent.TMFramework.Connectivity
                     // The label edit only set ExplicitName, but the alias key is VisaAlias; the
                     // new name is taken from the live alias and the old name put back so the model
                     // delete finds it by its stored key.
-                    string oldVisaAlias = newAlias.VisaAlias;
-                    // After this line newAlias still has the old alias name and oldVisaAlias,
-                    // despite its name, holds the name being moved to.
+                    string newVisaAlias = newAlias.VisaAlias;
+                    // After this line newAlias still has the old alias name and newVisaAlias
+                    // holds the name being moved to.
                     newAlias.VisaAlias = oldAlias.VisaAlias;
 
                     IocModel subModel = m_masterModel.DeleteElement(newAlias);
@@ -2780,7 +2777,7 @@ namespace Agilent.TMFramework.Connectivity
                     m_discoveryManager.DeleteModel(subModel);
                     // Renames the detached alias from its current name to the value saved two
                     // lines above.
-                    IocModelUtility.UpdateVisaAlias(subModel, newAlias, oldVisaAlias);
+                    IocModelUtility.UpdateVisaAlias(subModel, newAlias, newVisaAlias);
 
                     IocModelUtility.MergeSubmodel(m_masterModel, subModel);
 
@@ -2908,9 +2905,7 @@ namespace Agilent.TMFramework.Connectivity
                 DeviceStatus newStat = new DeviceStatus();
                 newStat.VisaId = intfc.VisaInterfaceId;
                 newStat.Description = intfc.DisplayName;
-                IocElement intfcel = intfc;
-                string state = GenerateStateName(intfcel);
-                newStat.State = state;
+                newStat.State = GenerateStateName(intfc);
                 
                 ret.Add(newStat);
 
@@ -3015,9 +3010,7 @@ namespace Agilent.TMFramework.Connectivity
                         newStat.Description = instr.FriendlyName;
                     }
 
-                    IocElement devEl = instr;
-                    string state = GenerateStateName(devEl);
-                    newStat.State = state;
+                    newStat.State = GenerateStateName(instr);
                     ret.Add(newStat);
                 }
             }
@@ -3171,11 +3164,10 @@ namespace Agilent.TMFramework.Connectivity
         /// <returns></returns>
         private int ProgressDialogTimeDelay()
         {
-            string prefIdStr = m_services.SettingsManager.ConfigSettings.GetValue("ApplicationUtilities.ProgressDialogTimeDelay");
+            string setting = m_services.SettingsManager.ConfigSettings.GetValue("ApplicationUtilities.ProgressDialogTimeDelay");
             // Convert.ToInt32 returns 0 for a null setting and throws on text that is not a
             // number.
-            int prefId = System.Convert.ToInt32(prefIdStr);
-            return prefId;
+            return System.Convert.ToInt32(setting);
         }
 
         /// <summary>
@@ -3184,9 +3176,8 @@ namespace Agilent.TMFramework.Connectivity
         /// <returns></returns>
         private int ProgressDialogMinimumDisplayTime()
         {
-            string prefIdStr = m_services.SettingsManager.ConfigSettings.GetValue("ApplicationUtilities.ProgressDialogMinimumDisplayTime");
-            int prefId = System.Convert.ToInt32(prefIdStr);
-            return prefId;
+            string setting = m_services.SettingsManager.ConfigSettings.GetValue("ApplicationUtilities.ProgressDialogMinimumDisplayTime");
+            return System.Convert.ToInt32(setting);
         }
 
         /// <summary>
@@ -3195,18 +3186,16 @@ namespace Agilent.TMFramework.Connectivity
         /// <returns></returns>
         private int ProgressDialogCancelTimeout()
         {
-            string prefIdStr = m_services.SettingsManager.ConfigSettings.GetValue("ApplicationUtilities.ProgressDialogMinimumDisplayTime");
-            int prefId = System.Convert.ToInt32(prefIdStr);
-            return prefId;
+            string setting = m_services.SettingsManager.ConfigSettings.GetValue("ApplicationUtilities.ProgressDialogMinimumDisplayTime");
+            return System.Convert.ToInt32(setting);
         }
 
         private bool AutoDiscoveryEnabled()
         {
-            string prefIdStr = m_services.SettingsManager.UserSettings.GetValue("ApplicationUtilities.AutoDiscoveryEnabled");
+            string setting = m_services.SettingsManager.UserSettings.GetValue("ApplicationUtilities.AutoDiscoveryEnabled");
             // Convert.ToBoolean returns false for a null setting and throws on text other than
             // true or false.
-            bool prefId = System.Convert.ToBoolean(prefIdStr);
-            return prefId;
+            return System.Convert.ToBoolean(setting);
         }
 
         private static void ListDeletedElements(List<string> ret, IocModel deleted)
@@ -3324,7 +3313,6 @@ namespace Agilent.TMFramework.Connectivity
                 /// This means the name is already separated from the id.
                 /// </remarks>
                 instrument.AutoIdentifyEnabled = false;
-                string derivedIdn;
 
                 // A real IDN request wins over an alternate one; only the alternate path copies
                 // derived IDN and web title.
@@ -3350,8 +3338,7 @@ namespace Agilent.TMFramework.Connectivity
                     }
                     if (record.Data.ContainsKey("IdnDerived"))
                     {
-                        derivedIdn = record.Data["IdnDerived"];
-                        instrument.IdnString = derivedIdn;
+                        instrument.IdnString = record.Data["IdnDerived"];
                     }
                     if (record.Data.ContainsKey("TitleFromWeb"))
                     {
@@ -3753,8 +3740,7 @@ namespace Agilent.TMFramework.Connectivity
             contextmenu.MenuItems.Clear();
 
             // first find the parent instrument; this also allows us to refresh the parent instrument.
-            string parentData = element.ParentHashKey;
-            IocInstrument parent = m_masterModel.FindElement(parentData) as IocInstrument;
+            IocInstrument parent = m_masterModel.FindElement(element.ParentHashKey) as IocInstrument;
 
             String s = string.Empty;
             MenuItem m = null;

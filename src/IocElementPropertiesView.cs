@@ -178,8 +178,7 @@ namespace Agilent.TMFramework.Connectivity
                 LoadIcons(typeof(IocElementPropertiesView));
             }
             string key = displayState.ToString();
-            Bitmap bmp = (Bitmap)s_statusIcons[key];
-            return bmp;
+            return (Bitmap)s_statusIcons[key];
         }
         /// <summary>
         /// Maps a display state, refined by the verified sub-state, to localized status text.
@@ -662,13 +661,13 @@ namespace Agilent.TMFramework.Connectivity
         private void m_viewDetailsButton_Click(object sender, EventArgs e)
         {
             // Show the Warnings dialog
-            IocElementWarningsDialog IWD = new IocElementWarningsDialog(m_IocElement, m_help);
-            DialogResult answer = IWD.ShowDialog();
+            IocElementWarningsDialog warningsDialog = new IocElementWarningsDialog(m_IocElement, m_help);
+            DialogResult answer = warningsDialog.ShowDialog();
             if (answer == DialogResult.OK)
             {
                 // ClearWarning is raised only when the dialog returns OK and clearing was asked
                 // for. Cancel, or OK without clearing, raises nothing.
-                if (IWD.ClearResource)
+                if (warningsDialog.ClearResource)
                 {
                     IocElementPropertiesViewEventArgs args = new IocElementPropertiesViewEventArgs(IocElementPropertiesViewEventType.ClearWarning);
                     OnPropertiesViewEvent(args);

@@ -303,8 +303,8 @@ namespace Agilent.TMFramework.Connectivity
                     // Secondaries run 0..30, which is 31 values. Example: primary 5 with
                     // secondaries 2 and 9 in use gives a count of 2, so 5 stays listed; with all
                     // 31 in use it is dropped.
-                    int oneLessThanMaximumNumberOfSecondaryAddresses = 31;
-                    if (usedSecondariesCount < oneLessThanMaximumNumberOfSecondaryAddresses)
+                    int secondaryAddressCount = 31;
+                    if (usedSecondariesCount < secondaryAddressCount)
                     {
                         m_primaryAddressComboBox.Items.Add(primaryAddressString);
                     }

@@ -369,8 +369,7 @@ namespace Agilent.TMFramework.Connectivity
         /// </summary>
         public override void ShowHelp()
         {
-            string TopicString = "GPIB instrument properties";
-            ShowAceHelp(TopicString);
+            ShowAceHelp("GPIB instrument properties");
         }
 
         #endregion

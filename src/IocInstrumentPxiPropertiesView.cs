@@ -376,9 +376,7 @@ namespace Agilent.TMFramework.Connectivity
             }
             else
             {
-                string MsgString;
-                MsgString = ResMgr.GetString("InstrumentPxi_AgilentDriverRequired");
-                m_lblAgilentDevice.Text = MsgString;
+                m_lblAgilentDevice.Text = ResMgr.GetString("InstrumentPxi_AgilentDriverRequired");
                 m_lblAgilentDevice.Visible = true;
             }
 
@@ -453,8 +451,7 @@ namespace Agilent.TMFramework.Connectivity
             base.UpdatePropertiesView();
 
             // Update the view description
-            String description = ResMgr.GetString("InstrumentPxi_ViewDescription");
-            ViewDescription = description;
+            ViewDescription = ResMgr.GetString("InstrumentPxi_ViewDescription");
 
             // Update our view title
             String formatString;

@@ -394,8 +394,7 @@ namespace Agilent.TMFramework.Connectivity
 
         public override void ShowHelp()
         {
-            string viewTitle = "TCP/IP instrument properties";
-            ShowAceHelp(viewTitle);
+            ShowAceHelp("TCP/IP instrument properties");
         }
 
         private void ConfigureColors()

@@ -132,8 +132,7 @@ namespace Agilent.TMFramework.Connectivity
                 title = ResMgr.GetString("InstrumentUsb_ViewTitle");
             }
             FormatPropertyDialogTitleWithDisplayName(title, m_IocInstrumentUsb);
-            string action = ResMgr.GetString("InstrumentUsb_DialogSynopsis");
-            DialogAction = action;
+            DialogAction = ResMgr.GetString("InstrumentUsb_DialogSynopsis");
         }
     }
 }

@@ -323,15 +323,16 @@ namespace Agilent.TMFramework.Connectivity
 
             // The model variant of the title is used only when auto-identify is on and a model
             // number was read. Otherwise the generic title is used.
+            string viewTitleFormat;
             if (m_IocInstrumentUsb.AutoIdentifyEnabled == true && m_IocInstrumentUsb.IdnModelNumber.Length > 0)
             {
-                viewDescription = ResMgr.GetString("InstrumentUsb_ViewTitle_Model");
+                viewTitleFormat = ResMgr.GetString("InstrumentUsb_ViewTitle_Model");
             }
             else
             {
-                viewDescription = ResMgr.GetString("InstrumentUsb_ViewTitle");
+                viewTitleFormat = ResMgr.GetString("InstrumentUsb_ViewTitle");
             }
-            ViewTitle = FormatPropertyViewTitleWithDisplayName(viewDescription, this.m_IocInstrumentUsb);
+            ViewTitle = FormatPropertyViewTitleWithDisplayName(viewTitleFormat, this.m_IocInstrumentUsb);
 
             //VISA Alias
             IocElement[] allAliases = m_IocModel.GetVisaAliases();
@@ -416,8 +417,7 @@ namespace Agilent.TMFramework.Connectivity
 
         public override void ShowHelp()
         {
-            string name = "USB instrument properties";
-            ShowAceHelp(name);
+            ShowAceHelp("USB instrument properties");
         }
 
         private bool ShouldShowDriverHelp()
@@ -452,10 +452,9 @@ namespace Agilent.TMFramework.Connectivity
 
         private void m_vistaUsbHelp_Click(object sender, EventArgs e)
         {
-            string helpFile = IoPaths.TroubleshootingHelpFile;
             // The keyword must match an index entry in the troubleshooting help file, or no topic
             // is found.
-            m_help.ShowHelp(this, helpFile, HelpNavigator.KeywordIndex, "Vista USB Driver Incompatibility");
+            m_help.ShowHelp(this, IoPaths.TroubleshootingHelpFile, HelpNavigator.KeywordIndex, "Vista USB Driver Incompatibility");
         }
 
         private void m_driverVendorTextBox_TextChanged(object sender, EventArgs e)

@@ -125,8 +125,7 @@ namespace Agilent.TMFramework.Connectivity
             this.ViewTitle = title;
             ViewTitleVisible = true;
             
-            string description = Agilent.TMFramework.Connectivity.ResMgr.GetString("Interface_ViewDescription");
-            this.ViewDescription = description;
+            this.ViewDescription = Agilent.TMFramework.Connectivity.ResMgr.GetString("Interface_ViewDescription");
             ViewDescriptionVisible = true;
         }
 

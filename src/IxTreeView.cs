@@ -238,8 +238,7 @@ namespace Agilent.TMFramework.Connectivity
     {
       // TreeViewAction.Unknown marks the selection as raised from code rather than by mouse or
       // keyboard.
-      TreeViewEventArgs imaginaryArgs = new TreeViewEventArgs( node, TreeViewAction.Unknown );
-      OnSelectNodeEvent( this, imaginaryArgs );
+      OnSelectNodeEvent( this, new TreeViewEventArgs( node, TreeViewAction.Unknown ) );
     }
     /// <summary>
     /// Get an ImageList index for the provided element.
@@ -265,8 +264,7 @@ namespace Agilent.TMFramework.Connectivity
       {
         // The Hashtable indexer returns null for a missing key, and unboxing null throws. The
         // catch below turns that into a logged error and index 0.
-        int val = (int)m_imageIndexMap[iconKey];
-        return val;
+        return (int)m_imageIndexMap[iconKey];
       }
       catch ( Exception ex )
       {

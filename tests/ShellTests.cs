@@ -68,10 +68,10 @@ public class ShellTests
     {
         string dir = Path.Combine(Path.GetTempPath(), "ShellStart-" + Guid.NewGuid().ToString("N"));
         string address = "http://127.0.0.1:" + FreePort() + "/IoConfig";
-        string settings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        string savedConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dir, "config"));
         new ConfigSettings().SetValue(Program.RemoteInterfaceAddressSetting, address);
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", savedConfigHome);
 
         ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + typeof(MainWindow).Assembly.Location + "\"");
         info.UseShellExecute = false;

@@ -150,8 +150,7 @@ namespace Agilent.TMFramework.Connectivity.DriverUpdate
 				return;
 			}
 
-			string url = _selectedDriver.Url;
-			InvokeUrl( url );
+			InvokeUrl( _selectedDriver.Url );
 		}
 
 		/// <summary>
@@ -258,8 +257,7 @@ namespace Agilent.TMFramework.Connectivity.DriverUpdate
 			try {
 				// Process.Start on a web address hands it to the shell, which opens the default
 				// browser.
-				var a = new ProcessStartInfo( uri.AbsoluteUri );
-				Process.Start( a );
+				Process.Start( new ProcessStartInfo( uri.AbsoluteUri ) );
 			} catch ( Exception e ) {
 				IoLog.Error( string.Format( "Error accessing driver update web page at {0}\n{1}", url, e.Message ),
 							 @"DriverUpdateController" );
@@ -268,10 +266,7 @@ namespace Agilent.TMFramework.Connectivity.DriverUpdate
 
 		// invoke loading of information about the latest instrument drivers, available over the web
 		private DriverDownloadModel LoadDriverDownloadData() {
-			int timeout = WebTimeout;
-			string url = DriverInfoUrl;
-
-			return LoadDriverDownloadData( timeout, url );
+			return LoadDriverDownloadData( WebTimeout, DriverInfoUrl );
 		}
 
 		// invoke loading of information about the latest instrument drivers, available over the web

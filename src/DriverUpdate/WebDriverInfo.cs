@@ -45,11 +45,11 @@ namespace Agilent.TMFramework.Connectivity.DriverUpdate
 
         private string GetWebUpdateContent(string AgilentUpdateUrl, int timeout)
         {
-            HttpWebRequest reqFP = null;
-            HttpWebResponse rspFP = null;
-            StreamReader stIns = null;
+            HttpWebRequest request = null;
+            HttpWebResponse response = null;
+            StreamReader reader = null;
 
-            string instrDownloadStr = String.Empty;
+            string content = String.Empty;
 
             try
             {
@@ -58,37 +58,37 @@ namespace Agilent.TMFramework.Connectivity.DriverUpdate
                 if (uri.IsFile)     // on local hard drive
                 {
                     string localWebpage = uri.LocalPath;
-                    stIns = new StreamReader(localWebpage);
-                    instrDownloadStr = stIns.ReadToEnd();
+                    reader = new StreamReader(localWebpage);
+                    content = reader.ReadToEnd();
                 }
                 else    // online
                 {
-                    reqFP = (HttpWebRequest)HttpWebRequest.Create(AgilentUpdateUrl);
-                    reqFP.AllowAutoRedirect = true;
+                    request = (HttpWebRequest)HttpWebRequest.Create(AgilentUpdateUrl);
+                    request.AllowAutoRedirect = true;
                     // Follows at most four redirects; a longer chain raises a WebException and
                     // ends in an empty result.
-                    reqFP.MaximumAutomaticRedirections = 4;
+                    request.MaximumAutomaticRedirections = 4;
                     // Timeout is in milliseconds and applies only to the web path, never to a
                     // local file.
-                    reqFP.Timeout = timeout;
+                    request.Timeout = timeout;
 
-                    rspFP = (HttpWebResponse)reqFP.GetResponse();
+                    response = (HttpWebResponse)request.GetResponse();
                     // Any status other than 200 that does not throw still returns the empty
                     // string.
-                    if (rspFP.StatusCode == HttpStatusCode.OK)
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        stIns = new StreamReader(rspFP.GetResponseStream());
-                        instrDownloadStr = stIns.ReadToEnd();
+                        reader = new StreamReader(response.GetResponseStream());
+                        content = reader.ReadToEnd();
                     }
                 }
 
-                return instrDownloadStr;
+                return content;
             }
             catch (WebException)
             {
-                if (rspFP != null)
+                if (response != null)
                 {
-                    HttpStatusCode s = rspFP.StatusCode;
+                    HttpStatusCode s = response.StatusCode;
                 }
 
                 return String.Empty;
@@ -100,13 +100,13 @@ namespace Agilent.TMFramework.Connectivity.DriverUpdate
             finally
             {
                 // Closes the reader before the response in every path, including after a failure.
-                if (stIns != null)
+                if (reader != null)
                 {
-                    stIns.Close();
+                    reader.Close();
                 }
-                if (rspFP != null)
+                if (response != null)
                 {
-                    rspFP.Close();
+                    response.Close();
                 }
             }
         }

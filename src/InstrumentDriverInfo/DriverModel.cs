@@ -102,8 +102,7 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
             var found = from a in mmiList
                         where (a.i.ModelName == instrumentName)
                         select a.installed;
-            var result = found.ToList();
-            return result;
+            return found.ToList();
         }
 
         /// <summary>

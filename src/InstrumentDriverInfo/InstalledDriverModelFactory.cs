@@ -217,12 +217,12 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
         /// <summary>
         /// Adds a MMI for instruments associated with the progID.
         /// </summary>
-        /// <param name="modelId"></param>
+        /// <param name="progId"></param>
         /// <param name="name"></param>
-        private void AddNewInstrumentMmiInfoRecord(string modelId, string name)
+        private void AddNewInstrumentMmiInfoRecord(string progId, string name)
         {
             InstrumentMmiInfo instrumentMmiInfo = new InstrumentMmiInfo();
-            instrumentMmiInfo.ProgId = modelId;
+            instrumentMmiInfo.ProgId = progId;
             instrumentMmiInfo.MmiName = name;
             driverModel.AddInstrumentMmiRecord(instrumentMmiInfo);
         }
@@ -259,9 +259,9 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
                         return;
                     }
                     // Each subkey name is taken as the MMI name.
-                    foreach (string modeName in rkMmi.GetSubKeyNames())
+                    foreach (string mmiName in rkMmi.GetSubKeyNames())
                     {
-                        string currentPath = string.Format("{0}\\{1}", path, modeName);
+                        string currentPath = string.Format("{0}\\{1}", path, mmiName);
                         using (RegistryKey rk = Registry.LocalMachine.OpenSubKey(currentPath))
                         {
                             if (rk == null)
@@ -273,7 +273,7 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
                             mmiInfo.Description = rk.GetValue("Description", "").ToString();
                             mmiInfo.InstallDir = rk.GetValue("InstallDir", "").ToString();
                             mmiInfo.Version = rk.GetValue("Version", "").ToString();
-                            mmiInfo.MmiName = modeName;
+                            mmiInfo.MmiName = mmiName;
                             // The model names are the subkey names under ModelList, not values.
                             mmiInfo.ModelList = GetMmiModelList(currentPath);
                             mmiList.Add(mmiInfo);
@@ -326,25 +326,25 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
         /// <summary>
         /// Gets the associated MMIs for a 64 bit driver
         /// </summary>
-        /// <param name="modelId"></param>
+        /// <param name="progId"></param>
         /// <returns></returns>
-        protected virtual string[] GetMmi64(string modelId)
+        protected virtual string[] GetMmi64(string progId)
         {
-            return GetInstalledMmiListForModule(iviPath64, modelId);
+            return GetInstalledMmiListForModule(iviPath64, progId);
         }
 
         /// <summary>
         /// Retrieves the names of the installed MMIs for a given instrument driver
         /// </summary>
         /// <param name="iviPath"></param>
-        /// <param name="modelId"></param>
+        /// <param name="progId"></param>
         /// <returns></returns>
-        private string[] GetInstalledMmiListForModule(string iviPath, string modelId)
+        private string[] GetInstalledMmiListForModule(string iviPath, string progId)
         {
             string[] mmis = new string[0];
             // Unlike the SFP path, this one has no Agilent segment and uses "currentVersion" in
             // lowercase; registry key names are not case-sensitive.
-            string path = string.Format("{0}\\{1}\\currentVersion\\SFP\\MMI", iviPath, modelId);
+            string path = string.Format("{0}\\{1}\\currentVersion\\SFP\\MMI", iviPath, progId);
             try
             {
                 using (RegistryKey rkMmiRoot = Registry.LocalMachine.OpenSubKey(path))
@@ -362,21 +362,21 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
         /// <summary>
         /// Gets the SFPs ProgIds associated with an instrument driver
         /// </summary>
-        /// <param name="modelId"></param>
+        /// <param name="progId"></param>
         /// <returns></returns>
-        protected virtual void GetSfp32(string modelId, List<SfpInfo> sfps)
+        protected virtual void GetSfp32(string progId, List<SfpInfo> sfps)
         {
-            GetInstalledSfpListForModule(iviPath32, modelId, sfps);
+            GetInstalledSfpListForModule(iviPath32, progId, sfps);
         }
 
         /// <summary>
         /// Gets the SFP ProgIds associated with an instrument driver
         /// </summary>
-        /// <param name="modelId"></param>
+        /// <param name="progId"></param>
         /// <returns></returns>
-        protected virtual void GetSfp64(string modelId, List<SfpInfo> sfps)
+        protected virtual void GetSfp64(string progId, List<SfpInfo> sfps)
         {
-            GetInstalledSfpListForModule(iviPath64, modelId, sfps);
+            GetInstalledSfpListForModule(iviPath64, progId, sfps);
         }
 
         /// <summary>
@@ -547,8 +547,7 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
             FileVersionInfo fileInfo = FileVersionInfo.GetVersionInfo(driverPath);
             if (fileInfo == null)
                 return string.Empty;
-            string version = string.Format("{0}.{1}.{2}.{3}", fileInfo.FileMajorPart, fileInfo.FileMinorPart, fileInfo.FileBuildPart, fileInfo.FilePrivatePart);
-            return version;
+            return string.Format("{0}.{1}.{2}.{3}", fileInfo.FileMajorPart, fileInfo.FileMinorPart, fileInfo.FileBuildPart, fileInfo.FilePrivatePart);
         }
 
         /// <summary>
@@ -571,8 +570,7 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
             try
             {
                 // Load failures of any kind are turned into null, which stops discovery.
-                XDocument doc = XDocument.Load(configStorePath);
-                return doc;
+                return XDocument.Load(configStorePath);
             }
             catch
             {
@@ -684,10 +682,10 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
                        };
 
             Dictionary<string, ApiInfo> myapis = new Dictionary<string, ApiInfo>();
-            foreach (var thing in apis)
+            foreach (var api in apis)
             {
                 // Add throws if two published APIs share an id.
-                myapis.Add(thing.Id, thing);
+                myapis.Add(api.Id, api);
             }
             return myapis;
         }
@@ -700,14 +698,14 @@ namespace Agilent.TMFramework.Connectivity.InstrumentDriverInfo
         /// <returns></returns>
         private List<ApiInfo> GetApis(XElement node, Dictionary<string, ApiInfo> apis)
         {
-            var driverApis = from thing in node.Descendants("IviPublishedAPI")
-                             select thing.Attribute("idref").Value;
+            var driverApis = from apiNode in node.Descendants("IviPublishedAPI")
+                             select apiNode.Attribute("idref").Value;
 
             List<ApiInfo> list = new List<ApiInfo>();
-            foreach (var ididref in driverApis)
+            foreach (var idref in driverApis)
             {
                 // An idref with no matching definition throws KeyNotFoundException.
-                list.Add(apis[ididref]);
+                list.Add(apis[idref]);
             }
             return list;
         }

@@ -1616,9 +1616,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                     return string.Empty;
                 }
 
-                string result = String.Format("{0},{1},{2},{3}", manufacturer, model, serial, firmware);
-
-                return result;
+                return String.Format("{0},{1},{2},{3}", manufacturer, model, serial, firmware);
             }
             catch (Exception e)
             {
@@ -1682,9 +1680,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                 // discovery is kept. IsLxi is replaced every time.
                 if (info.Mac.Length == 0)
                 {
-                    string mac = data.SafeGet("MacAddressDerived");
-
-                    info.Mac = mac;
+                    info.Mac = data.SafeGet("MacAddressDerived");
                 }
 
                 if (info.LxiClass.Length == 0)
@@ -2107,7 +2103,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
             Match m = r.Match(instrumentAddress);
             if (m.Success)
             {
-                string portString = m.Groups[1].Value.ToString();
+                string portString = m.Groups[1].Value;
 
                 if (int.TryParse(portString, out port))
                 {
@@ -2532,9 +2528,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
         /// 
         private void tabControl1_Selected(object sender, TabControlEventArgs e)
         {
-            int index = e.TabPageIndex;
-
-            SetTabSelectedImage(index);
+            SetTabSelectedImage(e.TabPageIndex);
         }
 
         /// <summary>
@@ -2778,9 +2772,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                 value = ResMgr.GetString("AddLxiInstrumentsDialog_FoundInstrumentsDisplay");
             }
 
-            string text = String.Format(value, count.ToString());
-
-            tb.Text = text;
+            tb.Text = String.Format(value, count.ToString());
         }
 
         /// <summary>
@@ -2796,8 +2788,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                 return;
             }
 
-            string value = ResMgr.GetString("AddLxiInstrumentsDialog_NoFoundInstrumentsDisplay");
-            tb.Text = value;
+            tb.Text = ResMgr.GetString("AddLxiInstrumentsDialog_NoFoundInstrumentsDisplay");
         }
 
         /// <summary>
@@ -2826,8 +2817,8 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                 return null;
             }
 
-            IocInterfaceTcpip iochost = m_IocElement as IocInterfaceTcpip;
-            if (iochost == null)
+            IocInterfaceTcpip tcpipInterface = m_IocElement as IocInterfaceTcpip;
+            if (tcpipInterface == null)
             {
                 return null;
             }
@@ -2839,7 +2830,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                 targetHostname = hostname.Substring(0, index);
             }
 
-            string interfaceName = iochost.VisaInterfaceId;
+            string interfaceName = tcpipInterface.VisaInterfaceId;
             string visaAddress = string.Empty;
             
             if (rbSocketManual.Checked)
@@ -2847,7 +2838,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                 int port = GetSocketPort(mtbPortNumberManual.Text);
                 // A port that fails validation leaves the result as an empty string rather than
                 // null.
-                if (port >= 0 && port <= 65535)
+                if (port >= IocInstrumentTcpip.sPortNumberMin && port <= IocInstrumentTcpip.sPortNumberMax)
                 {
                     visaAddress = String.Format("{0}::{1}::{2}::SOCKET", interfaceName, targetHostname, port.ToString());
                 }
@@ -2887,9 +2878,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
         /// 
         private static string FormInstrVisaName(string hostname, string interfaceName, string deviceName)
         {
-            string identifyAddress = string.Format("{0}::{1}::{2}::INSTR", interfaceName, hostname, deviceName);
-
-            return identifyAddress;
+            return string.Format("{0}::{1}::{2}::INSTR", interfaceName, hostname, deviceName);
         }
 
         /// <summary>
@@ -2919,7 +2908,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
             {
                 return int.MinValue;
             }
-            if (port < 0 || port > 65535)
+            if (port < IocInstrumentTcpip.sPortNumberMin || port > IocInstrumentTcpip.sPortNumberMax)
             {
                 return int.MinValue;
             }
@@ -2964,8 +2953,8 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
         /// <summary>
         /// Reset the component to indicate that no data is available for the newly specified address.
         /// </summary>
-        /// <param name="newVisaAdddress">a new VISA address.</param>
-        private void ResetManualStatus(string newVisaAdddress)
+        /// <param name="newVisaAddress">a new VISA address.</param>
+        private void ResetManualStatus(string newVisaAddress)
         {
             if (_formClosed)
             {
@@ -2977,13 +2966,13 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
             _manualIsDirty = true;
             // The edit handlers pass an empty address, so every edit hides the old status. A new
             // Test hides it only when the address changed.
-            if (newVisaAdddress.Length == 0 || newVisaAdddress != _previousManualVisaAddress)
+            if (newVisaAddress.Length == 0 || newVisaAddress != _previousManualVisaAddress)
             {
                 pbStatusManual.Visible = false;
                 lblConnectionStatusManual.Visible = false;
                 lblIdentificationManual.Visible = false;
             }
-            _previousManualVisaAddress = newVisaAdddress;
+            _previousManualVisaAddress = newVisaAddress;
         }
 
         /// <summary>
@@ -3247,15 +3236,15 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                     // not yet present.
                     this._manualItem.InstrData.Add("RealIdnRequested", bool.TrueString);
 
-                    IocInterfaceTcpip iochost = m_IocElement as IocInterfaceTcpip;
-                    if (iochost == null)
+                    IocInterfaceTcpip tcpipInterface = m_IocElement as IocInterfaceTcpip;
+                    if (tcpipInterface == null)
                     {
                         return;
                     }
 
                     // This blocks the UI thread for up to the interface connect timeout. The wait
                     // cursor set above is restored in the finally block.
-                    string idnResponse = testDevice.IdentifyInstrument(visaAddress, iochost.ConnectTimeoutMs);
+                    string idnResponse = testDevice.IdentifyInstrument(visaAddress, tcpipInterface.ConnectTimeoutMs);
 
                     if (idnResponse == null || idnResponse.Length == 0)
                     {   
@@ -4075,19 +4064,19 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                 return;
             }
 
-            IocInterfaceTcpip iochost = m_IocElement as IocInterfaceTcpip;
-            if (iochost == null)
+            IocInterfaceTcpip tcpipInterface = m_IocElement as IocInterfaceTcpip;
+            if (tcpipInterface == null)
             {
                 return;
             }
 
             // The previous Other selection is kept so that a cancelled edit leaves the earlier
             // choice in place.
-            IPAddressEX priorOther = _other;
+            IPAddressEX priorOther = _otherAddress;
             DataDictionary priorOtherData = _otherData;
             IocInstrument priorOtherInstrument = _otherInstrument;
 
-            _otherInstrument = iochost.NewInstrument();
+            _otherInstrument = tcpipInterface.NewInstrument();
             _otherInstrument.New = false;
 
             int priorThreadCount = 6;
@@ -4119,7 +4108,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                         lblOtherLabel.Visible = false;
                     }
 
-                    _other = ((IocInstrumentTcpip)_otherInstrument).IpAddressEx;
+                    _otherAddress = ((IocInstrumentTcpip)_otherInstrument).IpAddressEx;
                     _otherData = new DataDictionary();
                     // An instrument added through the Other tab asks for a real *IDN?
                     // identification.
@@ -4130,7 +4119,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
                 {
                     // Cancel restores all three fields together, so _otherInstrument is never
                     // paired with address or data from a different edit.
-                    _other = priorOther;
+                    _otherAddress = priorOther;
                     _otherData = priorOtherData;
                     _otherInstrument = priorOtherInstrument;
                 }
@@ -4460,8 +4449,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
             // rows here.
             list.Add(item);
             Thread.Sleep(10);
-            int index = list.IndexOf(item);
-            return index;
+            return list.IndexOf(item);
         }
 
         /// <summary>
@@ -4469,8 +4457,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
         /// </summary>
         private mDNSRecord[] DiscoverBonjour()
         {
-            mDNSRecord[] records = mDNSMonitor.GetmDNSArray();
-            return records;
+            return mDNSMonitor.GetmDNSArray();
         }
 
         /// <summary>
@@ -4479,8 +4466,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
         private IPAddressEX[] DiscoverVxiServers()
         {
             LXIServers servers = LXIServers.CreateInstance();
-            IPAddressEX[] localServers = servers.LocalServers;
-            return localServers;
+            return servers.LocalServers;
         }
 
         /// <summary>
@@ -5667,7 +5653,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
         private bool _manualIsDirty = true;
 
         // utility values
-        private IPAddressEX _other = null;
+        private IPAddressEX _otherAddress = null;
         private DataDictionary _otherData = null;
         private IocInstrument _otherInstrument = null;
 

@@ -10,22 +10,22 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
 	/// </summary>
 	public class HostnameIpAddressControl : UserControl
 	{
-		private readonly TextBox _text = new TextBox();
+		private readonly TextBox _textBox = new TextBox();
 		private bool _hostnameEdit;
 
 		public HostnameIpAddressControl()
 		{
 			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
-			_text.Dock = DockStyle.Fill;
-			_text.TextChanged += delegate
+			_textBox.Dock = DockStyle.Fill;
+			_textBox.TextChanged += delegate
 			{
 				if (IpAddressChanged != null)
 				{
 					IpAddressChanged(this, EventArgs.Empty);
 				}
 			};
-			Controls.Add(_text);
-			Height = _text.PreferredHeight;
+			Controls.Add(_textBox);
+			Height = _textBox.PreferredHeight;
 		}
 
 		/// <summary>Raised on every edit of the text.</summary>
@@ -33,8 +33,8 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
 
 		public bool ReadOnly
 		{
-			get { return _text.ReadOnly; }
-			set { _text.ReadOnly = value; }
+			get { return _textBox.ReadOnly; }
+			set { _textBox.ReadOnly = value; }
 		}
 
 		/// <summary>When set, only an IP address is accepted.</summary>
@@ -44,8 +44,8 @@ namespace Agilent.TMFramework.Connectivity.Explorer.Dialogs
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public string IpAddress
 		{
-			get { return _text.Text.Trim(); }
-			set { _text.Text = value; }
+			get { return _textBox.Text.Trim(); }
+			set { _textBox.Text = value; }
 		}
 
 		/// <summary>

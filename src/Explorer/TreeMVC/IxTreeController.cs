@@ -413,7 +413,7 @@ namespace Agilent.TMFramework.Connectivity.Explorer.TreeMVC
                  // The existing node is kept and only its element is swapped, so edit state on
                  // that node survives.
                  IxTreeNode existingNode =
-                   (IxTreeNode)m_model.NodeDictionary.GetEquivalentValue(element);
+                   m_model.NodeDictionary.GetEquivalentValue(element);
                  if( existingNode != null )
                  {
                      existingNode.IocElement = element;

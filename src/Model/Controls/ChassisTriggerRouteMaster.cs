@@ -84,8 +84,7 @@ namespace Agilent.TMFramework.Connectivity.Model.Controls
             }
 
             // Tell trigger control to set selection.
-            SingleTriggerRouteControl control = m_triggerControls[triggerLine];
-            control.SetBusSelection(busNumber, state);
+            m_triggerControls[triggerLine].SetBusSelection(busNumber, state);
         }
 
         /// <summary>
@@ -110,8 +109,7 @@ namespace Agilent.TMFramework.Connectivity.Model.Controls
             }
 
             // Tell control to set selection.
-            SingleTriggerRouteControl control = m_triggerControls[triggerLine];
-            control.SetTriggerRouteSelection(leftBus, rightBus, state);
+            m_triggerControls[triggerLine].SetTriggerRouteSelection(leftBus, rightBus, state);
         }
 
         /// <summary>

@@ -73,8 +73,7 @@ namespace Agilent.TMFramework.Connectivity.Model.Controls
             PictureBox busPictureBox = _busses[busNumber];
             // Each state owns three consecutive images: the first is the normal picture and the
             // second the hover picture. State value 2 shows image 6, and image 7 while hovered.
-            Image image = _busImageList.Images[(((int)state) * 3)];
-            busPictureBox.Image = image;
+            busPictureBox.Image = _busImageList.Images[(((int)state) * 3)];
         }
 
         public void SetTriggerRouteState(int leftBus, int rightBus, TriggerRouteStates state)
@@ -122,8 +121,7 @@ namespace Agilent.TMFramework.Connectivity.Model.Controls
             }
             _routeStates[bridge] = state;
             PictureBox pictureBox = _routes[bridge];
-            Image image = _routeImageList.Images[(((int)state) * 3)];
-            pictureBox.Image = image;
+            pictureBox.Image = _routeImageList.Images[(((int)state) * 3)];
 
         }
 
@@ -163,19 +161,19 @@ namespace Agilent.TMFramework.Connectivity.Model.Controls
             if (ElementSelection != null)
             {
                 // A bridge click passes segment -1, so the bus state stays NoReservation.
-                TriggerBusStates expandedState = TriggerBusStates.NoReservation;
+                TriggerBusStates busState = TriggerBusStates.NoReservation;
                 if (segment > 0)
                 {
-                    expandedState = _busStates[segment];
+                    busState = _busStates[segment];
                 }
                 // A segment click passes bridge -1, so the route state stays NoBridge.
-                TriggerRouteStates expandedBridge = TriggerRouteStates.NoBridge;
+                TriggerRouteStates routeState = TriggerRouteStates.NoBridge;
                 if (bridge >= 0)
                 {
-                    expandedBridge = _routeStates[bridge];
+                    routeState = _routeStates[bridge];
                 }
                 ElementSelection(this, new TriggerRouteControlEventArgs(
-                    segment, expandedState, bridge, expandedBridge));
+                    segment, busState, bridge, routeState));
             }
         }
 

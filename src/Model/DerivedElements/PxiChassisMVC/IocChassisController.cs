@@ -24,21 +24,21 @@ namespace Agilent.TMFramework.Connectivity.Model.DerivedElements.PxiChassisMVC
         {
             // Resolve is expected to throw when no mapping is registered, so the null check only
             // covers a registration that yields null.
-            IDiscoverPxiResources services = _services.Container.Resolve<IDiscoverPxiResources>();
-            if (services == null)
+            IDiscoverPxiResources discovery = _services.Container.Resolve<IDiscoverPxiResources>();
+            if (discovery == null)
             {
                 return;
             }
 
             // collect and display the chassis occupancy
-            SlotRecords records0 = BuildChassisMap(services,_view.ChassisElement);
-            ChassisSlotModel.ChassisMap = records0;
+            SlotRecords chassisMap = BuildChassisMap(discovery,_view.ChassisElement);
+            ChassisSlotModel.ChassisMap = chassisMap;
             _view.ChassisMapDataSource = ChassisSlotModel.ChassisMap;
 
             // find instruments that lack slot numbers and display them
-            SlotRecords records1 = BuildUnknownSlotList(services, _view.ChassisElement);
-            ChassisSlotModel.UnknownList = records1;
-            _view.UnknownSlotsDataSource = records1;
+            SlotRecords unknownSlots = BuildUnknownSlotList(discovery, _view.ChassisElement);
+            ChassisSlotModel.UnknownList = unknownSlots;
+            _view.UnknownSlotsDataSource = unknownSlots;
 
 
         }
@@ -92,7 +92,7 @@ namespace Agilent.TMFramework.Connectivity.Model.DerivedElements.PxiChassisMVC
             // This is a little wasteful, but it is simple, and the number of devices we are 
             // dealing with is small and the cost is negligible
             {
-                IocChassisPxi cE = _view.ChassisElement;
+                IocChassisPxi chassis = _view.ChassisElement;
                 {
                     int[] triggerSlots = new int[rowCount];
                     {
@@ -101,7 +101,7 @@ namespace Agilent.TMFramework.Connectivity.Model.DerivedElements.PxiChassisMVC
                         {
                             // Segments are separated by ';' and slots by ','. Segment index i
                             // means bus i+1. Example: "1,2;3,4" puts slots 3 and 4 on bus 2.
-                            string[] triggerBusList = cE.ChassisInfo.triggerSlotList.Split(new char[] { ';' });
+                            string[] triggerBusList = chassis.ChassisInfo.triggerSlotList.Split(new char[] { ';' });
                             {
                                 {
                                     for (int i = 0; i < triggerBusList.Length; i++)
@@ -119,9 +119,9 @@ namespace Agilent.TMFramework.Connectivity.Model.DerivedElements.PxiChassisMVC
                                     // Maps a slot number to its row index. Values not set from
                                     // slotList remain i-1, which fits rows that are numbered from
                                     // slot 1 consecutively.
-                                    int[] tickList = new int[32];
-                                    for (int i = 0; i < tickList.Length; i++)
-                                        tickList[i] = (i - 1);
+                                    int[] rowOfSlot = new int[32];
+                                    for (int i = 0; i < rowOfSlot.Length; i++)
+                                        rowOfSlot[i] = (i - 1);
                                     {
                                         {
                                             {
@@ -131,7 +131,7 @@ namespace Agilent.TMFramework.Connectivity.Model.DerivedElements.PxiChassisMVC
                                                     string s = slotList[i];
                                                     if ((int.TryParse(s, out aSlot)) && (aSlot >= 1) && (aSlot <= (32 - 1)))
                                                     {
-                                                        tickList[aSlot] = i;
+                                                        rowOfSlot[aSlot] = i;
                                                     }
                                                 }
                                                 for (int i = 1; i <= rowCount; i++)
@@ -146,14 +146,14 @@ namespace Agilent.TMFramework.Connectivity.Model.DerivedElements.PxiChassisMVC
                                                         IocInstrumentPxi iPxi = i as IocInstrumentPxi;
                                                         int slotNumber = iPxi.SlotNumber;
                                                         // Only slots 1 to 31 are placed, matching the
-                                                        // 32-entry tickList. Modules outside this range show
+                                                        // 32-entry rowOfSlot. Modules outside this range show
                                                         // in the unknown list.
                                                         if ((slotNumber >= 1) && (slotNumber <= 31))
                                                         {
                                                             SlotRecord r = new SlotRecord(slotNumber.ToString(), 
                                                                 triggerSlots[slotNumber-1].ToString(),
                                                                 String.Format("{0} {1}", iPxi.ManufacturerName, iPxi.ModelName));
-                                                            records[tickList[slotNumber]] = r;
+                                                            records[rowOfSlot[slotNumber]] = r;
                                                         }
                                                     }
                                                 }
