@@ -93,8 +93,8 @@ namespace Agilent.TMFramework.Connectivity
         }
 
         /// <summary>
-        /// Stored as an int: any non-zero value reads as true. A non-int value fails the cast and
-        /// is logged, and the getter returns false.
+        /// Stored as an int: any non-zero value reads as true, and a value that is no number reads
+        /// as false.
         /// </summary>
         public static bool DefaultLockWait
         {
@@ -113,8 +113,7 @@ namespace Agilent.TMFramework.Connectivity
                                 if (rkVisaInfo != null)
                                 {
                                     int nDefault = 0;
-                                    object objValue = rkVisaInfo.GetValue("DefaultLockWait", nDefault);
-                                    int nDefaultLockWait = (int)objValue;
+                                    int nDefaultLockWait = rkVisaInfo.GetValue("DefaultLockWait", nDefault);
 
                                     if (nDefaultLockWait == 0)
                                     {
