@@ -274,16 +274,9 @@ namespace Agilent.TMFramework.Connectivity
                 m_instrumentIdentificationControl.IdnString = string.Empty;
             }
 
-            // Clears the control's IdnAvailable when the instrument has no IDN or auto-identify is
-            // off. Otherwise the control's IdnAvailable is set to true.
-            if ((m_IocInstrumentAsrl.IdnAvailable == false) || (m_IocInstrumentAsrl.AutoIdentifyEnabled == false))
-            {
-                m_instrumentIdentificationControl.IdnAvailable = false;
-            }
-            else
-            {
-                m_instrumentIdentificationControl.IdnAvailable = true;
-            }
+            // The control's IdnAvailable is cleared when the instrument has no IDN or auto-identify
+            // is off, and set otherwise.
+            m_instrumentIdentificationControl.IdnAvailable = m_IocInstrumentAsrl.IdnAvailable && m_IocInstrumentAsrl.AutoIdentifyEnabled;
 
             m_siclAddressControl.SiclAddress = m_IocInstrumentAsrl.SiclAddress;
             m_autoIdentifyControl.AutoIdentify = m_IocInstrumentAsrl.AutoIdentifyEnabled;

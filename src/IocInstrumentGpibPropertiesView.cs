@@ -335,14 +335,7 @@ namespace Agilent.TMFramework.Connectivity
 
             // Identification is marked unavailable when the element has no IDN string or
             // auto-identify is off, and available otherwise.
-            if ((m_IocInstrumentGpib.IdnAvailable == false) || (m_IocInstrumentGpib.AutoIdentifyEnabled == false))
-            {
-                m_instrumentIdentificationControl.IdnAvailable = false;
-            }
-            else
-            {
-                m_instrumentIdentificationControl.IdnAvailable = true;
-            }
+            m_instrumentIdentificationControl.IdnAvailable = m_IocInstrumentGpib.IdnAvailable && m_IocInstrumentGpib.AutoIdentifyEnabled;
         }
 
         /// <summary>

@@ -367,14 +367,7 @@ namespace Agilent.TMFramework.Connectivity
 
             // Both a missing IDN and disabled auto-identify mark it unavailable; otherwise it is
             // available.
-            if ((m_IocInstrumentUsb.IdnAvailable == false) || (m_IocInstrumentUsb.AutoIdentifyEnabled == false))
-            {
-                m_instrumentIdentificationControl.IdnAvailable = false;
-            }
-            else
-            {
-                m_instrumentIdentificationControl.IdnAvailable = true;
-            }
+            m_instrumentIdentificationControl.IdnAvailable = m_IocInstrumentUsb.IdnAvailable && m_IocInstrumentUsb.AutoIdentifyEnabled;
 
             //VisaVerifier
             m_addressCheckControl.AutoCheck = false;

@@ -103,14 +103,7 @@ namespace Agilent.TMFramework.Connectivity
 
             // The IDN part is marked unavailable when either no IDN exists or auto-identify is
             // off.
-            if ((!m_iocInstrumentVxi.IdnAvailable) || (!m_iocInstrumentVxi.AutoIdentifyEnabled))
-            {
-                m_instrumentIdentificationControl.IdnAvailable = false;
-            }
-            else
-            {
-                m_instrumentIdentificationControl.IdnAvailable = true;
-            }
+            m_instrumentIdentificationControl.IdnAvailable = m_iocInstrumentVxi.IdnAvailable && m_iocInstrumentVxi.AutoIdentifyEnabled;
 
             m_siclAddressControl.SiclAddress = m_iocInstrumentVxi.SiclAddress;
             m_logicalAddressControl.LogicalAddress = m_iocInstrumentVxi.LogicalAddress;
