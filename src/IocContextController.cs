@@ -2883,10 +2883,18 @@ namespace Agilent.TMFramework.Connectivity
             }
 
             // The address is set before the properties, so a VisaAddress entry in the list
-            // overrides it. No duplicate check is done before the add.
+            // overrides it; the duplicate check comes after both.
             newInstrument.VisaAddress = visaAddress;
             SetProperties(newInstrument, properties);
-            UndoableAddInstrument(newInstrument);
+            if (!m_masterModel.ContainsEquivalent(newInstrument))
+            {
+                UndoableAddInstrument(newInstrument);
+            }
+            else
+            {
+                IoLog.Error(string.Format("A duplicate of instrument '{0}' was created.",
+                    newInstrument.VisaAddress), "InstrumentExplorerController.AddInstrumentRemote");
+            }
         }
         #endregion
 
@@ -3298,8 +3306,7 @@ namespace Agilent.TMFramework.Connectivity
             }
             instrument.IpAddressEx = record.Ip;
 
-           // With no extra data the instrument is set to identify itself from its web page, and it
-           // is not added to the model in this case.
+           // With no extra data the instrument is set to identify itself from its web page.
            if (record.Data == null)
            {
                 instrument.AutoIdentifyEnabled = true;
@@ -3376,17 +3383,16 @@ namespace Agilent.TMFramework.Connectivity
                         instrument.LanDeviceName = "hislip0";
                     }
                 }
-
-                // Only instruments built from dialog data are added, and only when no equivalent
-                // already exists.
-                if (!m_masterModel.ContainsEquivalent(instrument))
-                {
-                    m_masterModel.AddElement(instrument);
-                    SaveResource(instrument);
-                    DiscoverElementWithNoUndo(instrument, null,
-                        null, true);
-                }
            }
+
+            // The instrument is added only when no equivalent already exists.
+            if (!m_masterModel.ContainsEquivalent(instrument))
+            {
+                m_masterModel.AddElement(instrument);
+                SaveResource(instrument);
+                DiscoverElementWithNoUndo(instrument, null,
+                    null, true);
+            }
             return instrument;
         }
 

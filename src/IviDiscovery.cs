@@ -112,20 +112,20 @@ namespace Agilent.TMFramework.Connectivity
                 {
                     // add the interface to the model
                     model.AddElement(iface);
+                }
 
-                    // create an instrument
-                    IocInstrument instrument = new IocInstrument();
-                    instrument.VisaAddress = visaInfo.VisaAddress;
-                    // Links the instrument to its interface through the interface's hash key
-                    // rather than by reference.
-                    instrument.ParentHashKey = iface.HashKey;
+                // create an instrument
+                IocInstrument instrument = new IocInstrument();
+                instrument.VisaAddress = visaInfo.VisaAddress;
+                // Links the instrument to its interface through the interface's hash key
+                // rather than by reference.
+                instrument.ParentHashKey = iface.HashKey;
 
-                    // now after adding the interface if the model does NOT already contain an equivalent instrument ...
-                    if (!model.ContainsEquivalent(instrument))
-                    {
-                        // add the instrument (device) to the model
-                        model.AddElement(instrument);
-                    }
+                // now that the model holds the interface, if it does NOT already contain an equivalent instrument ...
+                if (!model.ContainsEquivalent(instrument))
+                {
+                    // add the instrument (device) to the model
+                    model.AddElement(instrument);
                 }
             }
             return model;

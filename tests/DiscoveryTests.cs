@@ -151,6 +151,8 @@ namespace IoConfig.Tests
 			m_manager.DiscoverAll(model, false, null);
 
 			Assert.IsType<IocInstrument>(model.FindElement("GPIB1::5::INSTR"));
+			// A second asset on the same interface is added too.
+			Assert.IsType<IocInstrument>(model.FindElement("GPIB1::7::INSTR"));
 		}
 	}
 }

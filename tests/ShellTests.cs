@@ -177,6 +177,20 @@ public class ShellTests
         Assert.Contains(properties, p => p.Key == "VisaAddress" && p.Value == instrument.VisaAddress);
     }
 
+    // A remote add of an address that the interface already holds adds no second instrument.
+    [Fact]
+    public void AddInstrumentRemote_AddsNoDuplicateOfAnExistingAddress()
+    {
+        using (MainWindow window = new MainWindow(Program.CreateServices()))
+        {
+            IocInstrument instrument = AddTcpipInstrument(window.Controller);
+            window.ContextView.SetSelectedIxTreeNode(window.ContextView.GetEquivalentValue(instrument));
+
+            window.Controller.AddInstrumentRemote("TCPIP7", instrument.VisaAddress, new List<PropertyPair>());
+            Assert.Single(window.Controller.MasterModel.GetDevices(), d => ((IocInstrument)d).VisaAddress == instrument.VisaAddress);
+        }
+    }
+
     // A change made with Change Properties shows in the pane of the selected node.
     [Fact]
     public void ModifyResource_ShowsTheChangeInThePane()
